@@ -1,0 +1,9 @@
+namespace BrideLor.Geometry
+{
+    /// <summary>
+    /// Empty class with no members, base type or interface.
+    /// </summary>
+    public class GeometryCollection 
+    {
+    }
+}

@@ -1,0 +1,273 @@
+using System.Windows.Forms;
+using System.Deployment.Application;
+using System.ComponentModel;
+using System.Drawing;
+
+namespace BrideLor.UI.Deployment
+{
+    /// <summary>
+    /// Starts a ClickOnce update check as soon as it is constructed. DialogResult is Abort only
+    /// when the update is installed and a restart follows; every other ending reports OK.
+    /// </summary>
+    public class ClickOnceCheckerDialog : Form
+    {
+        private ProgressBar progressBar1;
+        private Label label1;
+        private PictureBox pictureBox1;
+        private Panel panel1;
+        private string _title = null;
+        private string _appName;
+
+        private ApplicationDeployment applicationDeployment;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.progressBar1 = new System.Windows.Forms.ProgressBar();
+            this.label1 = new System.Windows.Forms.Label();
+            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.panel1 = new System.Windows.Forms.Panel();
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            this.panel1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // progressBar1
+            // 
+            this.progressBar1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.progressBar1.Location = new System.Drawing.Point(12, 67);
+            this.progressBar1.Name = "progressBar1";
+            this.progressBar1.Size = new System.Drawing.Size(494, 23);
+            this.progressBar1.TabIndex = 0;
+            // 
+            // label1
+            // 
+            this.label1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.label1.Location = new System.Drawing.Point(48, 0);
+            this.label1.Margin = new System.Windows.Forms.Padding(100, 0, 3, 0);
+            this.label1.Name = "label1";
+            this.label1.Padding = new System.Windows.Forms.Padding(10, 0, 0, 0);
+            this.label1.Size = new System.Drawing.Size(446, 48);
+            this.label1.TabIndex = 1;
+            this.label1.Text = "Veuillez patienter pendant que l\'application recherche des mises à jour...";
+            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // pictureBox1
+            // 
+            this.pictureBox1.Dock = System.Windows.Forms.DockStyle.Left;
+            this.pictureBox1.Location = new System.Drawing.Point(0, 0);
+            this.pictureBox1.Name = "pictureBox1";
+            this.pictureBox1.Size = new System.Drawing.Size(48, 48);
+            this.pictureBox1.TabIndex = 2;
+            this.pictureBox1.TabStop = false;
+            this.pictureBox1.Visible = false;
+            // 
+            // panel1
+            // 
+            this.panel1.Controls.Add(this.label1);
+            this.panel1.Controls.Add(this.pictureBox1);
+            this.panel1.Location = new System.Drawing.Point(12, 12);
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new System.Drawing.Size(494, 48);
+            this.panel1.TabIndex = 3;
+            // 
+            // ClickOnceCheckerDialog
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(518, 102);
+            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.progressBar1);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "ClickOnceCheckerDialog";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.Text = "Recherche de mise à jour";
+            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            this.panel1.ResumeLayout(false);
+            this.ResumeLayout(false);
+
+        }
+        #endregion
+
+        private System.ComponentModel.IContainer components = null;
+
+        public ClickOnceCheckerDialog()
+        {
+            InitializeComponent();
+            // The designer title is kept here so AppName can add a prefix to it without stacking
+            // prefixes.
+            _title = Text;
+            StartPosition = FormStartPosition.CenterScreen;
+
+            Check();
+        }
+
+
+        /// <summary>
+        /// Le Logo de l'application vu par le dialogue
+        /// </summary>
+        public System.Drawing.Image AppLogo
+        {
+            set
+            {
+                pictureBox1.Image = value;
+                // Hiding an empty picture lets the Fill-docked label take the whole width of the
+                // panel.
+                pictureBox1.Visible = (pictureBox1.Image != null);
+            }
+            get { return pictureBox1.Image; }
+        }
+
+        /// <summary>
+        /// le nom de l'application dans la barre de titre
+        /// </summary>
+        public string AppName
+        {
+            set
+            {
+                _appName = value;
+
+                // A null or empty name shows the plain title; "Outil" gives "Outil - Recherche de
+                // mise à jour".
+                if (!string.IsNullOrEmpty(_appName))
+                {
+                    Text = string.Format("{0} - {1}", _appName, _title);
+                }
+                else
+                {
+                    Text = string.Format("{0}", _title);
+                }
+            }
+            get { return _appName; }
+        }
+
+
+
+        public void Check()
+        {
+            // Only a network-deployed application starts a check. Otherwise the dialog keeps its
+            // initial text.
+            if (ApplicationDeployment.IsNetworkDeployed)
+            {
+                // Each call adds another set of handlers to the same CurrentDeployment, so this
+                // must run only once.
+                applicationDeployment = ApplicationDeployment.CurrentDeployment;
+                applicationDeployment.CheckForUpdateCompleted += new CheckForUpdateCompletedEventHandler(ad_CheckForUpdateCompleted);
+                applicationDeployment.CheckForUpdateProgressChanged += new DeploymentProgressChangedEventHandler(ad_CheckForUpdateProgressChanged);
+                applicationDeployment.DownloadFileGroupCompleted += new DownloadFileGroupCompletedEventHandler(ad_DownloadFileGroupCompleted);
+                applicationDeployment.DownloadFileGroupProgressChanged += new DeploymentProgressChangedEventHandler(ad_DownloadFileGroupProgressChanged);
+                applicationDeployment.UpdateCompleted += new AsyncCompletedEventHandler(ad_UpdateCompleted);
+                applicationDeployment.UpdateProgressChanged += new DeploymentProgressChangedEventHandler(ad_UpdateProgressChanged);
+
+                label1.Text = "Veuillez patienter pendant la vérification des mises à jour";
+
+                progressBar1.Style = ProgressBarStyle.Blocks;
+                progressBar1.Value = 0;
+                applicationDeployment.CheckForUpdateAsync();
+            }
+        }
+
+        /// <summary>
+        /// Traduit en français l'état de progression du framework.
+        /// </summary>
+        string toFrenchString(DeploymentProgressState state)
+        {
+            string r = string.Empty;
+            switch (state)
+            {
+                case DeploymentProgressState.DownloadingApplicationFiles:
+                    r = "Téléchargement de fichiers d'application en cours";
+                    break;
+                case DeploymentProgressState.DownloadingApplicationInformation:
+                    r = "Recherche de mise à jour en cours (application)";
+                    break;
+                case DeploymentProgressState.DownloadingDeploymentInformation:
+                    r = "Recherche de mise à jour en cours (déploiement)";
+                    break;
+                default:
+                    r = "Mise à jour en cours...";
+                    break;
+            }
+            return r;
+        }
+
+        void ad_CheckForUpdateProgressChanged(object sender, DeploymentProgressChangedEventArgs e)
+        {
+            progressBar1.Value = e.ProgressPercentage;
+            // Integer division turns bytes into ko, e.g. 1,536,000 bytes shows as 1500.
+            label1.Text = string.Format("{0}\r\n{1}/{2}ko", toFrenchString(e.State), e.BytesCompleted / 1024, e.BytesTotal / 1024);
+        }
+
+        void ad_CheckForUpdateCompleted(object sender, CheckForUpdateCompletedEventArgs e)
+        {
+            if (e.UpdateAvailable)
+            {
+                applicationDeployment.UpdateAsync();
+            }
+            else
+            {
+                DialogResult = DialogResult.OK;
+                Close();
+            }
+        }
+
+        void ad_UpdateProgressChanged(object sender, DeploymentProgressChangedEventArgs e)
+        {
+            progressBar1.Value = e.ProgressPercentage;
+            label1.Text = string.Format("{0}\r\n{1}/{2}ko", toFrenchString(e.State), e.BytesCompleted / 1024, e.BytesTotal / 1024);
+        }
+
+        void ad_UpdateCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            // Cancellation and error report OK, the same as "no update", so the result alone
+            // doesn't tell them apart.
+            if (e.Cancelled)
+            {
+                label1.Text = "Opération annulée par l'utilisateur";
+                progressBar1.Value = 0;
+                DialogResult = DialogResult.OK;
+                return;
+            }
+            if (e.Error != null)
+            {
+                label1.Text = string.Format("Une erreur non gérée est survenue : {0}", e.Error);
+                progressBar1.Value = 0;
+                DialogResult = DialogResult.OK;
+                return;
+            }
+            label1.Text = string.Format("Opération terminée : L'application va maintenant redémarrer.");
+            progressBar1.Value = 100;
+            System.Threading.Thread.Sleep(1000);
+            // Abort is the only result that means the application is restarting.
+            DialogResult = DialogResult.Abort;
+            System.Windows.Forms.Application.Restart();
+        }
+
+        void ad_DownloadFileGroupProgressChanged(object sender, DeploymentProgressChangedEventArgs e)
+        {
+
+        }
+
+        void ad_DownloadFileGroupCompleted(object sender, DownloadFileGroupCompletedEventArgs e)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+
+namespace BrideLor.UI.GroupGrid.Columns
+{
+    /// <summary>
+    /// Cell drawn as a radio button from its bool value, using a custom editing control.
+    /// </summary>
+    public class RadioBoxGhCell : DataGridViewCell
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        public RadioBoxGhCell()
+            : base()
+        {
+            this.ReadOnly = false;
+        }
+
+        protected override void OnDataGridViewChanged()
+        {
+            base.OnDataGridViewChanged();
+            if (this.DataGridView != null)
+            {
+                // Subscribes on every attach to a grid, and nothing unsubscribes, so a re-attached
+                // cell gets the handler again.
+                DataGridView.CellValueNeeded += new DataGridViewCellValueEventHandler(DataGridView_CellValueNeeded);
+            }
+        }
+
+        private void DataGridView_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+        {
+            DataGridViewRow row = this.DataGridView.Rows[e.RowIndex];
+        }
+
+        protected override void OnMouseEnter(int rowIndex)
+        {
+            DataGridViewRow row = this.DataGridView.Rows[rowIndex];
+
+            Style = new DataGridViewCellStyle(Style);
+
+            // Hovering makes this cell current, so the current cell follows the mouse.
+            if (RowIndex > -1 && OwningColumn.Index > -1)
+            {
+                DataGridView.CurrentCell = this;
+            }
+        }
+
+        protected override void OnMouseLeave(int rowIndex)
+        {
+            base.OnMouseLeave(rowIndex);
+            // Leaving the cell clears the current cell, which ends any edit in progress.
+            DataGridView.CurrentCell = null;
+        }
+
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            base.InitializeEditingControl(rowIndex, initialFormattedValue,
+                dataGridViewCellStyle);
+        }
+        protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (this.DataGridView != null)
+            {
+                // Commits the previous cell's pending edit before moving the current cell here.
+                this.DataGridView.CommitEdit(DataGridViewDataErrorContexts.CurrentCellChange);
+                try
+                {
+
+                    // Setting the current cell can throw while the grid refuses the change; the
+                    // error is swallowed and an edit is still started.
+                    if (RowIndex > -1)
+                    {
+                        DataGridView.CurrentCell = this;
+                    }
+                }
+                catch { }
+                DataGridView.BeginEdit(false);
+            }
+        }
+
+        protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
+        {
+            DataGridViewRow row = this.DataGridView.Rows[rowIndex];
+
+            graphics.FillRectangle(Brushes.White, cellBounds);
+            if ((ColumnIndex > -1 && RowIndex > -1))
+            {
+                // Value is cast to bool although ValueType is String, so a null or string value
+                // throws while painting.
+                bool oncheck = (bool)Value;
+                if (oncheck)
+                {
+                    // The images are drawn at a fixed 2,3 pixel offset and are not scaled to the
+                    // cell.
+                    graphics.DrawImage(BrideLor.UI.Properties.Resources.rbFull, cellBounds.X + 2, cellBounds.Y + 3);
+                }
+                else
+                {
+                    graphics.DrawImage(BrideLor.UI.Properties.Resources.rbEmpty, cellBounds.X + 2, cellBounds.Y + 3);
+                }
+            }
+        }
+        public override Type EditType
+        {
+            get { return typeof(RadioBoxGhGridEditingControl); }
+        }
+
+        public override Type ValueType
+        {
+            get { return typeof(String); }
+        }
+
+        public override Type FormattedValueType
+        {
+            get { return base.FormattedValueType; }
+        }
+
+        public override object DefaultNewRowValue
+        {
+            get { return null; }
+        }
+        /// <summary> 
+        /// Libérer les ressources utilisées. 
+        /// </summary> 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Code généré par le Concepteur de composants Windows Form
+
+        /// <summary> 
+        /// Méthode requise pour la prise en charge du concepteur - ne modifiez pas 
+        /// le contenu de cette méthode avec l'éditeur de code. 
+        /// </summary> 
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.Style.BackColor = Color.Blue;
+        }
+
+        #endregion
+    }
+}

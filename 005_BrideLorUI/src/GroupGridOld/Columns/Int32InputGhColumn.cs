@@ -1,0 +1,62 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+namespace BrideLor.UI.GroupGridOld.Columns {
+    /// <summary>
+    /// Int32InputGh column; its cells get a light blue background while the grid is editable.
+    /// </summary>
+    public class Int32InputGhColumn:DataGridViewColumn {
+        public Int32InputGhColumn(): base(new Int32InputGhCell() ) {
+            this.ReadOnly = false;
+        }
+
+        protected override void OnDataGridViewChanged() {
+            base.OnDataGridViewChanged();
+            if (this.DataGridView != null) {
+                // Subscribes on every grid change, and the handler is never removed, so a column
+                // moved between grids keeps the old grid's handler.
+                this.DataGridView.ReadOnlyChanged += new EventHandler(DataGridView_ReadOnlyChanged);
+                updateEditableAppearance();
+            }
+        }
+
+        private void updateEditableAppearance() {
+            if (this.DataGridView != null) {
+                // A read-only grid reverts to its default cell background.
+                this.DefaultCellStyle.BackColor = (this.DataGridView.ReadOnly) ? this.DataGridView.DefaultCellStyle.BackColor : System.Drawing.Color.LightBlue;
+            }
+        }
+
+        private void DataGridView_ReadOnlyChanged(object sender, EventArgs e) {
+            updateEditableAppearance();
+        }
+
+        public override DataGridViewCell CellTemplate {
+            get {
+                return base.CellTemplate;
+            }
+            set {
+                // Takes only a template type that Int32InputGhCell can be assigned to; null is
+                // allowed.
+                if ((value != null) && !value.GetType().IsAssignableFrom(typeof(Int32InputGhCell))) {
+                    throw new System.InvalidCastException("Le modèle de cellule doit être de type Int32InputGh");
+                }
+                base.CellTemplate = value;
+            }
+        }
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing) {
+            if (disposing && (components != null)) {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+
+        private void InitializeComponent() {
+            this.components = new System.ComponentModel.Container();
+        }
+    }
+}

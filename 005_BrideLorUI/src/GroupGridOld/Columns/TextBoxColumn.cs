@@ -1,0 +1,55 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+
+
+namespace BrideLor.UI.GroupGridOld.Columns
+{
+    public class TextBoxColumn : GroupGridEditableColumn<TextBoxCell>
+    {
+        public TextBoxColumn()
+        {
+
+        }
+    }
+
+    public class TextBoxCell : DataGridViewTextBoxCell
+    {
+        public TextBoxCell()
+        {
+            ReadOnly = false;            
+        }
+
+        /// <summary>
+        /// The cell text is written as a string to the property named by the column's ColumnInfo on
+        /// the row's Tag object, so that property must accept a string. A public method named
+        /// "Save" on the object runs after the write, and only then is the row refreshed.
+        /// </summary>
+        protected override void OnLeave(int rowIndex, bool throughMouseClick)
+        {
+            string s = Convert.ToString(Value);
+            BrideLor.UI.GroupGrid.ColumnInfo fb = (BrideLor.UI.GroupGrid.ColumnInfo)DataGridView.Columns[ColumnIndex].Tag;
+            System.Reflection.PropertyInfo prop = fb.PropertyInfo;
+
+            object obj = DataGridView.Rows[RowIndex].Tag;
+            prop.SetValue(obj, s, null);
+            Type type = obj.GetType();
+            // An object with no public Save method is updated in memory only.
+            System.Reflection.MethodInfo mi = type.GetMethod("Save");
+
+            if (mi != null)
+            {
+                mi.Invoke(obj,null);
+            }
+            GroupGridViewRow row = DataGridView.Rows[RowIndex] as GroupGridViewRow;
+            row.UpdateValues();
+
+            base.OnLeave(rowIndex, throughMouseClick);
+        }
+
+        protected override void OnDataGridViewChanged()
+        {
+            base.OnDataGridViewChanged();
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Windows.Forms;
+
+namespace BrideLor.UI.GroupGridOld.Sorting {
+    /// <summary>
+    /// Groups rows by the upper-cased first character of their value; null and empty values form
+    /// their own group.
+    /// </summary>
+    class AlphabeticGroup: DefaultGroup {
+        /// <summary>
+        /// A filteredRowsCount of -1 means no filter; otherwise it shows "shown/total", e.g. "B
+        /// (3/5 éléments)".
+        /// </summary>
+        public override string GetText(int filteredRowsCount) {
+            if (_column == null) {
+                if (filteredRowsCount == -1) {
+                    return string.Format("{0} ({1})", Value.ToString(), _itemCount == 1 ? "1 élément" : _itemCount.ToString() + " éléments");
+                } else {
+                    return string.Format("{0} ({2}/{1})", Value.ToString(), _itemCount == 1 ? "1 élément" : _itemCount.ToString() + " éléments", filteredRowsCount);
+                }
+            } else {
+                if (filteredRowsCount == -1) {
+                    return string.Format("{0} : {1} ({2})", _column.HeaderText, Value.ToString(), _itemCount == 1 ? "1 élément" 
+                                                                                                             : _itemCount.ToString() + " éléments");
+                } else {
+                    return string.Format("{0} : {1} ({3}/{2})", _column.HeaderText, Value.ToString(), _itemCount == 1 ? "1 élément" 
+                                                                                                                : _itemCount.ToString() + " éléments", filteredRowsCount);
+                }
+            }
+        }
+
+        public AlphabeticGroup() {
+        }
+
+        public AlphabeticGroup(DataGridViewColumn Column)
+            : base(Column) {
+        }
+
+        public override object Value {
+            get { return _val;}
+            // Keeps only the first character upper-cased, e.g. "bernard" is stored as "B".
+            set { _val = String.IsNullOrEmpty(value + "") ? string.Empty : value.ToString().Substring(0, 1).ToUpper(); }
+        }
+
+        public override bool MatchesValue(object value) {
+            if (String.IsNullOrEmpty(value + "")) {
+                return String.IsNullOrEmpty(Value + "");
+            } else {
+                // Compares the upper-cased first character of value with the stored letter.
+                bool matches = value.ToString().Substring(0, 1).ToUpper()==Value.ToString();
+                return matches;
+            }
+        }
+
+        public override object Clone() {
+            AlphabeticGroup _new = new AlphabeticGroup();
+            _new._column = _column;
+            _new._val = _val;
+            _new._collapsed = _collapsed;
+            _new._text = _text;
+            _new._height = _height;
+            return _new;
+        }
+
+        /// <summary>
+        /// A DateTime argument is compared as a date; an empty string is compared whole, and
+        /// anything else by its upper-cased first character.
+        /// </summary>
+        public override int CompareTo(object obj) {
+            if (obj.GetType() == typeof(DateTime)) return DateTime.Compare(Convert.ToDateTime(_val), (DateTime)obj);
+            if (obj.ToString().Length<1) return String.Compare(_val.ToString().ToUpper(), obj.ToString());
+                return String.Compare(_val.ToString().ToUpper(), obj.ToString().Substring(0, 1).ToUpper());
+        }
+    }
+}
