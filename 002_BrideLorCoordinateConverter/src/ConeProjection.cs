@@ -234,16 +234,16 @@ namespace BrideLor.CoordinateConverter
         // paramètres génériques des projections Lambert
         //-----------------------------------------------------
 
-        public static  ConeProjection LambertI = new ConeProjection(SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_I, LAMBERT_I_n, LAMBERT_I_C, LAMBERT_I_Xs, LAMBERT_I_Ys, LAMBERT_I_Phi1, LAMBERT_I_Phi2);
+        public static  ConeProjection LambertI = new ConeProjection(null, LAMBERT_I_n, LAMBERT_I_C, LAMBERT_I_Xs, LAMBERT_I_Ys, LAMBERT_I_Phi1, LAMBERT_I_Phi2);
         /// <summary>
         /// These instances must stay below the Phi fields, because static field initializers run in
         /// textual order and moving them up would pass 0 as both bounds. The n, C, Xs and Ys values
         /// are properties and have no such constraint.
         /// </summary>
-        public static ConeProjection LambertII = new ConeProjection(SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_II, LAMBERT_II_n, LAMBERT_II_C, LAMBERT_II_Xs, LAMBERT_II_Ys, LAMBERT_II_Phi1, LAMBERT_II_Phi2);
-        public static ConeProjection LambertIIEtendu = new ConeProjection(SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_II_Etendu, LAMBERT_II_n, LAMBERT_II_C, LAMBERT_II_Xs, LAMBERT_II_Etendu_Ys, LAMBERT_IIEtendu_Phi1, LAMBERT_IIEtendu_Phi2);
-        public static ConeProjection LambertIII = new ConeProjection(SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_III, LAMBERT_III_n, LAMBERT_III_C, LAMBERT_III_Xs, LAMBERT_III_Ys, LAMBERT_III_Phi1, LAMBERT_III_Phi2);
-        public static ConeProjection LambertIV = new ConeProjection(SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_IV, LAMBERT_IV_n, LAMBERT_IV_C, LAMBERT_IV_Xs, LAMBERT_IV_Ys, LAMBERT_IV_Phi1, LAMBERT_IV_Phi2);
-        public static ConeProjection Lambert93 = new ConeProjection(SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_93, LAMBERT_93_n, LAMBERT_93_C, LAMBERT_93_Xs, LAMBERT_93_Ys, LAMBERT_93_Phi1, LAMBERT_93_Phi2);
+        public static ConeProjection LambertII = new ConeProjection(null, LAMBERT_II_n, LAMBERT_II_C, LAMBERT_II_Xs, LAMBERT_II_Ys, LAMBERT_II_Phi1, LAMBERT_II_Phi2);
+        public static ConeProjection LambertIIEtendu = new ConeProjection(null, LAMBERT_II_n, LAMBERT_II_C, LAMBERT_II_Xs, LAMBERT_II_Etendu_Ys, LAMBERT_IIEtendu_Phi1, LAMBERT_IIEtendu_Phi2);
+        public static ConeProjection LambertIII = new ConeProjection(null, LAMBERT_III_n, LAMBERT_III_C, LAMBERT_III_Xs, LAMBERT_III_Ys, LAMBERT_III_Phi1, LAMBERT_III_Phi2);
+        public static ConeProjection LambertIV = new ConeProjection(null, LAMBERT_IV_n, LAMBERT_IV_C, LAMBERT_IV_Xs, LAMBERT_IV_Ys, LAMBERT_IV_Phi1, LAMBERT_IV_Phi2);
+        public static ConeProjection Lambert93 = new ConeProjection(null, LAMBERT_93_n, LAMBERT_93_C, LAMBERT_93_Xs, LAMBERT_93_Ys, LAMBERT_93_Phi1, LAMBERT_93_Phi2);
     }
 }

@@ -296,7 +296,9 @@ namespace BrideLor.CoordinateConverter
                 {
                     if (SystemeGeodesiqueArrivee == SystemeGeographique.SysGeo_NTF_Paris)
                     {
-                        return IGNGeographiqueRGF93ToGeographiqueNTF(Point);
+                        // Les algorithmes IGN comptent les longitudes depuis Greenwich.
+                        Point p = IGNGeographiqueRGF93ToGeographiqueNTF(new Point(Point.X + MeridiensDeReference.LAMBDA0_PARIS, Point.Y));
+                        return new Point(p.X - MeridiensDeReference.LAMBDA0_PARIS, p.Y);
                     }
                 }
 
@@ -305,7 +307,8 @@ namespace BrideLor.CoordinateConverter
                 {
                     if (SystemeGeodesiqueDepart == SystemeGeographique.SysGeo_NTF_Paris)
                     {
-                        return IGNGeographiqueNTFToGeographiqueRGF93(Point);
+                        Point p = IGNGeographiqueNTFToGeographiqueRGF93(new Point(Point.X + MeridiensDeReference.LAMBDA0_PARIS, Point.Y));
+                        return new Point(p.X - MeridiensDeReference.LAMBDA0_PARIS, p.Y);
                     }
                 }
 
@@ -436,7 +439,8 @@ namespace BrideLor.CoordinateConverter
         internal static SystemeCoordonnees GetZoneLambert(Point Point)
         {
             // Order matters: the first zone whose area holds the point wins. A point inside none
-            // of them falls back to Lambert 93.
+            // of them falls back to Lambert 93. The point is in degrees, the zone bounds in radians.
+            Point = new Point(UnitConverter.Degre2Radian(Point.X), UnitConverter.Degre2Radian(Point.Y));
             if (ValidePourSystemeCoordonnees(Point, SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_I))
                 return SystemeCoordonnees.LAMBERT_I;
             if (ValidePourSystemeCoordonnees(Point, SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_II))
@@ -490,18 +494,16 @@ namespace BrideLor.CoordinateConverter
 
         internal static Point UTMToWGS84(Point Point)
         {
-            // Central meridian fixed at 0 rather than taken from the zone, and no false easting is
-            // removed.
-            double lambda0 = 0; // meridien central de la zone UTM attention a bien vérifier la zone UTM en
+            // Central meridian of UTM zone 31 (3°E), where most of metropolitan France lies.
+            double lambda0 = UnitConverter.Degre2Radian(3); // meridien central de la zone UTM attention a bien vérifier la zone UTM en
             // métropole sinon cela ne servirai à rien. Coordonnée en radian.
             double k0 = 0.9996; // coeff d'échelle
             double a = 6378137.0; // grand axe
             double b = 6356752.3142; // petit axe
             double latitude; //latitude en UTM
-            // Point.Y is read as the meridian distance and Point.X as the offset from the central
-            // meridian, the reverse of WGS84ToUTM's (easting, northing) output.
+            // E holds the northing (Point.Y) and N the easting less the false easting (Point.X).
             double E = Point.Y;
-            double N = Point.X;
+            double N = Point.X - 500000;
             double e = 0.0818192; //la première excentricité
             double e2 = Math.Pow(e, 2);
             double e4 = Math.Pow(e, 4);
@@ -531,9 +533,6 @@ namespace BrideLor.CoordinateConverter
             double q6 = (5 - 2 * C1 + 28 * T1 - 3 * C1 * C1 + 8 * e8 + 24 * T1 * T1) * D * D * D * D * D / 120;
             latitude = p2 - A2 * (q1 - q2 + q3);
             double longitude = lambda0 + (q4 - q5 + q6) / Math.Cos(p2);
-            // The result is returned in degrees.
-            latitude = latitude * 180 / Math.PI; // conversion coordonnée en degrés.
-            longitude = longitude * 180 / Math.PI; // conversion coordonnée en degrés.
             return new Point(longitude, latitude); // retourne Lambda et Phi.
 
         }
@@ -542,15 +541,13 @@ namespace BrideLor.CoordinateConverter
 
         internal static Point WGS84ToUTM(Point Point)
         {
-            double lambda0 = 0; // meridien central de la zone UTM attention a bien vérifier la zone UTM en
+            double lambda0 = UnitConverter.Degre2Radian(3); // meridien central de la zone UTM attention a bien vérifier la zone UTM en
             // métropole sinon cela ne servirai à rien. Coordonnée en radian.
             double e = 0.0818192; //la première excentricité
             double a = 6378137; // grand axe
             double kO = 0.9996; // coeff d'échelle
-            // Input is read as degrees, yet ConvertHomogene passes radians, so the value gets
-            // scaled twice on that path.
-            double longitude = (Point.X * Math.PI) / 180;
-            double latitude = (Point.Y * Math.PI) / 180;
+            double longitude = Point.X; // en radians (ConvertHomogene)
+            double latitude = Point.Y;
             // N is the normal radius divided by a; the formulas below multiply by a again.
             double N = 1 / Math.Sqrt(1 - e * e * Math.Sin(latitude) * Math.Sin(latitude)); // rayon de courbure
             double A = (longitude - lambda0) * Math.Cos(latitude); // longitude diff * cos( lattitude )
@@ -562,8 +559,7 @@ namespace BrideLor.CoordinateConverter
                 * Math.Sin(6 * latitude)); // en métres  M
             double T = Math.Tan(latitude) * Math.Tan(latitude);
             double C = (e2 / (1 - e2)) * (Math.Cos(latitude)) * (Math.Cos(latitude));
-            // A false easting of 500 with a metre-scaled term: 500 is added directly, not 500 000.
-            double easting = 500 + (kO * a * N * (A + ((1 - T + C) * Math.Pow(A, 3)) / 6 + (5 - 18 * T + T * T)
+            double easting = 500000 + (kO * a * N * (A + ((1 - T + C) * Math.Pow(A, 3)) / 6 + (5 - 18 * T + T * T)
                 * Math.Pow(A, 5) / 120)); // East
             double northing = 0 + (kO * a * (M + (N * Math.Tan(latitude) * (A * A / 2 + (5 - T + 9 * C + 4 * C * C)
                 * Math.Pow(A, 4) / 24 + (61 - 58 * T + T * T) * Math.Pow(A, 6) / 720))));
@@ -615,14 +611,12 @@ namespace BrideLor.CoordinateConverter
         public static double DistanceEmpirique(Point Point1, Point Point2, SystemeCoordonnees SystemeCoordonnees)
         {
             // The angular difference is multiplied by a mean Earth radius, treating longitude and
-            // latitude as equal flat axes. Example: 0.001 apart gives about 6371 m.
+            // latitude as equal flat axes. Example: 0.001° apart gives about 111 m.
             double rt = 6.37103E6; // C'est un peu empirique , mais ça marche!!
             Point p1 = Convert(Point1, SystemeCoordonnees, BrideLor.CoordinateConverter.SystemeCoordonnees.WGS84_Greenwich);
             Point p2 = Convert(Point2, SystemeCoordonnees,BrideLor.CoordinateConverter.SystemeCoordonnees.WGS84_Greenwich );
-            // The WGS84 result is in degrees, but the radius factor is applied to it as if it were
-            // radians.
             double dd = Math.Sqrt(Math.Pow((p1.X - p2.X), 2) + Math.Pow((p1.Y - p2.Y), 2));
-            double dist = dd * rt;
+            double dist = UnitConverter.Degre2Radian(dd) * rt;
             return dist;
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using BrideLor.CoordinateConverter.Graphs;
-using BrideLor.CoordinateConverter.Systemes.Ellipsoides;
 using System.Collections;
 
 namespace BrideLor.CoordinateConverter

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BrideLor.CoordinateConverter.Systemes;
-using BrideLor.CoordinateConverter.Systemes.Ellipsoides;
 
 namespace BrideLor.CoordinateConverter
 {
@@ -84,16 +83,16 @@ namespace BrideLor.CoordinateConverter
         #region Systèmes de Projection
 
         /// <summary>
-        /// These refer to instances created in SystemeProjectionConiqueConformeLambert, so those
-        /// must exist before this class's static initializers run or these fields are null.
+        /// Read from SystemeProjectionConiqueConformeLambert on each access, so the order in which
+        /// the two classes are first touched does not matter.
         /// </summary>
-        public static SystemeCoordonnees LAMBERT_I = SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_I;
-        public static SystemeCoordonnees LAMBERT_II = SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_II;
-        public static SystemeCoordonnees LAMBERT_II_Etendu = SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_II_Etendu;
-        public static SystemeCoordonnees LAMBERT_III = SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_III;
-        public static SystemeCoordonnees LAMBERT_IV = SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_IV;
+        public static SystemeCoordonnees LAMBERT_I { get { return SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_I; } }
+        public static SystemeCoordonnees LAMBERT_II { get { return SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_II; } }
+        public static SystemeCoordonnees LAMBERT_II_Etendu { get { return SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_II_Etendu; } }
+        public static SystemeCoordonnees LAMBERT_III { get { return SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_III; } }
+        public static SystemeCoordonnees LAMBERT_IV { get { return SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_IV; } }
         public static SystemeCoordonnees LAMBERT_93 = SystemeProjectionConiqueConformeLambert.SysProj_LAMBERT_93;
-        public static SystemeCoordonnees INCONNU = SystemeProjectionConiqueConformeLambert.SysProj_INCONNU;
+        public static SystemeCoordonnees INCONNU { get { return SystemeProjectionConiqueConformeLambert.SysProj_INCONNU; } }
 
         public static SystemeCoordonnees UTM = ProjectionUTM.SysProj_UTM;
         public static SystemeCoordonnees Mercator = ProjectionMercator.SysProj_Mercator;

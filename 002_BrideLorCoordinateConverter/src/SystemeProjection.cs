@@ -1,4 +1,3 @@
-using BrideLor.CoordinateConverter.Systemes.Ellipsoides;
 
 namespace BrideLor.CoordinateConverter
 {

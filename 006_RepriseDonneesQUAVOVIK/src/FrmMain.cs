@@ -12,6 +12,7 @@ using BrideLor.CoordinateConverter;
 using BrideLor.Geometry;
 using BrideLor.UI;
 using BrideLor.UI.BackgroundWorkers;
+using Exception = System.Exception;
 
 namespace RepriseDonneesQUAVOVIK
 {
@@ -448,7 +449,7 @@ namespace RepriseDonneesQUAVOVIK
                         // keep null L93 coordinates.
                         if (!String.IsNullOrEmpty(codeSandreStationM) && !Double.IsNaN(coorXStationM) && !Double.IsNaN(coorYStationM))
                         {
-                            Point point = Converter.Convert(coorXStationM, coorYStationM, ESystemesCoordonnees.Lambert2Etendu, ESystemesCoordonnees.Rgf93Lambert93);
+                            Point point = Converter.Convert(coorXStationM, coorYStationM, ESystemesCoordonnees.LAMBERT_II_Etendu, ESystemesCoordonnees.LAMBERT_93);
                             OleDbCommand cmd1 = new OleDbCommand(@"UPDATE STATION_QUALITE
                                 SET CoorXStationM_L93 = @CoorXStationM_L93,
                                     CoorYStationM_L93 = @CoorYStationM_L93
