@@ -21,7 +21,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         }
 
         /// <summary>
-        /// Exécute l'action ; chaque fenêtre modale qui s'ouvre pendant ce temps est notée (son titre et
+        /// Exécute l'action ; chaque autre fenêtre modale qui s'ouvre pendant ce temps est notée (son titre et
         /// le texte de ses contrôles) puis fermée par <paramref name="repondre"/>.
         /// </summary>
         public static List<string> AvecDialogues(Action action, Action<Form> repondre)
@@ -38,10 +38,13 @@ namespace RepriseDonneesQUAVOVIK.Tests
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (!connues.Contains(f) && f.Visible && f.Modal)
+                    // La fenêtre de progression se ferme d'elle-même.
+                    if (!connues.Contains(f) && f.Visible && f.Modal && !(f is BrideLor.UI.BackgroundWorkers.FrmBackgroundWorker))
                     {
                         connues.Add(f);
-                        vus.Add(f.Text + " | " + Textes(f));
+                        // La boîte de message de Mono dessine son texte : on le lit dans son champ.
+                        FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        vus.Add(f.Text + " | " + (message != null ? message.GetValue(f) + " " : String.Empty) + Textes(f));
                         repondre(f);
                         break;
                     }

@@ -113,7 +113,8 @@ namespace BrideLor.Geometry
             lon1 = (Math.PI * p1.X) / 180;
             lon2 = (Math.PI * p2.X) / 180;
             double acosArg = Math.Sin(lat1) * Math.Sin(lat2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(lon2 - lon1);
-            dist = Math.Acos(acosArg);
+            // Rounding can push the cosine of a zero angle just above 1, where Acos gives NaN.
+            dist = Math.Acos(Math.Min(1, acosArg));
             dist = 180d * dist / Math.PI;
             return dist;
         }

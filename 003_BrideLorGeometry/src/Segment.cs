@@ -128,9 +128,10 @@ namespace BrideLor.Geometry
                 else
                 {
                     // The crossing of the two carrying lines counts only if it lies on both
-                    // segments, with a distance of exactly zero.
-                    if (Segment.Distance(pointIntersectionAvecLignePerso) == 0
-                        && this.Distance(pointIntersectionAvecLignePerso) == 0)
+                    // segments, within a rounding tolerance relative to their lengths.
+                    double tolerance = Math.Pow(10, -9) * (this.Length + Segment.Length);
+                    if (Segment.Distance(pointIntersectionAvecLignePerso) <= tolerance
+                        && this.Distance(pointIntersectionAvecLignePerso) <= tolerance)
                     {
                         return pointIntersectionAvecLignePerso;
                     }
@@ -153,7 +154,7 @@ namespace BrideLor.Geometry
             }
             else
             {
-                if (this.Distance(pointIntersectionAvecLignePerso) == 0)
+                if (this.Distance(pointIntersectionAvecLignePerso) <= Math.Pow(10, -9) * this.Length)
                 {
                     return pointIntersectionAvecLignePerso;
                 }

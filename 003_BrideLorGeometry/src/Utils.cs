@@ -15,9 +15,9 @@ namespace BrideLor.Geometry
             double h_logique = l_xMax - l_xMin;
             // Mapping real x 0..100 onto 0..500, X = 20 gives 100.
             double xLogic = l_xMin + xPourcentage * h_logique;
-            double yPourcentage = (r_point.Y - r_yMin) / h_real;
+            double yPourcentage = (r_point.Y - r_yMin) / (r_yMax - r_yMin);
             // Y is measured down from l_yMax because screen y grows downward.
-            double yLogic = l_yMax - yPourcentage * h_logique;
+            double yLogic = l_yMax - yPourcentage * (l_yMax - l_yMin);
             return new Point(xLogic,  yLogic);
         }
     }

@@ -38,6 +38,8 @@ namespace BrideLor.Graphs
 
 		private bool WalkAPathRec(GenericNode NodeStart, GenericNode NodeTo, ArrayList VisitedNodes, ArrayList Path)
 		{
+			// A node seen before is on a cycle or has already failed.
+			if (VisitedNodes.Contains(NodeTo)) return false;
 			VisitedNodes.Add(NodeTo);
 			if (object.ReferenceEquals(NodeStart, NodeTo))
 			{
@@ -70,6 +72,9 @@ namespace BrideLor.Graphs
 
 		private bool WalkSubgraphRec(GenericNode NodeStart, GenericNode NodeTo, ArrayList VisitedNodes, ArrayList Path)
 		{
+			// VisitedNodes holds the current route only, so a cycle stops while other routes
+			// through the same node are still explored.
+			if (VisitedNodes.Contains(NodeTo)) return false;
 			VisitedNodes.Add(NodeTo);
 			bool found = false;
 			if (object.ReferenceEquals(NodeStart, NodeTo))
@@ -86,6 +91,7 @@ namespace BrideLor.Graphs
 					found = true;
 				}
 			}
+			VisitedNodes.Remove(NodeTo);
 			return found;
 		}
 
@@ -257,7 +263,7 @@ namespace BrideLor.Graphs
 				if (_links.Contains(link))
 				{
 					GenericNode next = link.ToNode;
-					if (Convert.ToInt32(link.HashTable["ADT"]) == 1)
+					if (!(bool)next.Hashtable["SUPPR"] && Convert.ToInt32(link.HashTable["ADT"]) == 1)
 					{
 						ok = ok && TremeauSupprimerRec(IsOrientedGraph, next, NumComp, Graph);
 					}
@@ -271,7 +277,7 @@ namespace BrideLor.Graphs
 					if (_links.Contains(link))
 					{
 						GenericNode previous = link.FromNode;
-						if (Convert.ToInt32(link.HashTable["ADT"]) == -1)
+						if (!(bool)previous.Hashtable["SUPPR"] && Convert.ToInt32(link.HashTable["ADT"]) == -1)
 						{
 							ok = ok && TremeauSupprimerRec(IsOrientedGraph, previous, NumComp, Graph);
 						}

@@ -127,10 +127,10 @@ namespace BrideLor.Graphs
 				ht2.Add ("nod" ,val2);
 				SetNodeFromHashtable (node1,ht);
 				SetNodeFromHashtable (node2,ht2);
-				// Nodes are keyed by the raw text of the first two columns. A repeated value keeps
-				// the node created first.
-				graph.Nodes.Add(val1,node1);
-				graph.Nodes .Add(val2,node2);
+				// Nodes are keyed by GetNodeIdentifier, as in the other loaders. A repeated value
+				// keeps the node created first.
+				graph.Nodes.Add(GetNodeIdentifier(node1),node1);
+				graph.Nodes .Add(GetNodeIdentifier(node2),node2);
 				my = sr.ReadLine();
 			}
 			sr.Close();

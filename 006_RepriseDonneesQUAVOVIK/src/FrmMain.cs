@@ -473,9 +473,8 @@ namespace RepriseDonneesQUAVOVIK
                 }
                 catch (Exception ex)
                 {
-                    // This exception leaves DoWork directly instead of going through e.Result like
-                    // the other steps.
-                    throw ex;
+                    e.Result = ex;
+                    return;
                 }
                 finally
                 {

@@ -78,7 +78,9 @@ namespace BrideLor.Pridevel.Connection.Classes
         {
             // Persist Security Info=True keeps the password readable from the connection's
             // ConnectionString after it opens.
-            get { return string.Format("Data Source={0};Persist Security Info=True;User ID={1};Password={2}", SID, UserID, Password); }
+            // Sous Mono, un pool créé par une ouverture ratée fait planter la sortie du programme
+            // (finaliseur de son gestionnaire de pools) : pas de pool là.
+            get { return string.Format("Data Source={0};Persist Security Info=True;User ID={1};Password={2}", SID, UserID, Password) + (Type.GetType("Mono.Runtime") != null ? ";Pooling=false" : ""); }
         }
 
         public OracleConnection Connection

@@ -68,7 +68,7 @@ namespace BrideLor.Pridevel.Connection.UI
             _accessConnectionManager.UserID = txt_User.Text;
             if (_accessConnectionManager.TestConnection())
             {
-                MessageBoxGh.Show("La connexion a réussi !", MessageBoxGh.DialogTypes.Info, MessageBoxButtons.OK);
+                MessageBoxGh.Show("La connexion a réussi !", MessageBoxGh.DialogTypes.Information, MessageBoxButtons.OK);
                 return;
             }
             else
@@ -84,7 +84,7 @@ namespace BrideLor.Pridevel.Connection.UI
                 }
                 catch (Exception exp)
                 {
-                    if (MessageBoxGh.Show("La connexion a échoué.\nVoulez-vous récupérer le message d'erreur dans un fichier texte ?", MessageBoxGh.DialogTypes.Interrogation, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MessageBoxGh.Show("La connexion a échoué.\nVoulez-vous récupérer le message d'erreur dans un fichier texte ?", MessageBoxGh.DialogTypes.Question, MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         saveConnectionError(exp);
                     }

@@ -123,7 +123,7 @@ namespace BrideLor.UI.Charts
                 }
 
                 SizeF stringSize = g.MeasureString(xValueString, f);
-                float bottomY = (float)((p.DrawingHeightPct + p.MarginBottomPct) * g.ClipBounds.Height / 100);
+                float bottomY = (float)((p.MarginTopPct + p.DrawingHeightPct) * g.ClipBounds.Height / 100);
                 // A 4 px tick mark centred on the bottom line, with the X label drawn just below
                 // it.
                 g.DrawLine(new Pen(Brushes.Black), point.X, bottomY - 2, point.X, bottomY + 2);

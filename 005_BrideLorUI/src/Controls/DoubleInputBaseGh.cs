@@ -263,9 +263,9 @@ namespace BrideLor.UI.Controls
                 {
                     str2 = sortie[i] + str2;
                     nb++;
-                    // A space goes before every third digit counted from the separator, e.g.
-                    // "1234567,5" gives "1 234 567,5".
-                    if ((nb % 3) == 0)
+                    // A space goes before every third digit counted from the separator when a digit
+                    // comes before it, e.g. "1234567,5" gives "1 234 567,5" and "-123" stays "-123".
+                    if ((nb % 3) == 0 && i > 0 && Char.IsDigit(sortie[i - 1]))
                     {
                         str2 = String.Format(" {0}", str2);
                     }

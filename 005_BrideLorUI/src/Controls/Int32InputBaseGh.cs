@@ -458,14 +458,13 @@ namespace BrideLor.UI.Controls
                 if (sepPos < 0) if (sepPos < 0) sepPos = inputText.Length;
                 int ind = 0;
 
-                // Groups are built from the right. "123456" gives " 456", then " 123 456", and the
-                // Trim below drops the leading space left when the digit count is a multiple of
-                // three.
+                // Groups are built from the right: "123456" gives "123 456". A space goes in only
+                // when a digit comes before the group, so "-123" keeps its sign against the digits.
                 for (int i = sepPos - 1; i >= 0; i--)
                 {
                     output = inputText[i] + output;
                     ind++;
-                    if (ind % 3 == 0)
+                    if (ind % 3 == 0 && i > 0 && char.IsDigit(inputText[i - 1]))
                         output = string.Format(" {0}", output);
                 }
 

@@ -334,7 +334,7 @@ namespace BrideLor.UI.Controls
                 if (obj_property != null)
                 {
                     object obj_val = obj_property.GetValue(_object, null);
-                    object ctrl_val = ctrl.Value;
+                    object ctrl_val = FormBase.valeurPourPropriete(ctrl, obj_property);
                     if (Convert.ToString(ctrl_val) != Convert.ToString(obj_val))
                     {
                         somethingChanged = true;
@@ -549,7 +549,7 @@ namespace BrideLor.UI.Controls
                 PropertyInfo obj_property = BoundObjectType.GetProperty(ctrlProperty);
                 if (obj_property != null)
                 {
-                    obj_property.SetValue(_object, ctrl.Value, null);
+                    obj_property.SetValue(_object, FormBase.valeurPourPropriete(ctrl, obj_property), null);
                 }
             }
             // Raised only after all properties are written, with the mutated object.

@@ -490,7 +490,7 @@ namespace BrideLor.UI.Forms
                         object objectValue = p.GetValue(_object, null);
 
                         // La valeur saisie est lue
-                        object pridevelValue = pridevelCtrl.Value;
+                        object pridevelValue = valeurPourPropriete(pridevelCtrl, p);
 
                         // Si valeur saisie différente de valeur dans le type métier rolé
                         if (Convert.ToString(pridevelValue) != Convert.ToString(objectValue))
@@ -521,7 +521,7 @@ namespace BrideLor.UI.Forms
                     PropertyInfo property = BoundObjectType.GetProperty(prop);
                     if (property != null && !(pridevelCtrl is LabelGh))
                     {
-                        object value = pridevelCtrl.Value;
+                        object value = valeurPourPropriete(pridevelCtrl, property);
 
                         // Teste si l'accès en écriture de la propriété sur l'objet métier est autorisé
                         if (property.CanWrite)
@@ -529,12 +529,25 @@ namespace BrideLor.UI.Forms
                             // Write-back happens regardless of validity or change state. Any type
                             // mismatch between the control value and the property surfaces here as
                             // a reflection exception.
-                            property.SetValue(_object, pridevelCtrl.Value, null);
+                            property.SetValue(_object, value, null);
                         }
                     }
 
                 }
             }
+        }
+
+        /// <summary>
+        /// Valeur du contrôle pour la propriété : un contrôle vide (int.MinValue, DateTime.MinValue,
+        /// NaN) vaut null pour une propriété nullable (int?, DateTime?, double?).
+        /// </summary>
+        internal static object valeurPourPropriete(IDataBindingControl ctrl, PropertyInfo property)
+        {
+            object value = ctrl.Value;
+            bool vide = (value is int && (int)value == int.MinValue)
+                || (value is DateTime && (DateTime)value == DateTime.MinValue)
+                || (value is double && double.IsNaN((double)value));
+            return (vide && Nullable.GetUnderlyingType(property.PropertyType) != null) ? null : value;
         }
 
         #endregion

@@ -97,7 +97,7 @@ namespace BrideLor.UI.GroupGrid
                 _arrayList.Add(col);
             }
             // Sorting here is what makes list position match DisplayIndex; the reorder methods
-            // rely on that when they copy item.Index back to DisplayIndex.
+            // rely on that when they give the list order back to the grid.
             _arrayList.Sort(new DataGridViewColumnComparer());
         }
 
@@ -213,11 +213,7 @@ namespace BrideLor.UI.GroupGrid
             this.listViewEx.Items.Insert(index + 1, item);
             this.listViewEx.EndUpdate();
 
-            DataGridViewColumn dataGridViewColumn = (DataGridViewColumn)item.Tag;
-
-            // Read after the reinsert, so DisplayIndex takes the new list position. For example,
-            // moving the item at 2 down gives index 3.
-            dataGridViewColumn.DisplayIndex = item.Index;
+            this.appliquerOrdre();
             this.listViewEx.Focus();
         }
 
@@ -240,12 +236,20 @@ namespace BrideLor.UI.GroupGrid
             this.listViewEx.Items.Insert(index - 1, item);
             this.listViewEx.EndUpdate();
 
-            DataGridViewColumn dataGridViewColumn = (DataGridViewColumn)item.Tag;
-
-            // Same rule going up: the item at 2 moves to 1, and DisplayIndex becomes 1.
-            dataGridViewColumn.DisplayIndex = item.Index;
+            this.appliquerOrdre();
 
             this.listViewEx.Focus();
+        }
+
+        /// <summary>
+        /// The grid takes the whole list order: one DisplayIndex set alone is misplaced under Mono.
+        /// </summary>
+        private void appliquerOrdre()
+        {
+            List<DataGridViewColumn> ordre = new List<DataGridViewColumn>();
+            foreach (ListViewItem i in listViewEx.Items)
+                ordre.Add((DataGridViewColumn)i.Tag);
+            _dataGridView.OrdonnerColonnes(ordre);
         }
         #endregion
 
@@ -279,8 +283,7 @@ namespace BrideLor.UI.GroupGrid
                     this.listViewEx.Items.Insert(itemTo.Index, draggedItem);
                     this.listViewEx.EndUpdate();
                     _changingColumnIndex = false;
-                    DataGridViewColumn dataGridViewColumn = (DataGridViewColumn)draggedItem.Tag;
-                    dataGridViewColumn.DisplayIndex = draggedItem.Index;
+                    this.appliquerOrdre();
                 }
 
             }

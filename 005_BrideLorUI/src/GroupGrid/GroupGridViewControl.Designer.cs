@@ -491,6 +491,7 @@ namespace BrideLor.UI.GroupGrid
 			set
 			{
                 _defaultConfigExec = value;
+                _groupGridView.DefaultColumnConfiguration = value;
 			}
 		}
 		private string _defaultConfigExec = null;

@@ -141,9 +141,8 @@ namespace BrideLor.UI.TypeConverters
         {
             if ((value != null) && (value is string) && (destinationType == typeof(Type)))
             {
-                // Resolves against this library's own assembly, not the one chosen through
-                // AssemblyName.
-                Assembly assembly = Assembly.GetExecutingAssembly();
+                // Resolves against the assembly chosen through AssemblyName.
+                Assembly assembly = this.Assembly1;
                 Type type = assembly.GetType(value.ToString());
 
                 return type;

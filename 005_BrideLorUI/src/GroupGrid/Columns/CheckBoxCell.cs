@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Reflection;
 using BrideLor.UI.GroupGrid;
-using BrideLor.Common;
 
 namespace BrideLor.UI.GroupGrid.Columns
 {

@@ -32,4 +32,21 @@ namespace BrideLor.UI.GroupGrid.Columns
 
         #endregion
     }
+
+    /// <summary>
+    /// Cellule numérique : s'édite dans une DoubleInputGhGridEditingControl qui écrit dans l'objet ;
+    /// la valeur rendue par l'éditeur est du texte.
+    /// </summary>
+    public class DoubleInputGhCell : System.Windows.Forms.DataGridViewTextBoxCell
+    {
+        public override System.Type EditType
+        {
+            get { return typeof(DoubleInputGhGridEditingControl); }
+        }
+
+        public override System.Type ValueType
+        {
+            get { return typeof(string); }
+        }
+    }
 }

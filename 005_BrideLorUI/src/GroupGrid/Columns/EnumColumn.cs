@@ -15,4 +15,15 @@ namespace BrideLor.UI.GroupGrid.Columns
         {
         }
     }
+
+    /// <summary>
+    /// Cellule d'énumération : s'édite dans une EnumCellEditingControl qui écrit dans l'objet.
+    /// </summary>
+    public class EnumCell : DataGridViewTextBoxCell
+    {
+        public override System.Type EditType
+        {
+            get { return typeof(EnumCellEditingControl); }
+        }
+    }
 }

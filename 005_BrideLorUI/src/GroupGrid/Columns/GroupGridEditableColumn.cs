@@ -2,6 +2,16 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
+namespace BrideLor.UI
+{
+    /// <summary>
+    /// Marque les colonnes éditables (GroupGrid et GroupGridOld) : la saisie en ligne les ouvre.
+    /// </summary>
+    public interface IGroupGridEditableColumn
+    {
+    }
+}
+
 namespace BrideLor.UI.GroupGrid.Columns
 {
     #region GroupGridEditableColumn<CellType> Class

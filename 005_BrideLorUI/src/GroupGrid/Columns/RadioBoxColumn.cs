@@ -8,7 +8,7 @@ namespace BrideLor.UI.GroupGrid.Columns
     /// <summary>
     /// Colonne contenant des RadioButton
     /// </summary>
-    public class RadioBoxColumn : GroupGridEditableColumn<RadioBoxCell>
+    public class RadioBoxColumn : GroupGridEditableColumn<RadioBoxGhCell>
     {
         /// <summary>
         /// Changes to the editable state leave the radio-button cells' appearance as it is.

@@ -149,4 +149,60 @@ namespace BrideLor.UI.GroupGrid.Columns
 
         #endregion
     }
+
+    /// <summary>
+    /// Editeur de RadioBoxGhCell : un bouton radio dont l'état est écrit dans la propriété de
+    /// l'objet de la ligne, qui est ensuite enregistré (Save) s'il le permet.
+    /// </summary>
+    public class RadioBoxGhGridEditingControl : RadioButton, IDataGridViewEditingControl
+    {
+        private bool _valueChanged;
+
+        protected override void OnCheckedChanged(EventArgs e)
+        {
+            base.OnCheckedChanged(e);
+            GroupGridView grille = EditingControlDataGridView as GroupGridView;
+            object objet = grille == null ? null : grille.GetObjectAt(EditingControlRowIndex);
+            if (objet == null || grille.CurrentCell == null) return;
+            ColumnInfo info = (ColumnInfo)grille.Columns[grille.CurrentCell.ColumnIndex].Tag;
+            info.PropertyInfo.SetValue(objet, Checked, null);
+            System.Reflection.MethodInfo save = objet.GetType().GetMethod("Save", Type.EmptyTypes);
+            if (save != null) save.Invoke(objet, null);
+            _valueChanged = true;
+            grille.NotifyCurrentCellDirty(true);
+            grille.RefreshRow(EditingControlRowIndex);
+        }
+
+        public DataGridView EditingControlDataGridView { get; set; }
+        public int EditingControlRowIndex { get; set; }
+        public bool EditingControlValueChanged { get { return _valueChanged; } set { _valueChanged = value; } }
+        public Cursor EditingPanelCursor { get { return Cursors.Default; } }
+        public bool RepositionEditingControlOnValueChange { get { return false; } }
+
+        public object EditingControlFormattedValue
+        {
+            get { return Checked.ToString(); }
+            set { Checked = Convert.ToBoolean(value); }
+        }
+
+        public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            BackColor = dataGridViewCellStyle.BackColor;
+        }
+
+        public bool EditingControlWantsInputKey(Keys keyData, bool dataGridViewWantsInputKey)
+        {
+            return !dataGridViewWantsInputKey;
+        }
+
+        public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
+        {
+            return EditingControlFormattedValue;
+        }
+
+        public void PrepareEditingControlForEdit(bool selectAll)
+        {
+            _valueChanged = false;
+        }
+    }
 }

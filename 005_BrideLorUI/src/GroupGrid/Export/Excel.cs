@@ -119,7 +119,9 @@ namespace BrideLor.UI.GroupGrid.Export
                 parameters += string.IsNullOrEmpty(parameters) ? string.Format("?") : string.Format(", ?");
             }
 
-            System.Data.Common.DbProviderFactory factory = System.Data.Common.DbProviderFactories.GetFactory("System.Data.OleDb");
+            // The OleDb factory itself: DbProviderFactories keeps the framework's own "System.Data.OleDb"
+            // entry and drops any app.config entry of the same name.
+            System.Data.Common.DbProviderFactory factory = System.Data.OleDb.OleDbFactory.Instance;
             System.Data.Common.DbConnection connection = factory.CreateConnection();
             connection.ConnectionString = connectionString;
             connection.Open();

@@ -182,17 +182,17 @@ namespace BrideLor.UI.GroupGrid.Sorting
             return (object)clone;
         }
         /// <summary>
-        /// Neither obj nor the group value may be null here; non-dates compare the letter with
-        /// obj's first letter, e.g. "B" vs "bassin" gives 0.
+        /// obj may not be null here; non-dates compare the letter (empty for the group of empty
+        /// values) with obj's first letter, e.g. "B" vs "bassin" gives 0.
         /// </summary>
         public override int CompareTo(object obj)
         {
             if (obj.GetType() == typeof(DateTime))
                 return DateTime.Compare(Convert.ToDateTime(this._val), (DateTime)obj);
             else if (obj.ToString().Length > 0)
-                return string.Compare(_val.ToString().ToUpper(), obj.ToString().Substring(0, 1).ToUpper());
+                return string.Compare(Convert.ToString(_val).ToUpper(), obj.ToString().Substring(0, 1).ToUpper());
             else
-                return string.Compare(_val.ToString().ToUpper(), obj.ToString());
+                return string.Compare(Convert.ToString(_val).ToUpper(), obj.ToString());
 
         }
     }

@@ -56,8 +56,6 @@ namespace BrideLor.UI.GroupGrid.Sorting
         /// </summary>
         private double compare(DateTime  d1, DateTime d2)
         {
-            System.Globalization.CultureInfo info = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.Calendar cal = info.Calendar;            
             if (d1.Year == d2.Year)
             {
                 if (d1.Month < d2.Month)
@@ -66,14 +64,13 @@ namespace BrideLor.UI.GroupGrid.Sorting
                     return d1.Month;
                 else
                 {
-                    // Weeks start on Sunday and week 1 is the first full week, per the current
-                    // culture's calendar.
-                    int w1 = cal.GetWeekOfYear(d1, System.Globalization.CalendarWeekRule.FirstFullWeek, DayOfWeek.Sunday);
-                    int w2 = cal.GetWeekOfYear(d2, System.Globalization.CalendarWeekRule.FirstFullWeek, DayOfWeek.Sunday);
-                    if (w1 == w2)
+                    // Weeks start on Sunday; the gap is counted between the Sundays that open the
+                    // two weeks, so early January days are not put in the previous year's last week.
+                    int ecart = (int)(d1.Date.AddDays(-(int)d1.DayOfWeek) - d2.Date.AddDays(-(int)d2.DayOfWeek)).TotalDays / 7;
+                    if (ecart == 0)
                         return 0;
                     else
-                        return (w1 - w2) / 10.0;
+                        return ecart / 10.0;
                 }
             }
             else if (d1.Year < d2.Year)
