@@ -54,15 +54,21 @@ namespace BrideLor.UI.GroupGrid
         private bool _showGroups;
         private bool _allowSaisieEnLigne;
         private string _defaultColumnConfiguration;
+        private bool _allowGroups = true;
         private int _objectCount;
 
         #endregion
 
-        public GroupGridView(IContainer container)
+        public GroupGridView()
         {
-            container.Add(this);
             VirtualMode = true;
             AllowUserToAddRows = false;
+            RowTemplate = new GroupGridViewRow();
+        }
+
+        public GroupGridView(IContainer container) : this()
+        {
+            container.Add(this);
         }
 
         #region Evènements
@@ -72,6 +78,7 @@ namespace BrideLor.UI.GroupGrid
         public event EventHandler ShowGroupsChanged;
         public event EventHandler ObjectRowDoubleClicked;
         public event EventHandler AllowSaisieEnLigneChanged;
+        public event EventHandler DefaultColumnConfigChanged;
 
         #endregion
 
@@ -190,10 +197,27 @@ namespace BrideLor.UI.GroupGrid
             get { return _defaultColumnConfiguration; }
             set
             {
+                bool change = value != _defaultColumnConfiguration;
                 _defaultColumnConfiguration = value;
                 if (Columns.Count > 0 && !string.IsNullOrEmpty(value)) RestoreDefaultColumnsConfig();
+                if (change && DefaultColumnConfigChanged != null) DefaultColumnConfigChanged(this, EventArgs.Empty);
             }
         }
+
+        /// <summary>Interdire les groupes les cache.</summary>
+        public bool AllowGroups
+        {
+            get { return _allowGroups; }
+            set { _allowGroups = value; if (!value) ShowGroups = false; }
+        }
+
+        /// <summary>Nom de l'assembly des types que le concepteur propose pour DataType (gardé tel quel).</summary>
+        public string AssemblyName { get; set; }
+
+        /// <summary>Hauteur des lignes d'en-tête de groupe (0 : celle des autres lignes).</summary>
+        public int GroupRowHeight { get; set; }
+
+        public List<object> SelectedObjects { get { return GetSelectedObjects(); } }
 
         /// <summary>Classe de colonne à employer pour une propriété (avant DataType).</summary>
         public ColumnTypeOverride ColumnTypeOverride { get { return _columnTypeOverride; } }
@@ -234,6 +258,18 @@ namespace BrideLor.UI.GroupGrid
                 foreach (object o in list) _donnees.Add(new DataSourceRow(o, _proprietes));
             }
             construireLignes();
+        }
+
+        /// <summary>Nombre d'objets liés, filtrés ou non.</summary>
+        public int GetRowCount()
+        {
+            return _donnees.Count;
+        }
+
+        /// <summary>Nombre d'objets qui passent le filtre.</summary>
+        public int getFilteredCounts()
+        {
+            return _objectCount;
         }
 
         public object[] GetAllObjects()
@@ -367,6 +403,11 @@ namespace BrideLor.UI.GroupGrid
             construireLignes();
         }
 
+        public void RefreshAfterCollapse()
+        {
+            construireLignes();
+        }
+
         private static string cle(IGroupGridViewRowGroup groupe)
         {
             return Convert.ToString(groupe.Value);
@@ -433,10 +474,7 @@ namespace BrideLor.UI.GroupGrid
             _objectCount = lignes.Count;
             if (_triee != null)
             {
-                // ObjectComparer range à rebours de sa direction (Ascending donne l'ordre
-                // décroissant) : on lui passe la direction inverse.
-                ListSortDirection inverse = _sens == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
-                lignes.Sort(new DataSourceRowComparer(new ObjectComparer(_triee.Name, inverse)));
+                lignes.Sort(new DataSourceRowComparer(new ObjectComparer(_triee.Name, _sens)));
             }
             _lignes.Clear();
             _groupes.Clear();
@@ -475,6 +513,12 @@ namespace BrideLor.UI.GroupGrid
                 // Le nombre de lignes ne change que s'il le faut : une relecture pendant une
                 // saisie en ligne garde la cellule en cours.
                 if (RowCount != _lignes.Count) RowCount = _lignes.Count;
+                for (int i = 0; i < _lignes.Count; i++)
+                {
+                    // Tag de la ligne : son objet (null sur un en-tête de groupe).
+                    Rows[i].Tag = GetObjectAt(i);
+                    if (GroupRowHeight > 0) Rows[i].Height = _lignes[i] is IGroupGridViewRowGroup ? GroupRowHeight : RowTemplate.Height;
+                }
                 ClearSelection();
                 foreach (object o in selection)
                 {

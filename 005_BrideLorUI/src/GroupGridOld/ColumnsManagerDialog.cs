@@ -14,7 +14,7 @@ namespace BrideLor.UI.GroupGridOld
         /// <summary>
         /// No field of its own: the grid is stored in the selector and read back from it.
         /// </summary>
-        internal GroupGridView DataGridView
+        internal GroupGrid.GroupGridView DataGridView
         {
             get
             {

@@ -284,8 +284,8 @@ namespace BrideLor.UI.GroupGridOld
         /// </summary>
          public IGroupGridViewRowGroup CreateGridViewGroup(int ColumnIndex, DataSourceRow dataSourceRow)
          {
-             // An image column groups by the value of the property with the same name, which must
-             // end in "Image"; with any other name, or no such property, no group is returned.
+             // An image column, whose name must end in "Image", groups by the value of the property
+             // named without that suffix (Etat for EtatImage); otherwise no group is returned.
              if (_columns[ColumnIndex] is DataGridViewImageColumn)
              {
                  string sNameColumn = _columns[ColumnIndex].Name;
@@ -296,7 +296,7 @@ namespace BrideLor.UI.GroupGridOld
                      // Split the column name to retrieve the associated property using __Image__
                      string sNameProp = sNameColumn.Substring(0, sNameColumn.Length - 5);
 
-                     PropertyInfo prPropertyNameImage = dataSourceRow.Tag.GetType().GetProperty(sNameColumn);
+                     PropertyInfo prPropertyNameImage = dataSourceRow.Tag.GetType().GetProperty(sNameProp);
 
                      // get display names
                      System.ComponentModel.DisplayNameAttribute[] listDisplayNameAttribute = prPropertyNameImage == null

@@ -28,6 +28,7 @@ using DataGridViewColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridVie
 using EventArgs = System.EventArgs;
 using Padding = System.Windows.Forms.Padding;
 using Resources = BrideLor.UI.Properties.Resources;
+using GroupGridView = BrideLor.UI.GroupGrid.GroupGridView;
 
 namespace BrideLor.UI.GroupGridOld
 {
@@ -146,7 +147,7 @@ namespace BrideLor.UI.GroupGridOld
 
         public event EventHandler SelectionChanged;
 
-        public ColumnTypeOverride ColumnTypeOverride => GroupGridView.ColumnTypeOverride;
+        public GroupGrid.ColumnTypeOverride ColumnTypeOverride => GroupGridView.ColumnTypeOverride;
 
 
         [Browsable(true)]
@@ -159,7 +160,7 @@ namespace BrideLor.UI.GroupGridOld
             set
             {
                 _defaultConfigExec = value;
-                if (!Utils.DesignMode)
+                if (!BrideLor.UI.Utils.DesignMode)
                 {
                     GroupGridView.DefaultColumnConfiguration = value;
                 }
@@ -179,7 +180,7 @@ namespace BrideLor.UI.GroupGridOld
             {
                 // At design time the exec copy is kept equal to the design value, so both are
                 // serialized together.
-                if (Utils.DesignMode)
+                if (BrideLor.UI.Utils.DesignMode)
                 {
                     DefaultConfigurationExec = value;
                 }

@@ -105,7 +105,7 @@ namespace BrideLor.UI.GroupGridOld
         /// <returns>A signed value giving the relative order of the two objects, adjusted for the sort direction.</returns>
         public int Compare(object x, object y)
         {
-            int direction = _direction == ListSortDirection.Ascending ? -1 : 1;
+            int direction = _direction == ListSortDirection.Ascending ? 1 : -1;
 
             object valX = getPropertyValue(x);
             object valY = getPropertyValue(y);

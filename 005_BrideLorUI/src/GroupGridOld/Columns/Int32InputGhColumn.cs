@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
+using Int32InputGhCell = BrideLor.UI.GroupGrid.Columns.Int32InputGhCell;
 
 namespace BrideLor.UI.GroupGridOld.Columns {
     /// <summary>

@@ -32,7 +32,7 @@ namespace BrideLor.UI.GroupGridOld.Serialization
             Name = dataGridViewColumn.Name;
             // In design mode the column index is stored instead of DisplayIndex, so the saved
             // order is the declaration order rather than the order the user arranged.
-            DisplayIndex = Utils.DesignMode ? dataGridViewColumn.Index : dataGridViewColumn.DisplayIndex;
+            DisplayIndex = BrideLor.UI.Utils.DesignMode ? dataGridViewColumn.Index : dataGridViewColumn.DisplayIndex;
             Width = dataGridViewColumn.Width;
             Visible = dataGridViewColumn.Visible;
         }

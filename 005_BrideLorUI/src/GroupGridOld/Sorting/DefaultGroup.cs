@@ -88,7 +88,7 @@ namespace BrideLor.UI.GroupGridOld.Sorting
             get { return _collapsed; }
             // Needs a column attached to a GroupGridView; every change, even to the same value,
             // refreshes the grid.
-            set { _collapsed = value; ((GroupGridView)_column.DataGridView).RefreshAfterCollapse(); }
+            set { _collapsed = value; ((GroupGrid.GroupGridView)_column.DataGridView).RefreshAfterCollapse(); }
         }
         /// <summary>
         /// Retourner ou défini le nombre d'éléments dans le groupe.

@@ -138,6 +138,15 @@ namespace BrideLor.UI.GroupGridOld.Sorting
             }
         }
 
+        /// <summary>
+        /// Value holds the gap to today, not the date: a date matches when its gap is the same.
+        /// </summary>
+        public override bool MatchesValue(object value)
+        {
+            double ecart = !(value is DateTime) ? 0d : (DateTime)value == DateTime.MinValue ? double.NaN : compare((DateTime)value, DateTime.Now);
+            return ((double)_val).CompareTo(ecart) == 0;
+        }
+
         public override object Clone()
         {
             OutlookDateTimeGroup g = new OutlookDateTimeGroup();
