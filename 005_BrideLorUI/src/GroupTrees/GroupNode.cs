@@ -126,12 +126,15 @@ namespace BrideLor.UI.GroupTrees
         private string _nodeLabel;
         
         /// <summary>
-        /// A single FantomNode child marks children not yet built; it is removed before the real
-        /// children are added. A PreBuilt node is rebuilt once, then the flag is cleared.
+        /// A FantomNode child marks children not yet built; the children are then all removed
+        /// (AddObject may have put some beside the placeholder) and rebuilt from Items. A PreBuilt
+        /// node is rebuilt once, then the flag is cleared.
         /// </summary>
         protected override void OnExpandChanging(bool expanded, eTreeAction action)
         {
-            if (this.Nodes.Count == 1 && this.Nodes[0] is FantomNode)
+            bool fantome = false;
+            foreach (Node n in this.Nodes) fantome |= n is FantomNode;
+            if (fantome)
             {
                 this.Nodes.Clear();
                 (this.TreeControl.Parent as GroupTreeView).developNode(this, this.ChildProperty);

@@ -524,7 +524,7 @@ namespace BrideLor.UI.GroupTrees
         {
             foreach (GroupNode node in Nodes)
             {
-                if (xPath.Contains(node.XPath))
+                if (xPath == node.XPath || xPath.StartsWith(node.XPath + "/"))
                 {
                     return getNodeFromXPath(node, xPath);
                 }
@@ -902,7 +902,7 @@ namespace BrideLor.UI.GroupTrees
         {
             foreach (GroupNode node in ParentNode.Nodes)
             {
-                if (xPath.Contains(node.XPath))
+                if (xPath == node.XPath || xPath.StartsWith(node.XPath + "/"))
                 {
                     if (node.HasChildNodes)
                     {
@@ -922,7 +922,7 @@ namespace BrideLor.UI.GroupTrees
             Assembly assembly = t.Assembly;
             System.Collections.Generic.List<string> assemblies = new System.Collections.Generic.List<string>();
 
-            assemblies.Add(assembly.CodeBase.Replace("file:///",""));
+            assemblies.Add(assembly.Location);
             Assembly[] classAssemblies = AppDomain.CurrentDomain.GetAssemblies();
             
             // Every assembly loaded in the AppDomain is referenced so that the generated code can
@@ -930,7 +930,11 @@ namespace BrideLor.UI.GroupTrees
             // twice.
             foreach (Assembly r in classAssemblies)
             {
-                assemblies.Add(r.Location);
+                // A dynamic assembly has no file to reference (its Location throws).
+                if (!r.IsDynamic)
+                {
+                    assemblies.Add(r.Location);
+                }
             }
 
             return assemblies.ToArray();
