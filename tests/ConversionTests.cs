@@ -223,18 +223,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
             string rep = BasesDeTest.NouveauRepertoire();
             string ancienne = BasesDeTest.AncienneBase(rep, "ancienne.mdb");
             BasesDeTest.Executer(ancienne, "DROP TABLE MESURE_HYDRO;");
-            Settings.Default.One_OldDatabase = ancienne;
-            Settings.Default.One_NewDatabase = BasesDeTest.BaseVierge(rep);
-            using (FrmMain frm = new FrmMain())
-            {
-                frm.Show();
-                List<Form> dialogues = new List<Form>();
-                List<string> vus = AvecDialogues(() => Champ<ButtonX>(frm, "btnOne_DoConversion").PerformClick(), f => { dialogues.Add(f); f.Close(); });
-                Assert.Equal("ExceptionViewerDialog", dialogues.Single().GetType().Name);
-                Assert.Contains("MESURE_HYDRO", vus.Single());
+            conversionEnEchec(ancienne, BasesDeTest.BaseVierge(rep), "MESURE_HYDRO", frm =>
                 Assert.Equal(System.Data.ConnectionState.Closed,
-                    Champ<BrideLor.Pridevel.Connection.Classes.OleDbConnectionManager>(frm, "_newQuavovikConnectionManager").Connection.State);
-            }
+                    Champ<BrideLor.Pridevel.Connection.Classes.OleDbConnectionManager>(frm, "_newQuavovikConnectionManager").Connection.State));
         }
 
         [Fact]
@@ -247,6 +238,15 @@ namespace RepriseDonneesQUAVOVIK.Tests
             {
                 BasesDeTest.Executer(b, "ALTER TABLE STATION_QUALITE DROP COLUMN CoorXStationM_L93;");
             }
+            conversionEnEchec(ancienne, vierge, "CoorXStationM_L93", frm => { });
+        }
+
+        /// <summary>
+        /// Lance la conversion d'une base par le bouton : une seule fenêtre s'ouvre, le visualiseur
+        /// d'exception, et son texte nomme ce qui manque.
+        /// </summary>
+        private static void conversionEnEchec(string ancienne, string vierge, string manque, Action<FrmMain> verifier)
+        {
             Settings.Default.One_OldDatabase = ancienne;
             Settings.Default.One_NewDatabase = vierge;
             using (FrmMain frm = new FrmMain())
@@ -255,7 +255,8 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 List<Form> dialogues = new List<Form>();
                 List<string> vus = AvecDialogues(() => Champ<ButtonX>(frm, "btnOne_DoConversion").PerformClick(), f => { dialogues.Add(f); f.Close(); });
                 Assert.Equal("ExceptionViewerDialog", dialogues.Single().GetType().Name);
-                Assert.Contains("CoorXStationM_L93", vus.Single());
+                Assert.Contains(manque, vus.Single());
+                verifier(frm);
             }
         }
 
