@@ -222,10 +222,14 @@ namespace RepriseDonneesQUAVOVIK.Tests
         {
             string rep = BasesDeTest.NouveauRepertoire();
             string ancienne = BasesDeTest.AncienneBase(rep, "ancienne.mdb");
-            BasesDeTest.Executer(ancienne, "DROP TABLE MESURE_HYDRO;");
-            conversionEnEchec(ancienne, BasesDeTest.BaseVierge(rep), "MESURE_HYDRO", frm =>
+            string vierge = BasesDeTest.BaseVierge(rep);
+            BasesDeTest.Executer(vierge, "DROP TABLE STATION_QUALITE;");
+            byte[] avant = File.ReadAllBytes(ancienne);
+            conversionEnEchec(ancienne, vierge, "STATION_QUALITE", frm =>
                 Assert.Equal(System.Data.ConnectionState.Closed,
                     Champ<BrideLor.Pridevel.Connection.Classes.OleDbConnectionManager>(frm, "_newQuavovikConnectionManager").Connection.State));
+            // L'ancienne base n'est que lue, même quand la base vierge n'a pas la table
+            Assert.Equal(avant, File.ReadAllBytes(ancienne));
         }
 
         [Fact]

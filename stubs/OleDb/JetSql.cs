@@ -43,6 +43,9 @@ namespace System.Data.OleDb
                 ? connection.Attacher(lit(m.Groups[2]).Trim('"')) + "." + m.Groups[1].Value
                 : m.Value, Options);
 
+            // Une table nommée sans IN est une table de la base de la connexion, jamais d'une base attachée
+            s = Regex.Replace(s, @"\b(FROM|JOIN|INTO|UPDATE)([\s(]+)(?!SELECT\b)((?>\w+|\x01\d+\x02))(?!\s*\.)", "$1$2main.$3", Options);
+
             // Excel : [Feuille$] désigne la table [Feuille]
             for (int i = 0; connection.Excel && i < lits.Count; i++)
             {
@@ -97,7 +100,7 @@ namespace System.Data.OleDb
         /// </summary>
         private static string UpdateJointure(string jointure, string suite)
         {
-            string table = Regex.Match(jointure, @"^[\s(]*(\w+|\x01\d+\x02)").Groups[1].Value;
+            string table = Regex.Match(jointure, @"^[\s(]*main\.(\w+|\x01\d+\x02)").Groups[1].Value;
             string where = string.Empty;
             List<string> affectations = new List<string>();
             int profondeur = 0, debut = 0;
@@ -132,7 +135,7 @@ namespace System.Data.OleDb
                 colonnes.AppendFormat("{0}{1} = jet_q.v{2}", i == 0 ? string.Empty : ", ", colonne, i);
                 valeurs.AppendFormat(", {0} AS v{1}", affectations[i].Substring(egal + 1).Trim(), i);
             }
-            return string.Format("UPDATE {0} SET {1} FROM (SELECT {0}.rowid AS jet_r{2} FROM {3}{4}) AS jet_q WHERE {0}.rowid = jet_q.jet_r",
+            return string.Format("UPDATE main.{0} SET {1} FROM (SELECT {0}.rowid AS jet_r{2} FROM {3}{4}) AS jet_q WHERE {0}.rowid = jet_q.jet_r",
                 table, colonnes, valeurs, jointure, where);
         }
     }

@@ -157,7 +157,8 @@ namespace System.Data.OleDb
                 alias = "jet_in" + _attachees.Count;
                 using (SqliteCommand command = new SqliteCommand("ATTACH DATABASE @fichier AS " + alias, Ouverte()))
                 {
-                    command.Parameters.Add(new SqliteParameter("@fichier", fichier));
+                    // En lecture seule : Jet ne fait que lire un fichier nommé par IN
+                    command.Parameters.Add(new SqliteParameter("@fichier", new Uri(Path.GetFullPath(fichier)).AbsoluteUri + "?mode=ro"));
                     command.ExecuteNonQuery();
                 }
                 _attachees.Add(fichier, alias);
