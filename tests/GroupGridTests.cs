@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Common;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -454,6 +455,43 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 grille.ShowGroups = true;
                 Clic(grille, "btn_OpenAllGroups");
                 Assert.Equal(new[] { "[groupe]", "?", "?", "[groupe]", "Charlie", "[groupe]", "Bravo" }, Noms(grille).Select(n => n == "Alpha" || n == "Delta" ? "?" : n));
+            }
+        }
+
+        public class Releve
+        {
+            public string Nom { get; set; }
+            public int Numero { get; set; }
+            public double Niveau { get; set; }
+            [DataGridViewColumn(Types.Normal, 90, false, Styles.OutlookDateTime, true, 0)]
+            public DateTime Date { get; set; }
+            [DataGridViewColumn(Types.Image)]
+            public Image EtatImage { get; set; }
+            public string Etat { get; set; }
+        }
+
+        // Une fenêtre avec la grille des relevés (BindData prend le type des objets).
+        private static Form Fenetre(List<Releve> releves, out GroupGridViewControl grille)
+        {
+            Form f = Fenetre(new List<Puits>(), out grille);
+            grille.BindData(releves);
+            Application.DoEvents();
+            return f;
+        }
+
+        // Une image nulle faisait échouer le dessin de la grille.
+        [Fact]
+        public void Image_nulle_dessinee_en_cellule_vide()
+        {
+            using (Fenetre(new List<Releve> { new Releve { Nom = "R0" } }, out GroupGridViewControl grille))
+            using (Bitmap bmp = new Bitmap(grille.Width, grille.Height))
+            {
+                GroupGridView vue = Vue(grille);
+                vue.DrawToBitmap(bmp, new Rectangle(0, 0, vue.Width, vue.Height));
+                Rectangle cellule = vue.GetCellDisplayRectangle(grille.Columns["EtatImage"].Index, 0, false);
+                Color fond = bmp.GetPixel(cellule.X + 2, cellule.Y + 2);
+                for (int x = cellule.Left + 1; x < cellule.Right - 1; x++)
+                    for (int y = cellule.Top + 1; y < cellule.Bottom - 1; y++) Assert.Equal(fond, bmp.GetPixel(x, y));
             }
         }
     }

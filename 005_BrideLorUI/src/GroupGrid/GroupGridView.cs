@@ -56,6 +56,9 @@ namespace BrideLor.UI.GroupGrid
         private string _defaultColumnConfiguration;
         private bool _allowGroups = true;
         private int _objectCount;
+        // Contenu d'une cellule image sans image : Mono ne change pas DBNull en image et dessine son
+        // image manquante pour null.
+        private static readonly Image _imageVide = new Bitmap(1, 1);
 
         #endregion
 
@@ -736,6 +739,11 @@ namespace BrideLor.UI.GroupGrid
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
         {
             base.OnCellFormatting(e);
+            if (e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewImageColumn && (e.Value == null || e.Value is DBNull))
+            {
+                e.Value = _imageVide;
+                e.FormattingApplied = true;
+            }
             if (!HighlightSelectedRow)
             {
                 e.CellStyle.SelectionBackColor = e.CellStyle.BackColor;
