@@ -494,5 +494,33 @@ namespace RepriseDonneesQUAVOVIK.Tests
                     for (int y = cellule.Top + 1; y < cellule.Bottom - 1; y++) Assert.Equal(fond, bmp.GetPixel(x, y));
             }
         }
+
+        // Les groupes suivaient l'ordre de leur texte (nombres) ou du code des dates, pas celui du tri.
+        [Fact]
+        public void Groupes_dans_l_ordre_du_tri_nombres_et_dates()
+        {
+            DateTime d = DateTime.Now;
+            int[] numeros = { int.MinValue, 5, 9, 10, 100 };
+            double[] niveaux = { 3.5, 7, 12.5, 25, 40 };
+            DateTime[] dates = { d.AddYears(-2), d.AddYears(-1), d.AddMonths(-7), d.AddMonths(-2), d.AddYears(1) };
+            // R0 à R4 dans l'ordre croissant de chaque colonne, liés dans le désordre.
+            List<Releve> releves = new[] { 3, 0, 4, 1, 2 }.Select(i => new Releve { Nom = "R" + i, Numero = numeros[i], Niveau = niveaux[i], Date = dates[i] }).ToList();
+            using (Fenetre(releves, out GroupGridViewControl grille))
+            {
+                grille.Sort("Nom", ListSortDirection.Ascending);
+                grille.ShowGroups = true;
+                foreach (string colonne in new[] { "Numero", "Niveau", "Date" })
+                {
+                    string[] attendus = { "R0", "R1", "R2", "R3", "R4" };
+                    foreach (ListSortDirection sens in new[] { ListSortDirection.Ascending, ListSortDirection.Descending })
+                    {
+                        grille.Sort(colonne, sens);
+                        Clic(grille, "btn_OpenAllGroups");
+                        Assert.Equal(attendus, Enumerable.Range(0, Vue(grille).RowCount).Select(grille.GetItemAt).OfType<Releve>().Select(r => r.Nom));
+                        Array.Reverse(attendus);
+                    }
+                }
+            }
+        }
     }
 }

@@ -26,11 +26,10 @@ namespace BrideLor.UI.GroupGrid
 
         #region Groupe affiché
 
-        /// <summary>Un groupe : son en-tête, la première valeur rencontrée et ses lignes.</summary>
+        /// <summary>Un groupe : son en-tête et ses lignes.</summary>
         private class Groupe
         {
             public IGroupGridViewRowGroup Entete;
-            public object Valeur;
             public List<DataSourceRow> Lignes = new List<DataSourceRow>();
         }
 
@@ -467,8 +466,8 @@ namespace BrideLor.UI.GroupGrid
         }
 
         /// <summary>
-        /// Refait la liste des lignes : filtre, tri sur la colonne triée, puis groupes (ordonnés par
-        /// leur CompareTo) dont seuls les ouverts montrent leurs objets. La sélection est gardée.
+        /// Refait la liste des lignes : filtre, tri sur la colonne triée, puis groupes (dans l'ordre
+        /// des lignes triées) dont seuls les ouverts montrent leurs objets. La sélection est gardée.
         /// </summary>
         private void construireLignes()
         {
@@ -492,14 +491,12 @@ namespace BrideLor.UI.GroupGrid
                     Groupe groupe = _groupes.Find(g => g.Entete.MatchesValue(valeur));
                     if (groupe == null)
                     {
-                        groupe = new Groupe { Entete = creerGroupe(_triee), Valeur = valeur };
+                        groupe = new Groupe { Entete = creerGroupe(_triee) };
                         groupe.Entete.Value = valeur;
                         _groupes.Add(groupe);
                     }
                     groupe.Lignes.Add(ligne);
                 }
-                _groupes.Sort((a, b) => a.Entete.CompareTo(b.Valeur));
-                if (_sens == ListSortDirection.Descending) _groupes.Reverse();
                 foreach (Groupe g in _groupes)
                 {
                     g.Entete.ItemCount = g.Lignes.Count;
