@@ -522,5 +522,20 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 }
             }
         }
+
+        // Sous Mono, GetFirstColumn rend null : « Groupes » sans tri ne montrait aucun groupe.
+        [Fact]
+        public void Groupes_sans_tri_sur_la_premiere_colonne_affichee()
+        {
+            List<Puits> puits = Liste();
+            using (Fenetre(puits, out GroupGridViewControl grille))
+            {
+                Clic(grille, "btn_Groups");
+                Assert.Equal(new[] { "[groupe]", "[groupe]", "[groupe]", "[groupe]" }, Noms(grille));
+                grille.SetSelectedObject(puits[2], null);
+                Assert.Equal(new[] { "[groupe]", "[groupe]", "[groupe]", "Charlie", "[groupe]" }, Noms(grille));
+                Assert.Same(puits[2], Vue(grille).FirstSelectedObject);
+            }
+        }
     }
 }

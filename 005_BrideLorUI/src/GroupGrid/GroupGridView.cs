@@ -145,7 +145,7 @@ namespace BrideLor.UI.GroupGrid
                 _showGroups = value;
                 if (value && _triee == null)
                 {
-                    DataGridViewColumn premiere = Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                    DataGridViewColumn premiere = premiereColonneAffichee();
                     if (premiere != null)
                     {
                         Sort(premiere, ListSortDirection.Ascending);
@@ -320,7 +320,7 @@ namespace BrideLor.UI.GroupGrid
             int i = GetObjectIndex(item, comparer);
             if (i < 0) return;
             ClearSelection();
-            DataGridViewColumn col = Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+            DataGridViewColumn col = premiereColonneAffichee();
             if (col != null) CurrentCell = Rows[i].Cells[col.Index];
             Rows[i].Selected = true;
         }
@@ -602,6 +602,17 @@ namespace BrideLor.UI.GroupGrid
             {
                 col.Visible = !Array.Exists(hiddenColumns, h => col.Name.Contains(h));
             }
+        }
+
+        /// <summary>Première colonne affichée (Columns.GetFirstColumn rend toujours null sous Mono).</summary>
+        private DataGridViewColumn premiereColonneAffichee()
+        {
+            DataGridViewColumn premiere = null;
+            foreach (DataGridViewColumn col in Columns)
+            {
+                if (col.Visible && (premiere == null || col.DisplayIndex < premiere.DisplayIndex)) premiere = col;
+            }
+            return premiere;
         }
 
         /// <summary>
