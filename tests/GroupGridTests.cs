@@ -537,5 +537,24 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.Same(puits[2], Vue(grille).FirstSelectedObject);
             }
         }
+
+        // La copie écrivait "System.Drawing.Bitmap" ; la règle de l'export Excel : l'infobulle, sinon "X", sinon rien.
+        [Fact]
+        public void Copie_d_une_colonne_image_infobulle_sinon_X()
+        {
+            List<Releve> releves = new List<Releve>
+            {
+                new Releve { Nom = "R0", EtatImage = new Bitmap(8, 8), Etat = "sec" },
+                new Releve { Nom = "R1", EtatImage = new Bitmap(8, 8) },
+                new Releve { Nom = "R2" },
+            };
+            using (Fenetre(releves, out GroupGridViewControl grille))
+            {
+                grille.SetSelectedObject(releves.ToArray());
+                Clic(grille, "btn_CopySelection");
+                string[] lignes = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+                Assert.Equal(new[] { "", "sec", "X", "" }, lignes.Take(4).Select(l => l.Split('\t')[grille.Columns["EtatImage"].DisplayIndex]));
+            }
+        }
     }
 }

@@ -728,7 +728,9 @@ namespace BrideLor.UI.GroupGrid
             foreach (object o in GetSelectedObjects())
             {
                 DataSourceRow ligne = _donnees.Find(l => l.Tag == o);
-                texte.AppendLine(string.Join("\t", colonnes.ConvertAll(c => Convert.ToString(ligne[c.Index])).ToArray()));
+                // Une image s'écrit comme dans l'export Excel : son infobulle, sinon "X".
+                texte.AppendLine(string.Join("\t", colonnes.ConvertAll(c => !(ligne[c.Index] is Image) ? Convert.ToString(ligne[c.Index])
+                    : ligne.GetToolTipText(c.Index).Length > 0 ? ligne.GetToolTipText(c.Index) : "X").ToArray()));
             }
             Clipboard.SetText(texte.ToString());
         }
