@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Common;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -454,6 +455,105 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 grille.ShowGroups = true;
                 Clic(grille, "btn_OpenAllGroups");
                 Assert.Equal(new[] { "[groupe]", "?", "?", "[groupe]", "Charlie", "[groupe]", "Bravo" }, Noms(grille).Select(n => n == "Alpha" || n == "Delta" ? "?" : n));
+            }
+        }
+
+        public class Releve
+        {
+            public string Nom { get; set; }
+            public int Numero { get; set; }
+            public double Niveau { get; set; }
+            [DataGridViewColumn(Types.Normal, 90, false, Styles.OutlookDateTime, true, 0)]
+            public DateTime Date { get; set; }
+            [DataGridViewColumn(Types.Image)]
+            public Image EtatImage { get; set; }
+            public string Etat { get; set; }
+        }
+
+        // Une fenêtre avec la grille des relevés (BindData prend le type des objets).
+        private static Form Fenetre(List<Releve> releves, out GroupGridViewControl grille)
+        {
+            Form f = Fenetre(new List<Puits>(), out grille);
+            grille.BindData(releves);
+            Application.DoEvents();
+            return f;
+        }
+
+        // Une image nulle faisait échouer le dessin de la grille.
+        [Fact]
+        public void Image_nulle_dessinee_en_cellule_vide()
+        {
+            using (Fenetre(new List<Releve> { new Releve { Nom = "R0" } }, out GroupGridViewControl grille))
+            using (Bitmap bmp = new Bitmap(grille.Width, grille.Height))
+            {
+                GroupGridView vue = Vue(grille);
+                vue.DrawToBitmap(bmp, new Rectangle(0, 0, vue.Width, vue.Height));
+                Rectangle cellule = vue.GetCellDisplayRectangle(grille.Columns["EtatImage"].Index, 0, false);
+                Color fond = bmp.GetPixel(cellule.X + 2, cellule.Y + 2);
+                for (int x = cellule.Left + 1; x < cellule.Right - 1; x++)
+                    for (int y = cellule.Top + 1; y < cellule.Bottom - 1; y++) Assert.Equal(fond, bmp.GetPixel(x, y));
+            }
+        }
+
+        // Les groupes suivaient l'ordre de leur texte (nombres) ou du code des dates, pas celui du tri.
+        [Fact]
+        public void Groupes_dans_l_ordre_du_tri_nombres_et_dates()
+        {
+            DateTime d = DateTime.Now;
+            int[] numeros = { int.MinValue, 5, 9, 10, 100 };
+            double[] niveaux = { 3.5, 7, 12.5, 25, 40 };
+            DateTime[] dates = { d.AddYears(-2), d.AddYears(-1), d.AddMonths(-7), d.AddMonths(-2), d.AddYears(1) };
+            // R0 à R4 dans l'ordre croissant de chaque colonne, liés dans le désordre.
+            List<Releve> releves = new[] { 3, 0, 4, 1, 2 }.Select(i => new Releve { Nom = "R" + i, Numero = numeros[i], Niveau = niveaux[i], Date = dates[i] }).ToList();
+            using (Fenetre(releves, out GroupGridViewControl grille))
+            {
+                grille.Sort("Nom", ListSortDirection.Ascending);
+                grille.ShowGroups = true;
+                foreach (string colonne in new[] { "Numero", "Niveau", "Date" })
+                {
+                    string[] attendus = { "R0", "R1", "R2", "R3", "R4" };
+                    foreach (ListSortDirection sens in new[] { ListSortDirection.Ascending, ListSortDirection.Descending })
+                    {
+                        grille.Sort(colonne, sens);
+                        Clic(grille, "btn_OpenAllGroups");
+                        Assert.Equal(attendus, Enumerable.Range(0, Vue(grille).RowCount).Select(grille.GetItemAt).OfType<Releve>().Select(r => r.Nom));
+                        Array.Reverse(attendus);
+                    }
+                }
+            }
+        }
+
+        // Sous Mono, GetFirstColumn rend null : « Groupes » sans tri ne montrait aucun groupe.
+        [Fact]
+        public void Groupes_sans_tri_sur_la_premiere_colonne_affichee()
+        {
+            List<Puits> puits = Liste();
+            using (Fenetre(puits, out GroupGridViewControl grille))
+            {
+                Clic(grille, "btn_Groups");
+                Assert.Equal(new[] { "[groupe]", "[groupe]", "[groupe]", "[groupe]" }, Noms(grille));
+                grille.SetSelectedObject(puits[2], null);
+                Assert.Equal(new[] { "[groupe]", "[groupe]", "[groupe]", "Charlie", "[groupe]" }, Noms(grille));
+                Assert.Same(puits[2], Vue(grille).FirstSelectedObject);
+            }
+        }
+
+        // La copie écrivait "System.Drawing.Bitmap" ; la règle de l'export Excel : l'infobulle, sinon "X", sinon rien.
+        [Fact]
+        public void Copie_d_une_colonne_image_infobulle_sinon_X()
+        {
+            List<Releve> releves = new List<Releve>
+            {
+                new Releve { Nom = "R0", EtatImage = new Bitmap(8, 8), Etat = "sec" },
+                new Releve { Nom = "R1", EtatImage = new Bitmap(8, 8) },
+                new Releve { Nom = "R2" },
+            };
+            using (Fenetre(releves, out GroupGridViewControl grille))
+            {
+                grille.SetSelectedObject(releves.ToArray());
+                Clic(grille, "btn_CopySelection");
+                string[] lignes = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+                Assert.Equal(new[] { "", "sec", "X", "" }, lignes.Take(4).Select(l => l.Split('\t')[grille.Columns["EtatImage"].DisplayIndex]));
             }
         }
     }

@@ -26,11 +26,10 @@ namespace BrideLor.UI.GroupGrid
 
         #region Groupe affiché
 
-        /// <summary>Un groupe : son en-tête, la première valeur rencontrée et ses lignes.</summary>
+        /// <summary>Un groupe : son en-tête et ses lignes.</summary>
         private class Groupe
         {
             public IGroupGridViewRowGroup Entete;
-            public object Valeur;
             public List<DataSourceRow> Lignes = new List<DataSourceRow>();
         }
 
@@ -56,6 +55,9 @@ namespace BrideLor.UI.GroupGrid
         private string _defaultColumnConfiguration;
         private bool _allowGroups = true;
         private int _objectCount;
+        // Contenu d'une cellule image sans image : Mono ne change pas DBNull en image et dessine son
+        // image manquante pour null.
+        private static readonly Image _imageVide = new Bitmap(1, 1);
 
         #endregion
 
@@ -143,7 +145,7 @@ namespace BrideLor.UI.GroupGrid
                 _showGroups = value;
                 if (value && _triee == null)
                 {
-                    DataGridViewColumn premiere = Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                    DataGridViewColumn premiere = premiereColonneAffichee();
                     if (premiere != null)
                     {
                         Sort(premiere, ListSortDirection.Ascending);
@@ -318,7 +320,7 @@ namespace BrideLor.UI.GroupGrid
             int i = GetObjectIndex(item, comparer);
             if (i < 0) return;
             ClearSelection();
-            DataGridViewColumn col = Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+            DataGridViewColumn col = premiereColonneAffichee();
             if (col != null) CurrentCell = Rows[i].Cells[col.Index];
             Rows[i].Selected = true;
         }
@@ -464,8 +466,8 @@ namespace BrideLor.UI.GroupGrid
         }
 
         /// <summary>
-        /// Refait la liste des lignes : filtre, tri sur la colonne triée, puis groupes (ordonnés par
-        /// leur CompareTo) dont seuls les ouverts montrent leurs objets. La sélection est gardée.
+        /// Refait la liste des lignes : filtre, tri sur la colonne triée, puis groupes (dans l'ordre
+        /// des lignes triées) dont seuls les ouverts montrent leurs objets. La sélection est gardée.
         /// </summary>
         private void construireLignes()
         {
@@ -489,14 +491,12 @@ namespace BrideLor.UI.GroupGrid
                     Groupe groupe = _groupes.Find(g => g.Entete.MatchesValue(valeur));
                     if (groupe == null)
                     {
-                        groupe = new Groupe { Entete = creerGroupe(_triee), Valeur = valeur };
+                        groupe = new Groupe { Entete = creerGroupe(_triee) };
                         groupe.Entete.Value = valeur;
                         _groupes.Add(groupe);
                     }
                     groupe.Lignes.Add(ligne);
                 }
-                _groupes.Sort((a, b) => a.Entete.CompareTo(b.Valeur));
-                if (_sens == ListSortDirection.Descending) _groupes.Reverse();
                 foreach (Groupe g in _groupes)
                 {
                     g.Entete.ItemCount = g.Lignes.Count;
@@ -602,6 +602,17 @@ namespace BrideLor.UI.GroupGrid
             {
                 col.Visible = !Array.Exists(hiddenColumns, h => col.Name.Contains(h));
             }
+        }
+
+        /// <summary>Première colonne affichée (Columns.GetFirstColumn rend toujours null sous Mono).</summary>
+        private DataGridViewColumn premiereColonneAffichee()
+        {
+            DataGridViewColumn premiere = null;
+            foreach (DataGridViewColumn col in Columns)
+            {
+                if (col.Visible && (premiere == null || col.DisplayIndex < premiere.DisplayIndex)) premiere = col;
+            }
+            return premiere;
         }
 
         /// <summary>
@@ -717,7 +728,9 @@ namespace BrideLor.UI.GroupGrid
             foreach (object o in GetSelectedObjects())
             {
                 DataSourceRow ligne = _donnees.Find(l => l.Tag == o);
-                texte.AppendLine(string.Join("\t", colonnes.ConvertAll(c => Convert.ToString(ligne[c.Index])).ToArray()));
+                // Une image s'écrit comme dans l'export Excel : son infobulle, sinon "X".
+                texte.AppendLine(string.Join("\t", colonnes.ConvertAll(c => !(ligne[c.Index] is Image) ? Convert.ToString(ligne[c.Index])
+                    : ligne.GetToolTipText(c.Index).Length > 0 ? ligne.GetToolTipText(c.Index) : "X").ToArray()));
             }
             Clipboard.SetText(texte.ToString());
         }
@@ -736,6 +749,11 @@ namespace BrideLor.UI.GroupGrid
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
         {
             base.OnCellFormatting(e);
+            if (e.ColumnIndex >= 0 && Columns[e.ColumnIndex] is DataGridViewImageColumn && (e.Value == null || e.Value is DBNull))
+            {
+                e.Value = _imageVide;
+                e.FormattingApplied = true;
+            }
             if (!HighlightSelectedRow)
             {
                 e.CellStyle.SelectionBackColor = e.CellStyle.BackColor;
