@@ -456,5 +456,55 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.Equal(new[] { "[groupe]", "?", "?", "[groupe]", "Charlie", "[groupe]", "Bravo" }, Noms(grille).Select(n => n == "Alpha" || n == "Delta" ? "?" : n));
             }
         }
+
+        public enum Etats { Ouvert, Ferme }
+
+        public class Releve
+        {
+            public bool Controle { get; set; }
+            public Etats Etat { get; set; }
+            public double Debit { get; set; }
+            [Browsable(false)]
+            public int Sauvegardes { get; set; }
+
+            public void Save()
+            {
+                Sauvegardes++;
+            }
+        }
+
+        [Fact]
+        public void Saisie_en_ligne_case_a_cocher_enumeration_et_double()
+        {
+            List<Releve> releves = new List<Releve> { new Releve(), new Releve { Debit = 2.5 } };
+            using (Fenetre(Liste(), out GroupGridViewControl grille, g =>
+            {
+                g.ColumnTypeOverride["Controle"] = typeof(CheckBoxColumn);
+                g.ColumnTypeOverride["Etat"] = typeof(EnumColumn);
+                g.ColumnTypeOverride["Debit"] = typeof(DoubleInputGhColumn);
+                g.AllowSaisieEnLigne = true;
+            }))
+            {
+                grille.BindData(releves);
+                GroupGridView vue = Vue(grille);
+                vue.CurrentCell = vue.Rows[1].Cells["Controle"];
+                Appel(vue, "OnCellContentClick", new DataGridViewCellEventArgs(0, 1));
+                Assert.True(vue.EndEdit());
+                Assert.True(releves[1].Controle);
+                Assert.Equal(1, releves[1].Sauvegardes);
+                vue.CurrentCell = vue.Rows[1].Cells["Etat"];
+                Assert.True(vue.BeginEdit(true));
+                Assert.IsType<EnumCellEditingControl>(vue.EditingControl).SelectedIndex = 1;
+                Assert.True(vue.EndEdit());
+                Assert.Equal(Etats.Ferme, releves[1].Etat);
+                vue.CurrentCell = vue.Rows[1].Cells["Debit"];
+                Appel(vue, "OnKeyDown", new KeyEventArgs(Keys.F2));
+                Assert.Equal(2.5.ToString(), Assert.IsType<DoubleInputGhGridEditingControl>(vue.EditingControl).Text);
+                vue.EditingControl.Text = 7.5.ToString();
+                Assert.True(vue.EndEdit());
+                Assert.Equal(7.5, releves[1].Debit);
+                Assert.True(releves[1].Sauvegardes > 2);
+            }
+        }
     }
 }

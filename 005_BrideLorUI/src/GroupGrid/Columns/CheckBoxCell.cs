@@ -19,6 +19,8 @@ namespace BrideLor.UI.GroupGrid.Columns
             try
             {
                 base.OnContentClick(e);
+                // La case de Mono bascule sans passer par EditingCellFormattedValue : la valeur basculée y est passée ici.
+                if (!ReadOnly) EditingCellFormattedValue = base.EditingCellFormattedValue;
             }
             catch (Exception ex)
             {

@@ -44,6 +44,12 @@ namespace BrideLor.UI.GroupGrid.Columns
             get { return typeof(DoubleInputGhGridEditingControl); }
         }
 
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            // Sous Mono, celle de DataGridViewTextBoxCell met sa propre zone de texte à la place de l'éditeur d'EditType.
+            if (System.Type.GetType("Mono.Runtime") == null) base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+        }
+
         public override System.Type ValueType
         {
             get { return typeof(string); }

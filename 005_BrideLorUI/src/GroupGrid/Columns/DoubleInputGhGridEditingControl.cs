@@ -142,7 +142,7 @@ namespace BrideLor.UI.GroupGrid.Columns
 			}
 			set
 			{
-                Value =  value;
+                Text = Convert.ToString(value);
 			}
 		}
 

@@ -122,7 +122,7 @@ namespace BrideLor.UI.GroupGrid.Columns
 
         public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
         {
-            return _formattedValue;
+            return Convert.ToString(Value);
         }
 
         public void PrepareEditingControlForEdit(bool selectAll)

@@ -25,5 +25,11 @@ namespace BrideLor.UI.GroupGrid.Columns
         {
             get { return typeof(EnumCellEditingControl); }
         }
+
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            // Sous Mono, celle de DataGridViewTextBoxCell met sa propre zone de texte à la place de l'éditeur d'EditType.
+            if (System.Type.GetType("Mono.Runtime") == null) base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+        }
     }
 }
