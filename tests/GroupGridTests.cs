@@ -506,5 +506,28 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.True(releves[1].Sauvegardes > 2);
             }
         }
+
+        [Fact]
+        public void Dialogue_des_colonnes_garde_la_colonne_triee_et_une_colonne_cochee()
+        {
+            using (Fenetre(Liste(), out GroupGridViewControl grille))
+            {
+                Func<IEnumerable<string>> visibles = () => grille.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.Name);
+                TestsCommuns.AvecDialogues(() => Clic(grille, "btn_Columns"), f =>
+                {
+                    TestsCommuns.Champ<ButtonX>(f, "btn_UnCheckAll").PerformClick();
+                    f.DialogResult = DialogResult.OK;
+                });
+                Assert.Equal(new[] { "Profondeur" }, visibles());
+                grille.Sort("Nom", ListSortDirection.Ascending);
+                TestsCommuns.AvecDialogues(() => Clic(grille, "btn_Columns"), f =>
+                {
+                    TestsCommuns.Champ<ButtonX>(f, "btn_CheckAll").PerformClick();
+                    Trouver<ListView>(f).Items.Cast<ListViewItem>().First(i => i.Text == "Nom du puits").Checked = false;
+                    f.DialogResult = DialogResult.OK;
+                });
+                Assert.Equal(new[] { "Nom", "Commune", "Profondeur", "Remarque" }, visibles());
+            }
+        }
     }
 }

@@ -145,6 +145,9 @@ namespace BrideLor.UI.GroupGrid
                 return;
 
             DataGridViewColumn column = e.Item.Tag as DataGridViewColumn;
+            // La ListView de Mono ne tient pas compte du NewValue de listViewEx1_ItemCheck : ses deux refus sont faits ici.
+            if (!e.Item.Checked && (column == this._dataGridView.SortedColumn || this.listViewEx.CheckedItems.Count == 0))
+                e.Item.Checked = true;
             if (column.Visible != e.Item.Checked)
             {
                 column.Visible = e.Item.Checked;
