@@ -135,6 +135,30 @@ namespace RepriseDonneesQUAVOVIK.Tests
             return texte.ToString();
         }
 
+        // Nom et profondeur des lignes de la feuille exportée, relues par la fabrique du stand-in OleDb du
+        // programme (type nommé par son nom : System.Data l'a aussi) ; le fichier est ensuite supprimé.
+        private static List<string> LignesExcel(string fichier, string ordre)
+        {
+            List<string> lignes = new List<string>();
+            DbProviderFactory fabrique = (DbProviderFactory)typeof(GroupGridView).Assembly.GetType("System.Data.OleDb.OleDbFactory").GetField("Instance").GetValue(null);
+            using (DbConnection connexion = fabrique.CreateConnection())
+            {
+                connexion.ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fichier + ";Extended Properties=\"Excel 12.0 Xml;HDR=YES\";";
+                connexion.Open();
+                DbCommand commande = connexion.CreateCommand();
+                commande.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table'";
+                string feuille = (string)commande.ExecuteScalar();
+                Assert.StartsWith("Export_", feuille);
+                commande.CommandText = "SELECT [Nom du puits], Profondeur FROM [" + feuille + "$] " + ordre;
+                using (DbDataReader lecteur = commande.ExecuteReader())
+                {
+                    while (lecteur.Read()) lignes.Add(lecteur.GetValue(0) + "=" + lecteur.GetValue(1));
+                }
+            }
+            File.Delete(fichier);
+            return lignes;
+        }
+
         #endregion
 
         [Fact]
@@ -339,25 +363,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
             {
                 Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille));
             }
-            // Relecture par la fabrique du stand-in OleDb du programme (type nommé par son nom : System.Data l'a aussi).
-            DbProviderFactory fabrique = (DbProviderFactory)typeof(GroupGridView).Assembly.GetType("System.Data.OleDb.OleDbFactory").GetField("Instance").GetValue(null);
-            using (DbConnection connexion = fabrique.CreateConnection())
-            {
-                connexion.ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fichier + ";Extended Properties=\"Excel 12.0 Xml;HDR=YES\";";
-                connexion.Open();
-                DbCommand commande = connexion.CreateCommand();
-                commande.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table'";
-                string feuille = (string)commande.ExecuteScalar();
-                Assert.StartsWith("Export_", feuille);
-                commande.CommandText = "SELECT [Nom du puits], Profondeur FROM [" + feuille + "$] ORDER BY Profondeur";
-                List<string> lignes = new List<string>();
-                using (DbDataReader lecteur = commande.ExecuteReader())
-                {
-                    while (lecteur.Read()) lignes.Add(lecteur.GetString(0) + "=" + lecteur.GetDouble(1));
-                }
-                Assert.Equal(new[] { "Charlie=7", "Alpha=" + 12.5, "Delta=25", "Bravo=40" }, lignes);
-            }
-            File.Delete(fichier);
+            Assert.Equal(new[] { "Charlie=7", "Alpha=" + 12.5, "Delta=25", "Bravo=40" }, LignesExcel(fichier, "ORDER BY Profondeur"));
         }
 
         [Fact]
@@ -528,6 +534,20 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 });
                 Assert.Equal(new[] { "Nom", "Commune", "Profondeur", "Remarque" }, visibles());
             }
+        }
+
+        [Fact]
+        public void Export_Excel_avec_groupes_fermes_et_filtre()
+        {
+            string fichier = Path.Combine(Path.GetTempPath(), "grille_" + Guid.NewGuid().ToString("N") + ".xlsx");
+            using (Fenetre(Liste(), out GroupGridViewControl grille))
+            {
+                grille.Sort("Commune", ListSortDirection.Descending);
+                grille.ShowGroups = true;
+                grille.SetFilterString("i");
+                Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille));
+            }
+            Assert.Equal(new[] { "Bravo=40", "Charlie=7" }, LignesExcel(fichier, "ORDER BY rowid"));
         }
     }
 }

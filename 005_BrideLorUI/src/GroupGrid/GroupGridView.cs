@@ -279,6 +279,15 @@ namespace BrideLor.UI.GroupGrid
             return objets;
         }
 
+        /// <summary>Lignes des objets qui passent le filtre, dans l'ordre de la grille, groupes fermés compris.</summary>
+        internal List<DataSourceRow> LignesFiltrees()
+        {
+            if (_groupes.Count == 0) return _lignes.ConvertAll(ligne => (DataSourceRow)ligne);
+            List<DataSourceRow> lignes = new List<DataSourceRow>();
+            foreach (Groupe g in _groupes) lignes.AddRange(g.Lignes);
+            return lignes;
+        }
+
         /// <summary>Objet de la ligne rowIndex, null sur un en-tête de groupe.</summary>
         public object GetObjectAt(int rowIndex)
         {

@@ -30,9 +30,10 @@ namespace BrideLor.UI.GroupGrid.Export
         }
 
         /// <summary>
-        /// Creates a new sheet in the workbook and inserts one row per grid row, visible columns
-        /// only, in display order. Per-row insert failures are collected and returned; a failed
-        /// CREATE TABLE throws instead.
+        /// Creates a new sheet in the workbook and inserts one row per object that passes the grid's
+        /// filter, in the grid's order (closed groups included), visible columns only, in display
+        /// order. Per-row insert failures are collected and returned; a failed CREATE TABLE throws
+        /// instead.
         /// </summary>
         public static List<Exception> ExportGroupGridViewToExcel(string excelFilePath, GroupGridViewControl groupGridViewControl, string sheetName, BackgroundWorker bw)
         {
@@ -142,7 +143,9 @@ namespace BrideLor.UI.GroupGrid.Export
                 command = null;
             }
             int rowNumber = 1;
-            foreach (DataGridViewRow row in grid.Rows)
+            // Les objets qui passent le filtre, groupes fermés compris, sans les en-têtes de groupe.
+            List<BrideLor.UI.GroupGridOld.DataSourceRow> rows = ((GroupGridView)grid).LignesFiltrees();
+            foreach (BrideLor.UI.GroupGridOld.DataSourceRow row in rows)
             {
                 System.Data.Common.DbCommand cmd = connection.CreateCommand();
                 for (int column = 0; column < columns.Count; column++)
@@ -152,17 +155,17 @@ namespace BrideLor.UI.GroupGrid.Export
                     if (columns[column].ValueType == typeof(double))
                     {
                         parameter.DbType = DbType.Double;
-                        parameter.Value = row.Cells[columns[column].Name].Value == null ? DBNull.Value : row.Cells[columns[column].Name].Value;
+                        parameter.Value = row[columns[column].Index] == null ? DBNull.Value : row[columns[column].Index];
                     }
                     else if (columns[column].ValueType == typeof(Int32))
                     {
                         parameter.DbType = DbType.Int32;
-                        parameter.Value = row.Cells[columns[column].Name].Value == null ? DBNull.Value : row.Cells[columns[column].Name].Value;
+                        parameter.Value = row[columns[column].Index] == null ? DBNull.Value : row[columns[column].Index];
                     }
                     else if (columns[column].ValueType == typeof(DateTime))
                     {
                         parameter.DbType = DbType.DateTime;
-                        parameter.Value = row.Cells[columns[column].Name].Value == null ? DBNull.Value : row.Cells[columns[column].Name].Value;
+                        parameter.Value = row[columns[column].Index] == null ? DBNull.Value : row[columns[column].Index];
                         if (parameter.Value != DBNull.Value)
                         {
                             DateTime d = (DateTime)parameter.Value;
@@ -174,14 +177,14 @@ namespace BrideLor.UI.GroupGrid.Export
                     else if (columns[column].ValueType == typeof(Image))
                     {
                         parameter.DbType = DbType.String;
-                        // Image cells export their tooltip, or "X" when an image is present
-                        // without tooltip, and empty text when there is no image.
-                        parameter.Value = row.Cells[columns[column].Name].Value == null ? string.Empty : string.IsNullOrEmpty(row.Cells[columns[column].Name].ToolTipText) ? "X" : row.Cells[columns[column].Name].ToolTipText;
+                        // Image cells export "X" (the grid's cells carry no tooltip), and empty text
+                        // when there is no image.
+                        parameter.Value = row[columns[column].Index] == null ? string.Empty : "X";
                     }
                     else
                     {
                         parameter.DbType = DbType.String;
-                        parameter.Value = row.Cells[columns[column].Name].Value == null ? string.Empty : row.Cells[columns[column].Name].Value.ToString();
+                        parameter.Value = row[columns[column].Index] == null ? string.Empty : row[columns[column].Index].ToString();
                     }
                     cmd.Parameters.Add(parameter);
                 }
@@ -205,7 +208,7 @@ namespace BrideLor.UI.GroupGrid.Export
                 if (bw != null)
                 {
                     // Example: row 25 of 200 reports 12.5, rounded to 12 (banker's rounding).
-                    double Pct = ((double)rowNumber / (double)grid.Rows.Count) * 100.0;
+                    double Pct = ((double)rowNumber / (double)rows.Count) * 100.0;
                     bw.ReportProgress((int)Math.Round(Pct), "Export des données vers Excel...");
                     rowNumber++;
                 }
