@@ -136,6 +136,30 @@ namespace RepriseDonneesQUAVOVIK.Tests
             return texte.ToString();
         }
 
+        // Nom et profondeur des lignes de la feuille exportée, relues par la fabrique du stand-in OleDb du
+        // programme (type nommé par son nom : System.Data l'a aussi) ; le fichier est ensuite supprimé.
+        private static List<string> LignesExcel(string fichier, string ordre)
+        {
+            List<string> lignes = new List<string>();
+            DbProviderFactory fabrique = (DbProviderFactory)typeof(GroupGridView).Assembly.GetType("System.Data.OleDb.OleDbFactory").GetField("Instance").GetValue(null);
+            using (DbConnection connexion = fabrique.CreateConnection())
+            {
+                connexion.ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fichier + ";Extended Properties=\"Excel 12.0 Xml;HDR=YES\";";
+                connexion.Open();
+                DbCommand commande = connexion.CreateCommand();
+                commande.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table'";
+                string feuille = (string)commande.ExecuteScalar();
+                Assert.StartsWith("Export_", feuille);
+                commande.CommandText = "SELECT [Nom du puits], Profondeur FROM [" + feuille + "$] " + ordre;
+                using (DbDataReader lecteur = commande.ExecuteReader())
+                {
+                    while (lecteur.Read()) lignes.Add(lecteur.GetValue(0) + "=" + lecteur.GetValue(1));
+                }
+            }
+            File.Delete(fichier);
+            return lignes;
+        }
+
         #endregion
 
         [Fact]
@@ -340,25 +364,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
             {
                 Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille));
             }
-            // Relecture par la fabrique du stand-in OleDb du programme (type nommé par son nom : System.Data l'a aussi).
-            DbProviderFactory fabrique = (DbProviderFactory)typeof(GroupGridView).Assembly.GetType("System.Data.OleDb.OleDbFactory").GetField("Instance").GetValue(null);
-            using (DbConnection connexion = fabrique.CreateConnection())
-            {
-                connexion.ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fichier + ";Extended Properties=\"Excel 12.0 Xml;HDR=YES\";";
-                connexion.Open();
-                DbCommand commande = connexion.CreateCommand();
-                commande.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table'";
-                string feuille = (string)commande.ExecuteScalar();
-                Assert.StartsWith("Export_", feuille);
-                commande.CommandText = "SELECT [Nom du puits], Profondeur FROM [" + feuille + "$] ORDER BY Profondeur";
-                List<string> lignes = new List<string>();
-                using (DbDataReader lecteur = commande.ExecuteReader())
-                {
-                    while (lecteur.Read()) lignes.Add(lecteur.GetString(0) + "=" + lecteur.GetDouble(1));
-                }
-                Assert.Equal(new[] { "Charlie=7", "Alpha=" + 12.5, "Delta=25", "Bravo=40" }, lignes);
-            }
-            File.Delete(fichier);
+            Assert.Equal(new[] { "Charlie=7", "Alpha=" + 12.5, "Delta=25", "Bravo=40" }, LignesExcel(fichier, "ORDER BY Profondeur"));
         }
 
         [Fact]
@@ -555,6 +561,93 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 string[] lignes = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
                 Assert.Equal(new[] { "", "sec", "X", "" }, lignes.Take(4).Select(l => l.Split('\t')[grille.Columns["EtatImage"].DisplayIndex]));
             }
+        }
+
+        public enum Etats { Ouvert, Ferme }
+
+        public class Vanne
+        {
+            public bool Controle { get; set; }
+            public Etats Etat { get; set; }
+            public double Debit { get; set; }
+            [Browsable(false)]
+            public int Sauvegardes { get; set; }
+
+            public void Save()
+            {
+                Sauvegardes++;
+            }
+        }
+
+        [Fact]
+        public void Saisie_en_ligne_case_a_cocher_enumeration_et_double()
+        {
+            List<Vanne> vannes = new List<Vanne> { new Vanne(), new Vanne { Debit = 2.5 } };
+            using (Fenetre(Liste(), out GroupGridViewControl grille, g =>
+            {
+                g.ColumnTypeOverride["Controle"] = typeof(CheckBoxColumn);
+                g.ColumnTypeOverride["Etat"] = typeof(EnumColumn);
+                g.ColumnTypeOverride["Debit"] = typeof(DoubleInputGhColumn);
+                g.AllowSaisieEnLigne = true;
+            }))
+            {
+                grille.BindData(vannes);
+                GroupGridView vue = Vue(grille);
+                vue.CurrentCell = vue.Rows[1].Cells["Controle"];
+                Appel(vue, "OnCellContentClick", new DataGridViewCellEventArgs(0, 1));
+                Assert.True(vue.EndEdit());
+                Assert.True(vannes[1].Controle);
+                Assert.Equal(1, vannes[1].Sauvegardes);
+                vue.CurrentCell = vue.Rows[1].Cells["Etat"];
+                Assert.True(vue.BeginEdit(true));
+                Assert.IsType<EnumCellEditingControl>(vue.EditingControl).SelectedIndex = 1;
+                Assert.True(vue.EndEdit());
+                Assert.Equal(Etats.Ferme, vannes[1].Etat);
+                vue.CurrentCell = vue.Rows[1].Cells["Debit"];
+                Appel(vue, "OnKeyDown", new KeyEventArgs(Keys.F2));
+                Assert.Equal(2.5.ToString(), Assert.IsType<DoubleInputGhGridEditingControl>(vue.EditingControl).Text);
+                vue.EditingControl.Text = 7.5.ToString();
+                Assert.True(vue.EndEdit());
+                Assert.Equal(7.5, vannes[1].Debit);
+                Assert.True(vannes[1].Sauvegardes > 2);
+            }
+        }
+
+        [Fact]
+        public void Dialogue_des_colonnes_garde_la_colonne_triee_et_une_colonne_cochee()
+        {
+            using (Fenetre(Liste(), out GroupGridViewControl grille))
+            {
+                Func<IEnumerable<string>> visibles = () => grille.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.Name);
+                TestsCommuns.AvecDialogues(() => Clic(grille, "btn_Columns"), f =>
+                {
+                    TestsCommuns.Champ<ButtonX>(f, "btn_UnCheckAll").PerformClick();
+                    f.DialogResult = DialogResult.OK;
+                });
+                Assert.Equal(new[] { "Profondeur" }, visibles());
+                grille.Sort("Nom", ListSortDirection.Ascending);
+                TestsCommuns.AvecDialogues(() => Clic(grille, "btn_Columns"), f =>
+                {
+                    TestsCommuns.Champ<ButtonX>(f, "btn_CheckAll").PerformClick();
+                    Trouver<ListView>(f).Items.Cast<ListViewItem>().First(i => i.Text == "Nom du puits").Checked = false;
+                    f.DialogResult = DialogResult.OK;
+                });
+                Assert.Equal(new[] { "Nom", "Commune", "Profondeur", "Remarque" }, visibles());
+            }
+        }
+
+        [Fact]
+        public void Export_Excel_avec_groupes_fermes_et_filtre()
+        {
+            string fichier = Path.Combine(Path.GetTempPath(), "grille_" + Guid.NewGuid().ToString("N") + ".xlsx");
+            using (Fenetre(Liste(), out GroupGridViewControl grille))
+            {
+                grille.Sort("Commune", ListSortDirection.Descending);
+                grille.ShowGroups = true;
+                grille.SetFilterString("i");
+                Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille));
+            }
+            Assert.Equal(new[] { "Bravo=40", "Charlie=7" }, LignesExcel(fichier, "ORDER BY rowid"));
         }
     }
 }
