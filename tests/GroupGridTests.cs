@@ -138,7 +138,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
 
         // Nom et profondeur des lignes de la feuille exportée, relues par la fabrique du stand-in OleDb du
         // programme (type nommé par son nom : System.Data l'a aussi) ; le fichier est ensuite supprimé.
-        private static List<string> LignesExcel(string fichier, string ordre)
+        private static List<string> LignesExcel(string fichier, string ordre, string colonnes = "[Nom du puits], Profondeur")
         {
             List<string> lignes = new List<string>();
             DbProviderFactory fabrique = (DbProviderFactory)typeof(GroupGridView).Assembly.GetType("System.Data.OleDb.OleDbFactory").GetField("Instance").GetValue(null);
@@ -150,7 +150,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 commande.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table'";
                 string feuille = (string)commande.ExecuteScalar();
                 Assert.StartsWith("Export_", feuille);
-                commande.CommandText = "SELECT [Nom du puits], Profondeur FROM [" + feuille + "$] " + ordre;
+                commande.CommandText = "SELECT " + colonnes + " FROM [" + feuille + "$] " + ordre;
                 using (DbDataReader lecteur = commande.ExecuteReader())
                 {
                     while (lecteur.Read()) lignes.Add(lecteur.GetValue(0) + "=" + lecteur.GetValue(1));
@@ -545,9 +545,11 @@ namespace RepriseDonneesQUAVOVIK.Tests
         }
 
         // La copie écrivait "System.Drawing.Bitmap" ; la règle de l'export Excel : l'infobulle, sinon "X", sinon rien.
+        // L'export écrivait "X" pour une image absente et échouait sur une date absente.
         [Fact]
-        public void Copie_d_une_colonne_image_infobulle_sinon_X()
+        public void Copie_et_export_d_une_colonne_image_infobulle_sinon_X()
         {
+            string fichier = Path.Combine(Path.GetTempPath(), "grille_" + Guid.NewGuid().ToString("N") + ".xlsx");
             List<Releve> releves = new List<Releve>
             {
                 new Releve { Nom = "R0", EtatImage = new Bitmap(8, 8), Etat = "sec" },
@@ -560,7 +562,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Clic(grille, "btn_CopySelection");
                 string[] lignes = Clipboard.GetText().Split(new[] { Environment.NewLine }, StringSplitOptions.None);
                 Assert.Equal(new[] { "", "sec", "X", "" }, lignes.Take(4).Select(l => l.Split('\t')[grille.Columns["EtatImage"].DisplayIndex]));
+                Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille));
             }
+            Assert.Equal(new[] { "R0=sec", "R1=X", "R2=" }, LignesExcel(fichier, "ORDER BY rowid", "Nom, EtatImage"));
         }
 
         public enum Etats { Ouvert, Ferme }

@@ -155,17 +155,17 @@ namespace BrideLor.UI.GroupGrid.Export
                     if (columns[column].ValueType == typeof(double))
                     {
                         parameter.DbType = DbType.Double;
-                        parameter.Value = row[columns[column].Index] == null ? DBNull.Value : row[columns[column].Index];
+                        parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
                     }
                     else if (columns[column].ValueType == typeof(Int32))
                     {
                         parameter.DbType = DbType.Int32;
-                        parameter.Value = row[columns[column].Index] == null ? DBNull.Value : row[columns[column].Index];
+                        parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
                     }
                     else if (columns[column].ValueType == typeof(DateTime))
                     {
                         parameter.DbType = DbType.DateTime;
-                        parameter.Value = row[columns[column].Index] == null ? DBNull.Value : row[columns[column].Index];
+                        parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
                         if (parameter.Value != DBNull.Value)
                         {
                             DateTime d = (DateTime)parameter.Value;
@@ -177,9 +177,9 @@ namespace BrideLor.UI.GroupGrid.Export
                     else if (columns[column].ValueType == typeof(Image))
                     {
                         parameter.DbType = DbType.String;
-                        // Image cells export "X" (the grid's cells carry no tooltip), and empty text
-                        // when there is no image.
-                        parameter.Value = row[columns[column].Index] == null ? string.Empty : "X";
+                        // Image cells export their tooltip, or "X" when an image is present
+                        // without tooltip, and empty text when there is no image.
+                        parameter.Value = !(row[columns[column].Index] is Image) ? string.Empty : row.GetToolTipText(columns[column].Index).Length > 0 ? row.GetToolTipText(columns[column].Index) : "X";
                     }
                     else
                     {
