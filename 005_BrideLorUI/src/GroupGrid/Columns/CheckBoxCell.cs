@@ -20,7 +20,7 @@ namespace BrideLor.UI.GroupGrid.Columns
             {
                 base.OnContentClick(e);
                 // La case de Mono bascule sans passer par EditingCellFormattedValue : la valeur basculée y est passée ici.
-                if (!ReadOnly) EditingCellFormattedValue = base.EditingCellFormattedValue;
+                if (!ReadOnly && Type.GetType("Mono.Runtime") != null) EditingCellFormattedValue = base.EditingCellFormattedValue;
             }
             catch (Exception ex)
             {
