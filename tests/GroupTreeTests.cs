@@ -354,5 +354,33 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.Equal("Ville : Brest|Ville : Rennes|Ville : Quimper", Textes(bretagne.Nodes));
             }
         }
+
+        [Fact]
+        public void Retrait_et_mise_a_jour_sous_un_groupe_ferme_puis_retrait_d_une_feuille()
+        {
+            using (Form form = new Form())
+            {
+                List<PosteArbre> postes = Postes();
+                PosteArbre gare = postes[1], vilaine = postes[2];
+                GroupTreeView arbre = Ouvrir(form, postes, true, "Region", "Ville");
+                GroupNode tous = (GroupNode)arbre.Nodes[0];
+                GroupNode bretagne = (GroupNode)tous.Nodes[1];
+
+                arbre.RemoveObject(postes[0]);
+                vilaine.Ville = "Brest";
+                arbre.UpdateObject(vilaine, "/Bretagne/Rennes");
+                Assert.Equal(3, tous.Items.Count);
+                Developper(bretagne, 1);
+                GroupNode brest = (GroupNode)bretagne.Nodes[0];
+                Developper(brest, 2);
+                Assert.Equal("Gare|Vilaine", Textes(brest.Nodes));
+
+                Assert.Same(brest, arbre.GetNodeFromXPath("/Bretagne/Brest"));
+                arbre.RemoveObject(gare);
+                Assert.Equal("Vilaine", Textes(brest.Nodes));
+                Assert.Single(brest.Items);
+                Assert.Equal(2, tous.Items.Count);
+            }
+        }
     }
 }

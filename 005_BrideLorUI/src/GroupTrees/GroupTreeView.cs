@@ -658,10 +658,14 @@ namespace BrideLor.UI.GroupTrees
         /// <param name="obj"></param>
         public void CleanNode(GroupNode node, object obj)
         {
-            // Removes the object from the node and then from every ancestor; a node left empty is
-            // detached, except the root.
+            // Removes the object from the node, its leaf if shown, and then from every ancestor; a
+            // node left empty is detached, except the root.
             if (node != null && node.Items.Contains(obj))
             {
+                foreach (GroupNode feuille in node.Nodes)
+                {
+                    if (feuille.Tag == obj) feuille.Remove();
+                }
                 node.Items.Remove(obj);
                 GroupNode parent = node.Parent;
                 if (node.Items.Count == 0 && node.Parent != null)
@@ -904,14 +908,10 @@ namespace BrideLor.UI.GroupTrees
             {
                 if (xPath == node.XPath || xPath.StartsWith(node.XPath + "/"))
                 {
-                    if (node.HasChildNodes)
-                    {
-                        return getNodeFromXPath(node, xPath);
-                    }
-                    else
-                    {
-                        return node;
-                    }
+                    // The deepest node built on the path: the node whose path it is, or the last
+                    // group whose children (groups not opened yet, or leaves) do not carry the path.
+                    GroupNode enfant = getNodeFromXPath(node, xPath);
+                    return enfant != null ? enfant : node;
                 }
             }
             return null;
