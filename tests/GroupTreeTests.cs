@@ -382,5 +382,25 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.Equal(2, tous.Items.Count);
             }
         }
+
+        private static string Groupes(params string[] regions)
+        {
+            using (Form form = new Form())
+            {
+                List<PosteArbre> postes = new List<PosteArbre>();
+                foreach (string region in regions) postes.Add(new PosteArbre { Region = region, Ville = "V" + postes.Count });
+                GroupTreeView arbre = Ouvrir(form, postes, false, "Region", "Ville");
+                string groupes = "";
+                foreach (GroupNode n in arbre.Nodes[0].Nodes) groupes += n.Tag + "[" + n.Items.Count + "] ";
+                return groupes;
+            }
+        }
+
+        [Fact]
+        public void Un_groupe_par_valeur_meme_a_la_casse_l_accent_ou_la_ponctuation_pres()
+        {
+            Assert.Equal("bre[1] Bre[2] Bré[1] ", Groupes("Bre", "Bré", "Bre", "bre"));
+            Assert.Equal("Bre[2] B-re[1] ", Groupes("Bre", "B-re", "Bre"));
+        }
     }
 }

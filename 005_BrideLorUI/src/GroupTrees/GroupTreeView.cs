@@ -1032,7 +1032,14 @@ namespace BrideLor.UI.GroupTrees
 
                 public static int compare" + _assemblyIndex + @"(object[] a, object[] b)
                 {
-                    return ((string)a[0]).CompareTo((string)b[0]);
+                    // Level by level: a culture comparison of whole paths interleaves the levels,
+                    // which would split a group between items of other groups.
+                    string[] niveauxA = ((string)a[0]).Split('/'), niveauxB = ((string)b[0]).Split('/');
+                    for (int i = 0; i < niveauxA.Length && i < niveauxB.Length; i++)
+                    {
+                        if (niveauxA[i] != niveauxB[i]) return niveauxA[i].CompareTo(niveauxB[i]);
+                    }
+                    return niveauxA.Length - niveauxB.Length;
                 }
 
                 public static List<object[]> GetXPathGenForCollection" + _assemblyIndex + @"( IList collection)
