@@ -17,6 +17,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         [DisplayName("Région")] public string Region { get; set; }
         [DisplayName("Ville")] public string Ville { get; set; }
         [DisplayName("Nom")] public string Nom { get; set; }
+        public int? Capteurs { get; set; }
 
         public override string ToString()
         {
@@ -401,6 +402,21 @@ namespace RepriseDonneesQUAVOVIK.Tests
         {
             Assert.Equal("bre[1] Bre[2] Bré[1] ", Groupes("Bre", "Bré", "Bre", "bre"));
             Assert.Equal("Bre[2] B-re[1] ", Groupes("Bre", "B-re", "Bre"));
+        }
+
+        [Fact]
+        public void Niveau_sur_une_propriete_nullable()
+        {
+            using (Form form = new Form())
+            {
+                List<PosteArbre> postes = Postes();
+                postes[0].Capteurs = 2;
+                postes[1].Capteurs = 2;
+                postes[3].Capteurs = 5;
+                GroupTreeView arbre = Ouvrir(form, postes, false, "Capteurs");
+                Assert.Equal("Capteurs : [Non renseigné]|Capteurs : 2|Capteurs : 5", Textes(arbre.Nodes[0].Nodes));
+                Assert.Equal(2, ((GroupNode)arbre.Nodes[0].Nodes[1]).Items.Count);
+            }
         }
     }
 }

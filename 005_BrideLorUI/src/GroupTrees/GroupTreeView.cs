@@ -1094,17 +1094,20 @@ namespace BrideLor.UI.GroupTrees
                         {
                         // Each level keeps its current value and node; when prebuilt nodes are
                         // passed in, the generated code walks down their first-child chain so that
-                        // grouping continues from those nodes instead of starting new ones.
+                        // grouping continues from those nodes instead of starting new ones. A nullable
+                        // type is written "T?" (its FullName is no C# name) and starts at null.
+                        Type sousType = Nullable.GetUnderlyingType(info.PropertyType);
+                        string nomType = sousType != null ? sousType.FullName + "?" : info.PropertyType.FullName;
                         _xPathCode += @"
                     " +
-                                info.PropertyType.FullName + " current" + info.Name +
-                                " = " + (info.PropertyType.IsClass?"null":((info.PropertyType == typeof(DateTime))?"DateTime.MinValue":((info.PropertyType == typeof(Boolean))?"false":"("+info.PropertyType.FullName+")0")))+@";
+                                nomType + " current" + info.Name +
+                                " = " + (info.PropertyType.IsClass || sousType != null?"null":((info.PropertyType == typeof(DateTime))?"DateTime.MinValue":((info.PropertyType == typeof(Boolean))?"false":"("+info.PropertyType.FullName+")0")))+@";
                       " +
                                 "GroupNode " + info.Name + "Node = null;" + @"
                         if(initNode != null)
                         {
                             " + info.Name + "Node = initNode;" + @"
-                            current" + info.Name + " = (" + info.PropertyType.FullName + ")initNode.Tag;" + @"
+                            current" + info.Name + " = (" + nomType + ")initNode.Tag;" + @"
                             initNode = initNode.Nodes.Count > 0 ? (GroupNode)initNode.Nodes[0] : null;
                         }
 
