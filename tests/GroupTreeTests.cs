@@ -418,5 +418,24 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.Equal(2, ((GroupNode)arbre.Nodes[0].Nodes[1]).Items.Count);
             }
         }
+
+        [Fact]
+        public void Dialogue_des_niveaux_garde_le_dernier_niveau_coche()
+        {
+            using (Form form = new Form())
+            {
+                GroupTreeView arbre = Ouvrir(form, Postes(), false, "Region", "Ville");
+                TestsCommuns.AvecDialogues(
+                    () => Cliquer(Trouver<Control>(arbre, c => c.Name == "btn_Columns")),
+                    dialogue =>
+                    {
+                        foreach (ListViewItem it in Trouver<ListView>(dialogue, l => true).Items) it.Checked = false;
+                        Trouver<Button>(dialogue, b => b.Name == "btn_OK").PerformClick();
+                    });
+
+                Assert.Equal(new[] { "Ville" }, arbre.PropertyNames);
+                Assert.Equal("Ville : Brest|Ville : Colmar|Ville : Rennes", Textes(arbre.Nodes[0].Nodes));
+            }
+        }
     }
 }

@@ -70,7 +70,7 @@ namespace BrideLor.UI.GroupTrees
             listViewEx1.EndUpdate();
          }
         /// <summary>
-        /// The ItemCheck handler refuses to uncheck the last checked item, so one item always stays
+        /// The check handlers refuse to uncheck the last checked item, so one item always stays
         /// checked after this.
         /// </summary>
         public void UnCheckAll()
@@ -253,7 +253,9 @@ namespace BrideLor.UI.GroupTrees
 
         private void listViewEx1_ItemChecked(object sender, ItemCheckedEventArgs e)
         {
-  
+            // Mono's ListView ignores the NewValue set by the ItemCheck handler below: the last
+            // checked level, once unchecked, is checked again here.
+            if (listViewEx1.CheckedItems.Count == 0) e.Item.Checked = true;
         }
 
         private void listViewEx1_ItemCheck(object sender, ItemCheckEventArgs e)
