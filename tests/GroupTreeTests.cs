@@ -17,6 +17,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         [DisplayName("Région")] public string Region { get; set; }
         [DisplayName("Ville")] public string Ville { get; set; }
         [DisplayName("Nom")] public string Nom { get; set; }
+        public int? Capteurs { get; set; }
 
         public override string ToString()
         {
@@ -352,6 +353,88 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 bretagne.Expand();
                 Attendre(() => bretagne.Nodes.Count == 3);
                 Assert.Equal("Ville : Brest|Ville : Rennes|Ville : Quimper", Textes(bretagne.Nodes));
+            }
+        }
+
+        [Fact]
+        public void Retrait_et_mise_a_jour_sous_un_groupe_ferme_puis_retrait_d_une_feuille()
+        {
+            using (Form form = new Form())
+            {
+                List<PosteArbre> postes = Postes();
+                PosteArbre gare = postes[1], vilaine = postes[2];
+                GroupTreeView arbre = Ouvrir(form, postes, true, "Region", "Ville");
+                GroupNode tous = (GroupNode)arbre.Nodes[0];
+                GroupNode bretagne = (GroupNode)tous.Nodes[1];
+
+                arbre.RemoveObject(postes[0]);
+                vilaine.Ville = "Brest";
+                arbre.UpdateObject(vilaine, "/Bretagne/Rennes");
+                Assert.Equal(3, tous.Items.Count);
+                Developper(bretagne, 1);
+                GroupNode brest = (GroupNode)bretagne.Nodes[0];
+                Developper(brest, 2);
+                Assert.Equal("Gare|Vilaine", Textes(brest.Nodes));
+
+                Assert.Same(brest, arbre.GetNodeFromXPath("/Bretagne/Brest"));
+                arbre.RemoveObject(gare);
+                Assert.Equal("Vilaine", Textes(brest.Nodes));
+                Assert.Single(brest.Items);
+                Assert.Equal(2, tous.Items.Count);
+            }
+        }
+
+        private static string Groupes(params string[] regions)
+        {
+            using (Form form = new Form())
+            {
+                List<PosteArbre> postes = new List<PosteArbre>();
+                foreach (string region in regions) postes.Add(new PosteArbre { Region = region, Ville = "V" + postes.Count });
+                GroupTreeView arbre = Ouvrir(form, postes, false, "Region", "Ville");
+                string groupes = "";
+                foreach (GroupNode n in arbre.Nodes[0].Nodes) groupes += n.Tag + "[" + n.Items.Count + "] ";
+                return groupes;
+            }
+        }
+
+        [Fact]
+        public void Un_groupe_par_valeur_meme_a_la_casse_l_accent_ou_la_ponctuation_pres()
+        {
+            Assert.Equal("bre[1] Bre[2] Bré[1] ", Groupes("Bre", "Bré", "Bre", "bre"));
+            Assert.Equal("Bre[2] B-re[1] ", Groupes("Bre", "B-re", "Bre"));
+        }
+
+        [Fact]
+        public void Niveau_sur_une_propriete_nullable()
+        {
+            using (Form form = new Form())
+            {
+                List<PosteArbre> postes = Postes();
+                postes[0].Capteurs = 2;
+                postes[1].Capteurs = 2;
+                postes[3].Capteurs = 5;
+                GroupTreeView arbre = Ouvrir(form, postes, false, "Capteurs");
+                Assert.Equal("Capteurs : [Non renseigné]|Capteurs : 2|Capteurs : 5", Textes(arbre.Nodes[0].Nodes));
+                Assert.Equal(2, ((GroupNode)arbre.Nodes[0].Nodes[1]).Items.Count);
+            }
+        }
+
+        [Fact]
+        public void Dialogue_des_niveaux_garde_le_dernier_niveau_coche()
+        {
+            using (Form form = new Form())
+            {
+                GroupTreeView arbre = Ouvrir(form, Postes(), false, "Region", "Ville");
+                TestsCommuns.AvecDialogues(
+                    () => Cliquer(Trouver<Control>(arbre, c => c.Name == "btn_Columns")),
+                    dialogue =>
+                    {
+                        foreach (ListViewItem it in Trouver<ListView>(dialogue, l => true).Items) it.Checked = false;
+                        Trouver<Button>(dialogue, b => b.Name == "btn_OK").PerformClick();
+                    });
+
+                Assert.Equal(new[] { "Ville" }, arbre.PropertyNames);
+                Assert.Equal("Ville : Brest|Ville : Colmar|Ville : Rennes", Textes(arbre.Nodes[0].Nodes));
             }
         }
     }

@@ -658,10 +658,14 @@ namespace BrideLor.UI.GroupTrees
         /// <param name="obj"></param>
         public void CleanNode(GroupNode node, object obj)
         {
-            // Removes the object from the node and then from every ancestor; a node left empty is
-            // detached, except the root.
+            // Removes the object from the node, its leaf if shown, and then from every ancestor; a
+            // node left empty is detached, except the root.
             if (node != null && node.Items.Contains(obj))
             {
+                foreach (GroupNode feuille in node.Nodes)
+                {
+                    if (feuille.Tag == obj) feuille.Remove();
+                }
                 node.Items.Remove(obj);
                 GroupNode parent = node.Parent;
                 if (node.Items.Count == 0 && node.Parent != null)
@@ -904,14 +908,10 @@ namespace BrideLor.UI.GroupTrees
             {
                 if (xPath == node.XPath || xPath.StartsWith(node.XPath + "/"))
                 {
-                    if (node.HasChildNodes)
-                    {
-                        return getNodeFromXPath(node, xPath);
-                    }
-                    else
-                    {
-                        return node;
-                    }
+                    // The deepest node built on the path: the node whose path it is, or the last
+                    // group whose children (groups not opened yet, or leaves) do not carry the path.
+                    GroupNode enfant = getNodeFromXPath(node, xPath);
+                    return enfant != null ? enfant : node;
                 }
             }
             return null;
@@ -1032,7 +1032,14 @@ namespace BrideLor.UI.GroupTrees
 
                 public static int compare" + _assemblyIndex + @"(object[] a, object[] b)
                 {
-                    return ((string)a[0]).CompareTo((string)b[0]);
+                    // Level by level: a culture comparison of whole paths interleaves the levels,
+                    // which would split a group between items of other groups.
+                    string[] niveauxA = ((string)a[0]).Split('/'), niveauxB = ((string)b[0]).Split('/');
+                    for (int i = 0; i < niveauxA.Length && i < niveauxB.Length; i++)
+                    {
+                        if (niveauxA[i] != niveauxB[i]) return niveauxA[i].CompareTo(niveauxB[i]);
+                    }
+                    return niveauxA.Length - niveauxB.Length;
                 }
 
                 public static List<object[]> GetXPathGenForCollection" + _assemblyIndex + @"( IList collection)
@@ -1087,17 +1094,20 @@ namespace BrideLor.UI.GroupTrees
                         {
                         // Each level keeps its current value and node; when prebuilt nodes are
                         // passed in, the generated code walks down their first-child chain so that
-                        // grouping continues from those nodes instead of starting new ones.
+                        // grouping continues from those nodes instead of starting new ones. A nullable
+                        // type is written "T?" (its FullName is no C# name) and starts at null.
+                        Type sousType = Nullable.GetUnderlyingType(info.PropertyType);
+                        string nomType = sousType != null ? sousType.FullName + "?" : info.PropertyType.FullName;
                         _xPathCode += @"
                     " +
-                                info.PropertyType.FullName + " current" + info.Name +
-                                " = " + (info.PropertyType.IsClass?"null":((info.PropertyType == typeof(DateTime))?"DateTime.MinValue":((info.PropertyType == typeof(Boolean))?"false":"("+info.PropertyType.FullName+")0")))+@";
+                                nomType + " current" + info.Name +
+                                " = " + (info.PropertyType.IsClass || sousType != null?"null":((info.PropertyType == typeof(DateTime))?"DateTime.MinValue":((info.PropertyType == typeof(Boolean))?"false":"("+info.PropertyType.FullName+")0")))+@";
                       " +
                                 "GroupNode " + info.Name + "Node = null;" + @"
                         if(initNode != null)
                         {
                             " + info.Name + "Node = initNode;" + @"
-                            current" + info.Name + " = (" + info.PropertyType.FullName + ")initNode.Tag;" + @"
+                            current" + info.Name + " = (" + nomType + ")initNode.Tag;" + @"
                             initNode = initNode.Nodes.Count > 0 ? (GroupNode)initNode.Nodes[0] : null;
                         }
 
