@@ -485,6 +485,17 @@ namespace RepriseDonneesQUAVOVIK.Tests
             return f;
         }
 
+        [Fact]
+        public void ObjectComparer_trie_sur_une_propriete_dans_le_sens_demande()
+        {
+            List<Releve> liste = new List<Releve> { new Releve { Nom = "Alpha", Etat = "bon" }, new Releve { Nom = "Bravo", Etat = "usé" }, new Releve { Nom = "Charlie", Etat = "bon" } };
+            liste.Sort(new BrideLor.UI.GroupGridOld.ObjectComparer("Nom", ListSortDirection.Descending).Compare);
+            Assert.Equal(new[] { "Charlie", "Bravo", "Alpha" }, liste.Select(o => o.Nom));
+            // Une colonne image trie sur la propriété qu'elle illustre.
+            liste.Sort(new BrideLor.UI.GroupGridOld.ObjectComparer("EtatImage", ListSortDirection.Ascending).Compare);
+            Assert.Equal(new[] { "bon", "bon", "usé" }, liste.Select(o => o.Etat));
+        }
+
         // Une image nulle faisait échouer le dessin de la grille.
         [Fact]
         public void Image_nulle_dessinee_en_cellule_vide()
