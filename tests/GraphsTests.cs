@@ -88,6 +88,21 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Assert.Equal(3, parts.Cast<GenericGraph>().Sum(p => p.Links.Count));
         }
 
+        // Only the links handed in are followed, and every node of a part is keyed by its Id.
+        [Fact]
+        public void PartsFollowTheSubGraphLinksAndKeyNodesById()
+        {
+            GenericGraph g = new GenericGraph();
+            GenericNode[] n = Build(g, 7, 1, 2, 2, 3, 3, 1, 3, 4, 4, 5, 1, 5, 6, 7, 7, 6);
+            LinkCollection sousGraphe = new LinkCollection();
+            foreach (GenericLink l in g.Links)
+                if (l != n[3].ToLinks[1] && l != n[1].ToLinks[1]) sousGraphe.Add(l);
+            ArrayList parts = g.GetConnexParts(false, sousGraphe);
+            Assert.Equal("1,2,3|4,5|6,7", Parts(parts));
+            Assert.All(parts.Cast<GenericGraph>(), p => Assert.All(p.Nodes, x => Assert.Same(x, p.Nodes[x.Id])));
+            Assert.Equal("1,2,3,4,5|6,7", Parts(g.GetConnexParts(false, g.Links)));
+        }
+
         [Fact]
         public void OrientedPartsSplitDeadEndsFromCycles()
         {

@@ -168,7 +168,7 @@ namespace BrideLor.Graphs
 
 			foreach (GenericLink link in u.ToLinks)
 			{
-				if (_links.Contains(link))
+				if (SubGraphLinks.Contains(link))
 				{
 					GenericNode next = link.ToNode;
 					if (!(bool)next.Hashtable["SUPPR"])
@@ -182,7 +182,7 @@ namespace BrideLor.Graphs
 			{
 				foreach (GenericLink link in u.FromLinks)
 				{
-					if (_links.Contains(link))
+					if (SubGraphLinks.Contains(link))
 					{
 						GenericNode previous = link.FromNode;
 						if (!(bool)previous.Hashtable["SUPPR"])
@@ -198,7 +198,7 @@ namespace BrideLor.Graphs
 
 			foreach (GenericLink link in u.ToLinks)
 			{
-				if (_links.Contains(link))
+				if (SubGraphLinks.Contains(link))
 				{
 					GenericNode next = link.ToNode;
 					if (!(bool)next.Hashtable["SUPPR"])
@@ -221,7 +221,7 @@ namespace BrideLor.Graphs
 			{
 				foreach (GenericLink link in u.FromLinks)
 				{
-					if (_links.Contains(link))
+					if (SubGraphLinks.Contains(link))
 					{
 						GenericNode previous = link.FromNode;
 						if (!(bool)previous.Hashtable["SUPPR"])
@@ -360,7 +360,7 @@ namespace BrideLor.Graphs
 				if (ok)
 				{
 					u.Hashtable["NCC"] = numComp;
-					graph.Nodes.Add(u);
+					graph.Nodes.Add(u.Id, u);
 					foreach (GenericLink link in u.FromLinks)
 					{
 						graph.Links.Add(link);
