@@ -147,7 +147,9 @@ namespace DevComponents.DotNetBar.Controls
             if (_dropDownControl == null || (_surgissant != null && _surgissant.Visible)) return;
             if (_surgissant == null)
             {
-                ToolStripControlHost hote = new ToolStripControlHost(_dropDownControl) { AutoSize = false, Size = _dropDownControl.Size };
+                // Le contrôle est mis à l'échelle de sa police à la première ouverture : l'hôte suit sa taille.
+                ToolStripControlHost hote = new ToolStripControlHost(_dropDownControl) { AutoSize = false, Size = _dropDownControl.Size, ControlAlign = ContentAlignment.TopLeft };
+                _dropDownControl.SizeChanged += (s, e) => hote.Size = _dropDownControl.Size;
                 _surgissant = new ToolStripDropDown { Padding = Padding.Empty };
                 _surgissant.Items.Add(hote);
                 _surgissant.Opened += (s, e) => PopupOpen?.Invoke(this, e);
