@@ -200,6 +200,9 @@ namespace DevComponents.AdvTree
                 _liste.Clear();
             }
             Changer(delegate(TreeNodeCollection vue, AdvTree arbre) { vue.Clear(); });
+            // Le noeud choisi, s'il était dans la collection ou sous elle, n'est plus choisi.
+            AdvTree choix = Arbre;
+            if (choix != null && choix.SelectedNode != null && choix.SelectedNode.TreeControl != choix) choix.SelectedNode = null;
         }
 
         internal void Retirer(Node node)
