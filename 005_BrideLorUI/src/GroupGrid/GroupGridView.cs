@@ -737,11 +737,16 @@ namespace BrideLor.UI.GroupGrid
             foreach (object o in GetSelectedObjects())
             {
                 DataSourceRow ligne = _donnees.Find(l => l.Tag == o);
-                // Une image s'écrit comme dans l'export Excel : son infobulle, sinon "X".
-                texte.AppendLine(string.Join("\t", colonnes.ConvertAll(c => !(ligne[c.Index] is Image) ? Convert.ToString(ligne[c.Index])
-                    : ligne.GetToolTipText(c.Index).Length > 0 ? ligne.GetToolTipText(c.Index) : "X").ToArray()));
+                // Une image s'écrit comme dans l'export Excel.
+                texte.AppendLine(string.Join("\t", colonnes.ConvertAll(c => ligne[c.Index] is Image ? TexteImage(ligne, c.Index) : Convert.ToString(ligne[c.Index])).ToArray()));
             }
             Clipboard.SetText(texte.ToString());
+        }
+
+        /// <summary>Texte d'une cellule image (copie, export Excel) : son infobulle, sinon "X" s'il y a une image, sinon rien.</summary>
+        internal static string TexteImage(DataSourceRow ligne, int index)
+        {
+            return !(ligne[index] is Image) ? string.Empty : ligne.GetToolTipText(index).Length > 0 ? ligne.GetToolTipText(index) : "X";
         }
 
         #endregion

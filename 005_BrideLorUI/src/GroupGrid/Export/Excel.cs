@@ -179,7 +179,7 @@ namespace BrideLor.UI.GroupGrid.Export
                         parameter.DbType = DbType.String;
                         // Image cells export their tooltip, or "X" when an image is present
                         // without tooltip, and empty text when there is no image.
-                        parameter.Value = !(row[columns[column].Index] is Image) ? string.Empty : row.GetToolTipText(columns[column].Index).Length > 0 ? row.GetToolTipText(columns[column].Index) : "X";
+                        parameter.Value = GroupGridView.TexteImage(row, columns[column].Index);
                     }
                     else
                     {
