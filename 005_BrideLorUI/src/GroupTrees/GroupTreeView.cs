@@ -664,7 +664,11 @@ namespace BrideLor.UI.GroupTrees
             {
                 foreach (GroupNode feuille in node.Nodes)
                 {
-                    if (feuille.Tag == obj) feuille.Remove();
+                    if (feuille.Tag == obj)
+                    {
+                        feuille.Remove();
+                        break;
+                    }
                 }
                 node.Items.Remove(obj);
                 GroupNode parent = node.Parent;
