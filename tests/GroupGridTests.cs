@@ -628,6 +628,117 @@ namespace RepriseDonneesQUAVOVIK.Tests
             }
         }
 
+        public class Ouvrage
+        {
+            public string Nom { get; set; }
+            public int Tours { get; set; }
+            public bool Principale { get; set; }
+            public Ouvrage Voisin { get; set; }
+
+            public void Save()
+            {
+            }
+
+            public override string ToString()
+            {
+                return Nom;
+            }
+        }
+
+        private class OuvragePicker : BaseItemPicker
+        {
+            public static List<Ouvrage> Liste;
+
+            protected override object findExactMatch(string searchString)
+            {
+                return Liste.Find(o => o.Nom == searchString);
+            }
+
+            public override void FillSearchGrid(DataGridView dataGridView, string p)
+            {
+            }
+
+            public override void resetProperties()
+            {
+            }
+        }
+
+        private static Form Fenetre(List<Ouvrage> ouvrages, out GroupGridViewControl grille)
+        {
+            OuvragePicker.Liste = ouvrages;
+            Form f = new Form { Width = 800, Height = 400 };
+            grille = new GroupGridViewControl { Dock = DockStyle.Fill, AllowFilter = true };
+            f.Controls.Add(grille);
+            grille.ColumnTypeOverride["Tours"] = typeof(BrideLor.UI.GroupGridOld.Columns.Int32InputGhColumn);
+            grille.ColumnTypeOverride["Voisin"] = typeof(BaseItemPickerColumn<OuvragePicker>);
+            grille.ColumnTypeOverride["Principale"] = typeof(RadioBoxColumn);
+            grille.DataType = typeof(Ouvrage);
+            grille.AllowSaisieEnLigne = true;
+            grille.BindData(ouvrages);
+            grille.SaisieEnLigne = true;
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        private static List<Ouvrage> Ouvrages()
+        {
+            return new List<Ouvrage> { new Ouvrage { Nom = "V1", Principale = true }, new Ouvrage { Nom = "V2", Tours = 7 }, new Ouvrage { Nom = "V3" } };
+        }
+
+        [Fact]
+        public void Saisie_en_ligne_entier_et_recherche_selection()
+        {
+            List<Ouvrage> ouvrages = Ouvrages();
+            using (Fenetre(ouvrages, out GroupGridViewControl grille))
+            {
+                GroupGridView vue = Vue(grille);
+                vue.CurrentCell = vue.Rows[1].Cells["Tours"];
+                Assert.True(vue.BeginEdit(true));
+                Assert.Equal("7", Assert.IsType<Int32InputGhGridEditingControl>(vue.EditingControl).Text);
+                vue.EditingControl.Text = "42";
+                Assert.True(vue.EndEdit());
+                Assert.Equal(42, ouvrages[1].Tours);
+                vue.CurrentCell = vue.Rows[1].Cells["Voisin"];
+                Assert.True(vue.BeginEdit(true));
+                OuvragePicker picker = Assert.IsType<OuvragePicker>(vue.EditingControl);
+                // Saisie dans l'éditeur, puis clic sur une autre cellule : le focus repasse à la grille.
+                grille.FindForm().ActiveControl = picker;
+                picker.Text = "V3";
+                grille.FindForm().ActiveControl = vue;
+                vue.CurrentCell = vue.Rows[0].Cells["Nom"];
+                Assert.Same(ouvrages[2], ouvrages[1].Voisin);
+            }
+        }
+
+        [Fact]
+        public void Filtre_avec_une_colonne_radio()
+        {
+            using (Fenetre(Ouvrages(), out GroupGridViewControl grille))
+            {
+                GroupGridView vue = Vue(grille);
+                TextBox saisie = TestsCommuns.Champ<TextBoxItem>(grille, "txt_Filter").TextBox;
+                saisie.Text = "V1";
+                Application.DoEvents();
+                Assert.Equal(1, vue.RowCount);
+                saisie.Text = "";
+                Application.DoEvents();
+                Assert.Equal(3, vue.RowCount);
+                Assert.Equal(true, vue.Rows[0].Cells["Principale"].Value);
+                grille.Sort("Principale", ListSortDirection.Descending);
+                grille.ShowGroups = true;
+                vue.ExpandAllGroups();
+                Application.DoEvents();
+                grille.ShowGroups = false;
+                Application.DoEvents();
+                Assert.Equal(3, vue.RowCount);
+                using (Bitmap image = new Bitmap(vue.Width, vue.Height))
+                {
+                    vue.DrawToBitmap(image, new Rectangle(Point.Empty, image.Size));
+                }
+            }
+        }
+
         [Fact]
         public void Dialogue_des_colonnes_garde_la_colonne_triee_et_une_colonne_cochee()
         {

@@ -83,7 +83,7 @@ namespace BrideLor.UI.Controls {
 				return Value;
 			}
 			set {
-				Value = value;
+				Text = Convert.ToString(value);
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace BrideLor.UI.Controls {
 		}
 
         object IDataGridViewEditingControl.GetEditingControlFormattedValue(DataGridViewDataErrorContexts context) {
-            return Value;
+            return Convert.ToString(Value);
 		}
 
 		void IDataGridViewEditingControl.PrepareEditingControlForEdit(bool selectAll) {

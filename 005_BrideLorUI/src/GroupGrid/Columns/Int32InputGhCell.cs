@@ -47,7 +47,8 @@ namespace BrideLor.UI.GroupGrid.Columns
         #region Overridden DataGridViewCell members
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            // Sous Mono, celle de DataGridViewTextBoxCell met sa propre zone de texte à la place de l'éditeur d'EditType.
+            if (Type.GetType("Mono.Runtime") == null) base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
         }
 
         protected override void OnMouseDown(DataGridViewCellMouseEventArgs e)

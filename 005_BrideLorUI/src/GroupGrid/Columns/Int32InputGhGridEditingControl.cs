@@ -96,7 +96,7 @@ namespace BrideLor.UI.GroupGrid.Columns
             }
             set
             {
-                Value = value;
+                Text = Convert.ToString(value);
             }
         }
 

@@ -24,14 +24,19 @@ namespace BrideLor.UI.GroupGrid.Columns
             base.OnDataGridViewChanged();
             if (this.DataGridView != null)
             {
-                // Subscribes on every attach to a grid, and nothing unsubscribes, so a re-attached
-                // cell gets the handler again.
+                // Subscribes on every attach to a grid; a cell taken out of the grid unsubscribes on
+                // the grid's next CellValueNeeded.
                 DataGridView.CellValueNeeded += new DataGridViewCellValueEventHandler(DataGridView_CellValueNeeded);
             }
         }
 
         private void DataGridView_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
         {
+            if (this.DataGridView == null)
+            {
+                ((DataGridView)sender).CellValueNeeded -= DataGridView_CellValueNeeded;
+                return;
+            }
             DataGridViewRow row = this.DataGridView.Rows[e.RowIndex];
         }
 
