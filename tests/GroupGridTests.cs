@@ -663,20 +663,18 @@ namespace RepriseDonneesQUAVOVIK.Tests
             }
         }
 
+        // Les ouvrages dans la fenêtre de Fenetre, avec les colonnes entier, recherche-sélection et radio.
         private static Form Fenetre(List<Ouvrage> ouvrages, out GroupGridViewControl grille)
         {
             OuvragePicker.Liste = ouvrages;
-            Form f = new Form { Width = 800, Height = 400 };
-            grille = new GroupGridViewControl { Dock = DockStyle.Fill, AllowFilter = true };
-            f.Controls.Add(grille);
-            grille.ColumnTypeOverride["Tours"] = typeof(BrideLor.UI.GroupGridOld.Columns.Int32InputGhColumn);
-            grille.ColumnTypeOverride["Voisin"] = typeof(BaseItemPickerColumn<OuvragePicker>);
-            grille.ColumnTypeOverride["Principale"] = typeof(RadioBoxColumn);
-            grille.DataType = typeof(Ouvrage);
-            grille.AllowSaisieEnLigne = true;
+            Form f = Fenetre(Liste(), out grille, g =>
+            {
+                g.ColumnTypeOverride["Tours"] = typeof(BrideLor.UI.GroupGridOld.Columns.Int32InputGhColumn);
+                g.ColumnTypeOverride["Voisin"] = typeof(BaseItemPickerColumn<OuvragePicker>);
+                g.ColumnTypeOverride["Principale"] = typeof(RadioBoxColumn);
+                g.AllowSaisieEnLigne = true;
+            });
             grille.BindData(ouvrages);
-            grille.SaisieEnLigne = true;
-            f.Show();
             Application.DoEvents();
             return f;
         }
