@@ -146,11 +146,22 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Proche(ntf.X, ntf.Y, SystemeGeographique.SysGeo_RGF93_Paris.ToCoordonneesGeographiques(rgf, SystemeGeographique.SysGeo_NTF_Paris), 2e-9);
         }
 
+        [Fact]
+        public void Parametres_du_cone_tangent_de_Lambert_I()
+        {
+            // Lambert I (NTF) : φ0 = 55 gr, k0 = 0,99987734, X0 = 600 000 m, Y0 = 200 000 m donnent
+            // les constantes n, c, Xs, Ys de ConeProjection.LambertI.
+            double[] p = IGNAlgo.ALG0019_ParametresPLCCTangent(Ellipsoide.NTF_a, Ellipsoide.NTF_e, 0, UnitConverter.Grade2Radian(55), 0.99987734, 600000, 200000);
+            Assert.Equal(new[] { 0, Ellipsoide.NTF_e, 0.7604059656, 11603796.98, 600000, 5657616.674 }, p, new Tolerance(0.01));
+        }
+
         #endregion
 
         class Tolerance : IEqualityComparer<double>
         {
-            public bool Equals(double a, double b) { return Math.Abs(a - b) < 1e-6; }
+            readonly double ecart;
+            public Tolerance(double ecart = 1e-6) { this.ecart = ecart; }
+            public bool Equals(double a, double b) { return Math.Abs(a - b) < ecart; }
             public int GetHashCode(double d) { return 0; }
         }
     }

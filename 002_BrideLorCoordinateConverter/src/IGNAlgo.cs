@@ -111,10 +111,10 @@ namespace BrideLor.CoordinateConverter
             double LambdaC = lambdaZero ;
             double n = Math.Sin( phiZero );
             double nk = ALG0021_CalculGrandeNormale( phiZero, a, e );
-            double c = kZero * nk * Math.Atan( phiZero ) * Math.Exp( n * ALG0001_CalculLatitudeIsometrique( phiZero, e ) );
+            double c = kZero * nk / Math.Tan( phiZero ) * Math.Exp( n * ALG0001_CalculLatitudeIsometrique( phiZero, e ) );
             double Xs = XZero ;
             nk = ALG0021_CalculGrandeNormale( phiZero, a, e );
-            double Ys = YZero + kZero * nk * Math.Atan( phiZero ) ;
+            double Ys = YZero + kZero * nk / Math.Tan( phiZero ) ;
             double[] outDouble = new double[ 6 ];
             outDouble[ 0 ] = LambdaC;
             outDouble[ 1 ] = e;
@@ -326,7 +326,7 @@ namespace BrideLor.CoordinateConverter
                 count++;
                 if( count > 5 && line != null )
                 {
-                    line = line.Replace( '.' , ',' );
+                    line = line.Replace( "." , System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator ); // séparateur décimal de la culture courante
                     string[] str = line.Split( new char[] { ' ' } , StringSplitOptions.RemoveEmptyEntries );
                     // Column 0 is skipped; columns 1..6 are lambda, phi, X, Y, Z and an integer.
                     int ind = 1;
