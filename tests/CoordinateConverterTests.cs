@@ -155,6 +155,17 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Assert.Equal(new[] { 0, Ellipsoide.NTF_e, 0.7604059656, 11603796.98, 600000, 5657616.674 }, p, new Tolerance(0.01));
         }
 
+        [Fact]
+        public void Maillage_hors_de_la_grille_a_l_ouest()
+        {
+            // Deux colonnes (longitudes 0 et 1) de trois nœuds (latitudes 0, 1, 2) ; le point 3D reprend (λ, φ).
+            for (int i = 0; i < 6; i++)
+                new Conversion2D3DNode(new Pt(i / 3, i % 3), new Point3D(i / 3, i % 3, 0), i);
+            Point3D milieu = Conversion2D3DNode.GetXYZFromGrid(0.5, 0.5);
+            Proche(0.5, 0.5, milieu, 1e-9);
+            Assert.Null(Conversion2D3DNode.GetXYZFromGrid(-1, 0.5));
+        }
+
         #endregion
 
         class Tolerance : IEqualityComparer<double>

@@ -44,15 +44,16 @@ namespace BrideLor.CoordinateConverter
             {
                 Conversion2D3DNode Locus = (Conversion2D3DNode)allPoints[i];	// ici Locus correspond à un point AM
                 // The first node at or past lambda marks the right-hand column. If it is the very
-                // first node, allPoints[j - 1] falls out of range.
+                // first node, there is no left-hand column: lambda lies outside the grid.
                 if (Locus.LongLat.X >= lambda)
                 {
+                    if (i == 0) break;
                     int j = i;
                     // exploration cote 00 / 01
                     C01 = (Conversion2D3DNode)allPoints[j - 1];
-                    // Walks back to the highest node below phi in the left column. C00 is then
-                    // taken just after it.
-                    while (C01.LongLat.Y > phi)
+                    // Walks back to the highest node strictly below phi in the left column. C00 is
+                    // then taken just after it (at or above phi, as C10 in the right column).
+                    while (C01.LongLat.Y >= phi)
                     {
                         j--;
                         C01 = (Conversion2D3DNode)allPoints[j];  // parcours jusqu'a ce qu'on soit sur la
@@ -88,7 +89,8 @@ namespace BrideLor.CoordinateConverter
             }
             else
             {
-                // Returns null when lambda lies beyond every node's longitude.
+                // Returns null when lambda lies beyond every node's longitude, or at or before the
+                // first one.
                 return null;
             }
         }
