@@ -30,8 +30,8 @@ namespace BrideLor.CoordinateConverter
         private static ConvertGraph InitConvertGraph()
         {
             ConvertNode lLambertNode_I = new ConvertNode(SystemeCoordonnees.LAMBERT_I, "lambert I", 1);
-            // The number is the node Id; path cache keys join the two Ids, so each Id must differ
-            // from every other one or different pairs share a cache entry.
+            // The number is the node's classId, not its Id (each node gets its own generated Id, which
+            // the path cache keys join): a path from one node skips the other nodes of its class.
             ConvertNode lLambertNode_II = new ConvertNode(SystemeCoordonnees.LAMBERT_II, "lambert II", 12);
             ConvertNode lLambertNode_II_Etendu = new ConvertNode(SystemeCoordonnees.LAMBERT_II_Etendu, "lambert II Etendu", 11);
             ConvertNode lLambertNode_III = new ConvertNode(SystemeCoordonnees.LAMBERT_III, "lambert III", 1);

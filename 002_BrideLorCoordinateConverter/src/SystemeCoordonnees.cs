@@ -131,9 +131,8 @@ namespace BrideLor.CoordinateConverter
         /// <returns></returns>
         public override int GetHashCode()
         {
-            // Uses the reference hash while Equals compares enum values, so two distinct instances
-            // with the same enum value are equal but can hash differently.
-            return base.GetHashCode();
+            // Hashes the enum value that Equals compares, so equal instances hash alike.
+            return _eSystemeCoordonnee.GetHashCode();
         }
 
         internal static SystemeCoordonnees GetSysteme(ESystemesCoordonnees SystemeCoordonnees)
