@@ -117,6 +117,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
             string csv = Path.GetTempFileName();
             File.WriteAllText(csv, "de;vers;poids\n1;2;5\n2;3;7\n1;3;9\n");
             GenericGraph g = new Factory().MakeGraphFromCSV(csv);
+            File.WriteAllText(csv, "");   // the import has closed the file
             File.Delete(csv);
             Assert.Equal(3, g.Nodes.Count);
             Assert.Equal(3, g.Links.Count);

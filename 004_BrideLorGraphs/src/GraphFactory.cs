@@ -161,6 +161,7 @@ namespace BrideLor.Graphs
 				graph.Links .Add(link);
 				my = sr.ReadLine();
 			}
+			sr.Close();
 			return graph;
 		}
 
