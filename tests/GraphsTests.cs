@@ -60,9 +60,27 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Assert.Equal(new[] { n[2], n[3] }, n[1].ToNodes.Cast<GenericNode>());
             Assert.Equal(new[] { n[1] }, n[2].FromNodes.Cast<GenericNode>());
             Assert.True(n[1].IsRoot && !n[1].IsLeaf && n[2].IsLeaf && n[1].HasInToNodes(n[2]) && n[2].HasInFromNodes(n[1]));
-            g.Nodes.Remove(n[3]);
+            GenericNode[] copie = new GenericNode[4];
+            g.Nodes.CopyTo(copie, 1);
+            Assert.Equal(new[] { 1L, 2, 3 }, copie.Skip(1).Select(x => x.Id).OrderBy(i => i));
+            GenericLink[] liens = new GenericLink[3];
+            g.Links.CopyTo(liens, 1);
+            Assert.Null(liens[0]);
+            Assert.Equal(n[1].ToLinks.OrderBy(l => l.LinkId), liens.Skip(1).OrderBy(l => l.LinkId));
+            Assert.True(g.Nodes.Remove(n[3]));
             Assert.False(g.Nodes.ContainsKey(3));
             Assert.Equal(2, g.Nodes.Count);
+            Assert.False(g.Nodes.Contains(n[3]) || g.Nodes.Remove(n[3]));
+            // Removed under the key it was added with.
+            g.Nodes.Add("trois", n[3]);
+            Assert.True(g.Nodes.Remove(n[3]) && !g.Nodes.ContainsKey("trois"));
+            GenericLink l13 = n[1].ToLinks[1];
+            Assert.True(g.Links.Remove(l13));
+            Assert.False(g.Links.Contains(l13) || g.Links.Remove(l13));
+            g.Links.Add("1-3", l13);
+            Assert.True(g.Links.Remove(l13) && g.Links.Count == 1);
+            g.Links.Clear();
+            Assert.False(g.Links.Count > 0 || g.Links.Contains(n[1].ToLinks[0]));
         }
 
         [Fact]

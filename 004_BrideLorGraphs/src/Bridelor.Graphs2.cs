@@ -64,8 +64,7 @@ namespace BrideLor.Graphs
 		}
 
 		/// <summary>
-		/// Skips the first index nodes in table order and writes the rest from slot 0 of nodeArray.
-		/// With index 2 and 5 nodes, nodes 3 to 5 go into slots 0 to 2.
+		/// Writes every node, in table order, from slot index of nodeArray on.
 		/// </summary>
 		public void CopyTo(GenericNode[] nodeArray, int index) 
 		{
@@ -73,14 +72,15 @@ namespace BrideLor.Graphs
 			foreach (GenericNode node in _hashtable.Values)
 			{
 				i++;
-				if (i>index) 
-				{
-					nodeArray[i-index-1]=node;
-				}
+				nodeArray[index+i-1]=node;
 			}
 		}
 
-		public void Clear() { _hashtable.Clear(); }
+		public void Clear()
+		{
+			foreach (GenericNode node in _hashtable.Values) node.Collections.Remove(this);
+			_hashtable.Clear();
+		}
 
 
 		public bool Contains(GenericNode node) { return node.Collections.Contains(this); }
@@ -103,9 +103,23 @@ namespace BrideLor.Graphs
 			}
 		}
 
+		/// <summary>
+		/// False when the node is not held. It is looked for under its own hash code, else by
+		/// value, so one added under an explicit key is removed too.
+		/// </summary>
 		public bool Remove(GenericNode node) 
 		{
-			_hashtable.Remove(node.GetHashCode());
+			object key = node.GetHashCode();
+			if (_hashtable[key] != node)
+			{
+				key = null;
+				foreach (DictionaryEntry entry in _hashtable)
+					if (entry.Value == node) { key = entry.Key; break; }
+				if (key == null)
+					return false;
+			}
+			_hashtable.Remove(key);
+			node.Collections.Remove(this);
 			return true;
 		}
 	}

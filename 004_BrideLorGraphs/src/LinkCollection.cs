@@ -49,10 +49,9 @@ namespace BrideLor.Graphs
             if(!_hashtable.ContainsKey(key))
             {
                 _hashtable.Add(key, link);
+                // Recorded only when the link was stored, as in Add(link).
+                link.Graphs.Add(this);
             }
-            // Runs even when the key already existed, so a link can be recorded as a member
-            // without being stored, and repeated calls add duplicate entries to Graphs.
-            link.Graphs.Add(this);
         }
         
         public void CopyTo(GenericLink[] linkArray, int index)
@@ -61,26 +60,24 @@ namespace BrideLor.Graphs
             foreach (GenericLink link in _hashtable.Values)
             {
                 ++indexCounter;
-                // Skips the first index values and writes from position 0 of linkArray, so index
-                // counts items skipped in the source, not the target position.
-                if(indexCounter > index)
-                {
-                    linkArray[indexCounter - index-1] = link;
-                }
+                // Every link is written, from position index of linkArray on.
+                linkArray[index + indexCounter - 1] = link;
             }
             
         }
         
         public void Clear()
         {
+            foreach (GenericLink link in _hashtable.Values)
+                link.Graphs.Remove(this);
             _hashtable.Clear();
         }
  
         
         public bool Contains(GenericLink link)
         {
-            // Checks the link's own membership list rather than the table, so it can disagree with
-            // the stored contents after Clear or Remove.
+            // Checks the link's own membership list, which Add, Remove and Clear keep in step with
+            // the table.
             return link.Graphs.Contains(this);
         }
         
@@ -115,10 +112,19 @@ namespace BrideLor.Graphs
 
         public bool Remove(GenericLink link)
         {
-            // Always reports success, whether or not the link was stored, and leaves this
-            // collection in link.Graphs.
-            _hashtable.Remove(link.GetHashCode());
-        
+            // False when the link is not stored. It is looked for under its own code, else by value,
+            // so one stored under an explicit key is removed too.
+            object key = link.GetHashCode();
+            if (_hashtable[key] != link)
+            {
+                key = null;
+                foreach (DictionaryEntry entry in _hashtable)
+                    if (entry.Value == link) { key = entry.Key; break; }
+                if (key == null)
+                    return false;
+            }
+            _hashtable.Remove(key);
+            link.Graphs.Remove(this);
             return true;
         }
     }
