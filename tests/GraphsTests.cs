@@ -118,6 +118,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
             ArrayList parts = g.GetConnexParts(false, sousGraphe);
             Assert.Equal("1,2,3|4,5|6,7", Parts(parts));
             Assert.All(parts.Cast<GenericGraph>(), p => Assert.All(p.Nodes, x => Assert.Same(x, p.Nodes[x.Id])));
+            Assert.All(parts.Cast<GenericGraph>(), p => Assert.All(p.Links, l => Assert.True(sousGraphe.Contains(l))));
             Assert.Equal("1,2,3,4,5|6,7", Parts(g.GetConnexParts(false, g.Links)));
         }
 

@@ -244,16 +244,17 @@ namespace BrideLor.Graphs
 			{
 				GenericGraph composante = new GenericGraph();
 				numComp = numComp + 1;
-				TremeauSupprimer(orientedGraph, u, numComp, composante, composantesConnexesRes);
+				TremeauSupprimer(orientedGraph, SubGraphLinks, u, numComp, composante, composantesConnexesRes);
 			}
 			return nu;
 		}
 
 		/// <summary>
-		/// Gathers the head and the nodes reached from it through tree links into Graph. The part
-		/// is added to the result only if every branch succeeded.
+		/// Gathers the head and the nodes reached from it through tree links into Graph, with their
+		/// links taken from SubGraphLinks only. The part is added to the result only if every
+		/// branch succeeded.
 		/// </summary>
-		private bool TremeauSupprimer(bool IsOrientedGraph, GenericNode HeadNode, int NumComp, GenericGraph Graph, ArrayList ListeComposantesResult)
+		private bool TremeauSupprimer(bool IsOrientedGraph, LinkCollection SubGraphLinks, GenericNode HeadNode, int NumComp, GenericGraph Graph, ArrayList ListeComposantesResult)
 		{
 			HeadNode.Hashtable["SUPPR"] = true;
 			bool ok = true;
@@ -265,7 +266,7 @@ namespace BrideLor.Graphs
 					GenericNode next = link.ToNode;
 					if (!(bool)next.Hashtable["SUPPR"] && Convert.ToInt32(link.HashTable["ADT"]) == 1)
 					{
-						ok = ok && TremeauSupprimerRec(IsOrientedGraph, next, NumComp, Graph);
+						ok = ok && TremeauSupprimerRec(IsOrientedGraph, SubGraphLinks, next, NumComp, Graph);
 					}
 				}
 			}
@@ -279,7 +280,7 @@ namespace BrideLor.Graphs
 						GenericNode previous = link.FromNode;
 						if (!(bool)previous.Hashtable["SUPPR"] && Convert.ToInt32(link.HashTable["ADT"]) == -1)
 						{
-							ok = ok && TremeauSupprimerRec(IsOrientedGraph, previous, NumComp, Graph);
+							ok = ok && TremeauSupprimerRec(IsOrientedGraph, SubGraphLinks, previous, NumComp, Graph);
 						}
 					}
 				}
@@ -295,7 +296,7 @@ namespace BrideLor.Graphs
 					// the part from being built.
 					try
 					{
-						Graph.Links.Add(link);
+						if (SubGraphLinks.Contains(link)) Graph.Links.Add(link);
 					}
 					catch
 					{
@@ -305,7 +306,7 @@ namespace BrideLor.Graphs
 				{
 					try
 					{
-						Graph.Links.Add(link);
+						if (SubGraphLinks.Contains(link)) Graph.Links.Add(link);
 					}
 					catch
 					{
@@ -324,7 +325,7 @@ namespace BrideLor.Graphs
 		/// Only a node with NT greater than NA joins the head's part. Otherwise the result is
 		/// false, which keeps the whole part out of the result.
 		/// </summary>
-		private bool TremeauSupprimerRec(bool orientedGraph, GenericNode u, int numComp, GenericGraph graph)
+		private bool TremeauSupprimerRec(bool orientedGraph, LinkCollection SubGraphLinks, GenericNode u, int numComp, GenericGraph graph)
 		{
 			u.Hashtable["SUPPR"] = true;
 			if (Convert.ToInt64(u.Hashtable["NT"]) > Convert.ToInt64(u.Hashtable["NA"]))
@@ -337,7 +338,7 @@ namespace BrideLor.Graphs
 						GenericNode next = link.ToNode;
 						if (!(bool)next.Hashtable["SUPPR"] && Convert.ToInt32(link.HashTable["ADT"]) == 1)
 						{
-							ok = ok && TremeauSupprimerRec(orientedGraph, next, numComp, graph);
+							ok = ok && TremeauSupprimerRec(orientedGraph, SubGraphLinks, next, numComp, graph);
 						}
 					}
 				}
@@ -351,7 +352,7 @@ namespace BrideLor.Graphs
 							GenericNode previous = link.FromNode;
 							if (!(bool)previous.Hashtable["SUPPR"] && Convert.ToInt32(link.HashTable["ADT"]) == -1)
 							{
-								ok = ok && TremeauSupprimerRec(orientedGraph, previous, numComp, graph);
+								ok = ok && TremeauSupprimerRec(orientedGraph, SubGraphLinks, previous, numComp, graph);
 							}
 						}
 					}
@@ -363,7 +364,7 @@ namespace BrideLor.Graphs
 					graph.Nodes.Add(u.Id, u);
 					foreach (GenericLink link in u.FromLinks)
 					{
-						graph.Links.Add(link);
+						if (SubGraphLinks.Contains(link)) graph.Links.Add(link);
 					}
 				}
 				return ok;
