@@ -31,6 +31,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         [InlineData(E.NTF_Paris, 0, 46.8, E.LAMBERT_II_Etendu, 600000, 2200000, 1e-7, 0.01)]
         [InlineData(E.NTF_Greenwich, 2.42567186, 48.84451225, E.WGS84_Greenwich, 2.42495203, 48.84444352, 1e-7, 1e-7)]
         [InlineData(E.LAMBERT_I, 750000, 300000, E.LAMBERT_II_Etendu, 750283.12, 2600360.77, 0.01, 0.01)]
+        [InlineData(E.LAMBERT_II_Etendu, 600000, 2430000, E.LAMBERT_93, 651328.44, 6863348.14, 0.01, 0.01)]
         [InlineData(E.WGS84_Greenwich, 3, 45, E.Mercator, 0.0523598776, 0.8813735870, 1e-7, 1e-9)]
         public void Convert_dans_les_deux_sens(E depart, double x, double y, E arrivee, double xa, double ya, double tolDepart, double tolArrivee)
         {

@@ -27,7 +27,7 @@ namespace BrideLor.CoordinateConverter
         /// XYZ-to-geographic steps; it is static and settable through Epsilon, so a change affects
         /// every later conversion in the process.
         /// </summary>
-        static double _epsilon = Math.Pow(10, -5);
+        static double _epsilon = Math.Pow(10, -11); // en radians, comme les tests de l'IGN (ALG0004) : le millimètre une fois projeté
         #endregion
 
         // ------------------------------------------------------------------------------------------
