@@ -31,6 +31,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         [InlineData(E.NTF_Paris, 0, 46.8, E.LAMBERT_II_Etendu, 600000, 2200000, 1e-7, 0.01)]
         [InlineData(E.NTF_Greenwich, 2.42567186, 48.84451225, E.WGS84_Greenwich, 2.42495203, 48.84444352, 1e-7, 1e-7)]
         [InlineData(E.LAMBERT_I, 750000, 300000, E.LAMBERT_II_Etendu, 750283.12, 2600360.77, 0.01, 0.01)]
+        [InlineData(E.LAMBERT_II_Etendu, 600000, 2430000, E.LAMBERT_93, 651328.44, 6863348.14, 0.01, 0.01)]
         [InlineData(E.WGS84_Greenwich, 3, 45, E.Mercator, 0.0523598776, 0.8813735870, 1e-7, 1e-9)]
         public void Convert_dans_les_deux_sens(E depart, double x, double y, E arrivee, double xa, double ya, double tolDepart, double tolArrivee)
         {
@@ -146,11 +147,33 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Proche(ntf.X, ntf.Y, SystemeGeographique.SysGeo_RGF93_Paris.ToCoordonneesGeographiques(rgf, SystemeGeographique.SysGeo_NTF_Paris), 2e-9);
         }
 
+        [Fact]
+        public void Parametres_du_cone_tangent_de_Lambert_I()
+        {
+            // Lambert I (NTF) : φ0 = 55 gr, k0 = 0,99987734, X0 = 600 000 m, Y0 = 200 000 m donnent
+            // les constantes n, c, Xs, Ys de ConeProjection.LambertI.
+            double[] p = IGNAlgo.ALG0019_ParametresPLCCTangent(Ellipsoide.NTF_a, Ellipsoide.NTF_e, 0, UnitConverter.Grade2Radian(55), 0.99987734, 600000, 200000);
+            Assert.Equal(new[] { 0, Ellipsoide.NTF_e, 0.7604059656, 11603796.98, 600000, 5657616.674 }, p, new Tolerance(0.01));
+        }
+
+        [Fact]
+        public void Maillage_hors_de_la_grille_a_l_ouest()
+        {
+            // Deux colonnes (longitudes 0 et 1) de trois nœuds (latitudes 0, 1, 2) ; le point 3D reprend (λ, φ).
+            for (int i = 0; i < 6; i++)
+                new Conversion2D3DNode(new Pt(i / 3, i % 3), new Point3D(i / 3, i % 3, 0), i);
+            Point3D milieu = Conversion2D3DNode.GetXYZFromGrid(0.5, 0.5);
+            Proche(0.5, 0.5, milieu, 1e-9);
+            Assert.Null(Conversion2D3DNode.GetXYZFromGrid(-1, 0.5));
+        }
+
         #endregion
 
         class Tolerance : IEqualityComparer<double>
         {
-            public bool Equals(double a, double b) { return Math.Abs(a - b) < 1e-6; }
+            readonly double ecart;
+            public Tolerance(double ecart = 1e-6) { this.ecart = ecart; }
+            public bool Equals(double a, double b) { return Math.Abs(a - b) < ecart; }
             public int GetHashCode(double d) { return 0; }
         }
     }

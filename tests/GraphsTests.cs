@@ -60,9 +60,27 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Assert.Equal(new[] { n[2], n[3] }, n[1].ToNodes.Cast<GenericNode>());
             Assert.Equal(new[] { n[1] }, n[2].FromNodes.Cast<GenericNode>());
             Assert.True(n[1].IsRoot && !n[1].IsLeaf && n[2].IsLeaf && n[1].HasInToNodes(n[2]) && n[2].HasInFromNodes(n[1]));
-            g.Nodes.Remove(n[3]);
+            GenericNode[] copie = new GenericNode[4];
+            g.Nodes.CopyTo(copie, 1);
+            Assert.Equal(new[] { 1L, 2, 3 }, copie.Skip(1).Select(x => x.Id).OrderBy(i => i));
+            GenericLink[] liens = new GenericLink[3];
+            g.Links.CopyTo(liens, 1);
+            Assert.Null(liens[0]);
+            Assert.Equal(n[1].ToLinks.OrderBy(l => l.LinkId), liens.Skip(1).OrderBy(l => l.LinkId));
+            Assert.True(g.Nodes.Remove(n[3]));
             Assert.False(g.Nodes.ContainsKey(3));
             Assert.Equal(2, g.Nodes.Count);
+            Assert.False(g.Nodes.Contains(n[3]) || g.Nodes.Remove(n[3]));
+            // Removed under the key it was added with.
+            g.Nodes.Add("trois", n[3]);
+            Assert.True(g.Nodes.Remove(n[3]) && !g.Nodes.ContainsKey("trois"));
+            GenericLink l13 = n[1].ToLinks[1];
+            Assert.True(g.Links.Remove(l13));
+            Assert.False(g.Links.Contains(l13) || g.Links.Remove(l13));
+            g.Links.Add("1-3", l13);
+            Assert.True(g.Links.Remove(l13) && g.Links.Count == 1);
+            g.Links.Clear();
+            Assert.False(g.Links.Count > 0 || g.Links.Contains(n[1].ToLinks[0]));
         }
 
         [Fact]
@@ -100,6 +118,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
             ArrayList parts = g.GetConnexParts(false, sousGraphe);
             Assert.Equal("1,2,3|4,5|6,7", Parts(parts));
             Assert.All(parts.Cast<GenericGraph>(), p => Assert.All(p.Nodes, x => Assert.Same(x, p.Nodes[x.Id])));
+            Assert.All(parts.Cast<GenericGraph>(), p => Assert.All(p.Links, l => Assert.True(sousGraphe.Contains(l))));
             Assert.Equal("1,2,3,4,5|6,7", Parts(g.GetConnexParts(false, g.Links)));
         }
 
@@ -117,6 +136,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
             string csv = Path.GetTempFileName();
             File.WriteAllText(csv, "de;vers;poids\n1;2;5\n2;3;7\n1;3;9\n");
             GenericGraph g = new Factory().MakeGraphFromCSV(csv);
+            File.WriteAllText(csv, "");   // the import has closed the file
             File.Delete(csv);
             Assert.Equal(3, g.Nodes.Count);
             Assert.Equal(3, g.Links.Count);
