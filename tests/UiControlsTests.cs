@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BrideLor.UI;
+using BrideLor.UI.BackgroundWorkers;
 using BrideLor.UI.Charts;
 using BrideLor.UI.ComponentModel;
 using BrideLor.UI.Controls;
@@ -364,6 +365,27 @@ namespace RepriseDonneesQUAVOVIK.Tests
                     Point ecran = pt.RealToLogic(new RectangleF(0, 0, 200, 100), p, 1, 3);
                     Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(ecran.X, ecran.Y).ToArgb());
                 }
+            }
+        }
+
+        [Fact]
+        public void FrmBackgroundWorker_AnnulerDemandeLArretEtAttendLaFinDuTravail()
+        {
+            BackgroundWorker bw = new BackgroundWorker { WorkerSupportsCancellation = true };
+            bool travailFini = false;
+            bw.DoWork += (s, e) =>
+            {
+                while (!bw.CancellationPending) Thread.Sleep(10);
+                Thread.Sleep(300); // le travail s'arrête proprement, ce qui prend un moment
+                travailFini = true;
+                e.Cancel = true;
+            };
+            using (FrmBackgroundWorker f = new FrmBackgroundWorker(bw, null))
+            {
+                f.Shown += delegate { TestsCommuns.Champ<ButtonX>(f, "btnCancel").PerformClick(); };
+                f.ShowDialog();
+                Assert.True(travailFini);
+                Assert.Equal(DialogResult.Cancel, f.DialogResult);
             }
         }
 

@@ -41,6 +41,9 @@ namespace BrideLor.UI.BackgroundWorkers {
         /// </summary>
         public FrmBackgroundWorker(BackgroundWorker backgroundWorker, object args) {
             InitializeComponent();
+            // Setting CancelButton gave the button a Cancel result, which would close the dialog at
+            // once; the button only asks for cancellation, and the dialog closes on completion.
+            this.btnCancel.DialogResult = DialogResult.None;
             string preText = string.IsNullOrEmpty(Utils.ApplicationName) ? "" : Utils.ApplicationName + " - ";
             this.Text = preText + "Traitement en cours";
             _origText = this.Text; 
