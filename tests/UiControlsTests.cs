@@ -82,11 +82,13 @@ namespace RepriseDonneesQUAVOVIK.Tests
         private class SaisieEntier : IntegerInputGh
         {
             public void Taper(string s) { foreach (char c in s) OnKeyPress(new KeyPressEventArgs(c)); }
+            public void Appuyer(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
         }
 
         private class SaisieDouble : DoubleInputGh
         {
             public void Taper(string s) { foreach (char c in s) OnKeyPress(new KeyPressEventArgs(c)); }
+            public void Appuyer(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
         }
 
         private static Form Montrer(params Control[] controles)
@@ -184,6 +186,16 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Assert.True(coche.Checked);
             Assert.Equal(Color.Red, couleur.SelectedColor);
             Assert.Equal(7, changements);
+
+            // Entrée : les abonnés de KeyDown des saisies numériques sont prévenus.
+            SaisieEntier entier = new SaisieEntier();
+            SaisieDouble reel = new SaisieDouble();
+            List<Keys> touches = new List<Keys>();
+            entier.KeyDown += (s, e) => touches.Add(e.KeyCode);
+            reel.KeyDown += (s, e) => touches.Add(e.KeyCode);
+            entier.Appuyer(Keys.Enter);
+            reel.Appuyer(Keys.Enter);
+            Assert.Equal(new[] { Keys.Enter, Keys.Enter }, touches.ToArray());
         }
 
         [Fact]
@@ -423,6 +435,10 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 entier.Taper("-1234");
                 Assert.Equal("-1 234", entier.Text);
                 Assert.Equal(-1234, entier.Value);
+                // Jusqu'au plus grand entier, chiffre après chiffre.
+                entier = new SaisieEntier();
+                entier.Taper("2147483647");
+                Assert.Equal(int.MaxValue, entier.Value);
 
                 SaisieDouble reel = new SaisieDouble();
                 reel.Taper("-1234,5");

@@ -374,6 +374,7 @@ namespace BrideLor.UI.Controls
             //position actuelle dans le curseur
             _prevStart = SelectionStart;
             _previousText = this.Text;
+            base.OnKeyDown(e);
         }
 
         protected override void OnTextChanged(EventArgs e)

@@ -316,9 +316,10 @@ namespace BrideLor.UI.Controls
                 }
 
                 // caractères à ajouter à l'endroit du curseur
-                string inserttext = string.Format("{0}0", keychar.ToString());
-                // The check runs on the text with the key followed by a "0", so a lone leading "-"
-                // is checked as "-0" and accepted, while letters, ',' and '.' make the parse fail.
+                string inserttext = keychar == '-' ? "-0" : keychar.ToString();
+                // The check runs on the text with the key inserted; a "-" is checked as "-0", so a
+                // lone leading "-" is accepted, while letters, ',' and '.' make the parse fail. A
+                // digit is checked alone, so every value up to int.MaxValue can be typed.
                 string newText = text.Insert(start, inserttext);
 
                 // This text, without the extra "0", is what gets formatted and shown.
@@ -376,9 +377,9 @@ namespace BrideLor.UI.Controls
         /// <param name="e"></param>
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            // The base is not called, so KeyDown subscribers of this control are not notified.
             _prevStart = this.SelectionStart;
             _previousText = this.Text;
+            base.OnKeyDown(e);
         }
 
         /// <summary>
