@@ -272,6 +272,8 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Viewer v = new Viewer();
             object modifie = null;
             v.BoundObjectModified += o => modifie = o;
+            List<string> journalSurOk = null;
+            v.BtnOkClicked += delegate { journalSurOk = v.Log.PropertiesLogs.Select(l => l.PropertyName).ToList(); };
             using (Montrer(v))
             {
                 v.BoundObject = fiche;
@@ -281,9 +283,11 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.True(v.IsOkEnabled);
                 Assert.Single(v.Log.PropertiesLogs);
                 v.ButtonOk.PerformClick();
+                Assert.False(v.IsOkEnabled);
             }
             Assert.Equal("Durand", fiche.Nom);
             Assert.Same(fiche, modifie);
+            Assert.Equal(new[] { "Nom" }, journalSurOk);
         }
 
         [Fact]

@@ -143,13 +143,13 @@ namespace BrideLor.UI.Controls
 
         void btn_Ok_Click(object sender, EventArgs e)
         {
-            // Values are written to the object before validity is recomputed. UpdateValidity then
-            // compares against the new object state, so in Update mode OK is disabled again until
-            // a further edit.
+            // Values are written to the object, then BtnOkClicked subscribers read the log of the
+            // changes. UpdateValidity then compares against the new object state, which clears the
+            // log, so in Update mode OK is disabled again until a further edit.
             ApplyFormValuesToBoundObject();
-            UpdateValidity();
             if (BtnOkClicked != null)
                 BtnOkClicked(this, new EventArgs());
+            UpdateValidity();
         }
 
         public ButtonX ButtonCancel
