@@ -406,13 +406,17 @@ namespace RepriseDonneesQUAVOVIK.Tests
         }
 
         [Fact]
-        public void ClickOnceCheckerDialog_SOuvreHorsClickOnce()
+        public void ClickOnceCheckerDialog_HorsClickOnce_SeFermeSurOk()
         {
             using (ClickOnceCheckerDialog d = new ClickOnceCheckerDialog { AppName = "Outil" })
             {
-                d.Show();
-                Application.DoEvents();
-                Assert.True(d.Visible);
+                // Garde-fou du test : un dialogue resté ouvert est fermé (Cancel) au bout de 3 s.
+                using (System.Windows.Forms.Timer garde = new System.Windows.Forms.Timer { Interval = 3000 })
+                {
+                    garde.Tick += delegate { garde.Stop(); d.Close(); };
+                    garde.Start();
+                    Assert.Equal(DialogResult.OK, d.ShowDialog());
+                }
                 Assert.Equal("Outil - Recherche de mise à jour", d.Text);
             }
         }

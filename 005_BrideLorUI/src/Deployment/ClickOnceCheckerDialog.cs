@@ -162,8 +162,8 @@ namespace BrideLor.UI.Deployment
 
         public void Check()
         {
-            // Only a network-deployed application starts a check. Otherwise the dialog keeps its
-            // initial text.
+            // Only a network-deployed application starts a check. Otherwise there is nothing to
+            // check, and the dialog closes with OK once shown.
             if (ApplicationDeployment.IsNetworkDeployed)
             {
                 // Each call adds another set of handlers to the same CurrentDeployment, so this
@@ -181,6 +181,10 @@ namespace BrideLor.UI.Deployment
                 progressBar1.Style = ProgressBarStyle.Blocks;
                 progressBar1.Value = 0;
                 applicationDeployment.CheckForUpdateAsync();
+            }
+            else
+            {
+                Shown += delegate { DialogResult = DialogResult.OK; Close(); };
             }
         }
 
@@ -217,7 +221,9 @@ namespace BrideLor.UI.Deployment
 
         void ad_CheckForUpdateCompleted(object sender, CheckForUpdateCompletedEventArgs e)
         {
-            if (e.UpdateAvailable)
+            // A failed or cancelled check has no UpdateAvailable to read (it throws); it ends with
+            // OK like "no update".
+            if (e.Error == null && !e.Cancelled && e.UpdateAvailable)
             {
                 applicationDeployment.UpdateAsync();
             }
