@@ -428,6 +428,18 @@ namespace RepriseDonneesQUAVOVIK.Tests
             List<Type> types = new TypeToString().GetStandardValues(null).Cast<Type>().ToList();
             Assert.Contains(typeof(FormBase), types);
             Assert.Equal(types.OrderBy(t => t.ToString(), StringComparer.CurrentCulture).ToList(), types);
+
+            // Sans AssemblyName donné (cas du concepteur) : un domaine neuf, où le nom n'a jamais été posé.
+            AppDomain domaine = AppDomain.CreateDomain("TypeToString", null, AppDomain.CurrentDomain.SetupInformation);
+            try { domaine.DoCallBack(ConvertirSansAssemblyName); }
+            finally { AppDomain.Unload(domaine); }
+        }
+
+        private static void ConvertirSansAssemblyName()
+        {
+            TypeToString convertisseur = new TypeToString();
+            Assert.Equal(typeof(FormBase), convertisseur.ConvertFrom(null, null, typeof(FormBase).FullName));
+            Assert.Equal(typeof(FormBase), convertisseur.ConvertTo(null, null, typeof(FormBase).FullName, typeof(Type)));
         }
 
         #region Défauts

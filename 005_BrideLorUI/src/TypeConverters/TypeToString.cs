@@ -51,11 +51,10 @@ namespace BrideLor.UI.TypeConverters
         }
 
         /// <summary>
-        /// The static field keeps the default name, but no assembly is loaded until the
-        /// AssemblyName setter runs.
+        /// Until the AssemblyName setter runs, the types come from this library's own assembly.
         /// </summary>
-        private static string _assemblyName = "BrideLor.UI";
-        private static Assembly _assembly;
+        private static string _assemblyName = typeof(TypeToString).Assembly.GetName().Name;
+        private static Assembly _assembly = typeof(TypeToString).Assembly;
         public Assembly Assembly1
         {
             get { return _assembly; }
@@ -124,8 +123,7 @@ namespace BrideLor.UI.TypeConverters
             Assembly assembly = this.Assembly1;
             if ((value != null) && (value is string))
             {
-                // Returns null when no type of that name is in the assembly; when the assembly is
-                // unloaded, the call throws.
+                // Returns null when no type of that name is in the assembly.
                 return assembly.GetType((string)value);
             }
             else if ((value != null) && (value is Type))
