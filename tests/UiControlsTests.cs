@@ -382,6 +382,11 @@ namespace RepriseDonneesQUAVOVIK.Tests
                     Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(ecran.X, ecran.Y).ToArgb());
                 }
             }
+
+            // Un objet dont la valeur Y est vide (null) se dessine aussi.
+            List<Fiche> fiches = new List<Fiche> { new Fiche { Age = 1, Nombre = null }, new Fiche { Age = 2, Nombre = 4 } };
+            Series vide = new Series("N", typeof(Fiche), fiches, "Age", "Nombre", Color.Blue);
+            Dessiner(vide, p).Dispose();
         }
 
         [Fact]

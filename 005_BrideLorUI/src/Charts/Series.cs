@@ -107,7 +107,8 @@ namespace BrideLor.UI.Charts
                     (_points[0].YValue is double) )
                 {
                     // Tension 0.5 gives a moderately smoothed curve between the points.
-                    g.DrawCurve(new Pen(new SolidBrush(SeriesColor)), points.ToArray(), 0.5f);
+                    using (Pen pen = new Pen(SeriesColor))
+                        g.DrawCurve(pen, points.ToArray(), 0.5f);
                 }
             }
 

@@ -96,18 +96,20 @@ namespace BrideLor.UI.Charts
                 { 
                        // Numeric points get a 6×6 square centred on the point, with the value
                        // printed 5 px below it.
-                       g.FillRectangle(new SolidBrush(this._series.SeriesColor), point.X - 3, point.Y - 3, 6, 6);
+                       using (Brush brush = new SolidBrush(this._series.SeriesColor))
+                           g.FillRectangle(brush, point.X - 3, point.Y - 3, 6, 6);
                        SizeF valStringSize = g.MeasureString(_yValue.ToString(), f);
                        g.DrawString(_yValue.ToString(), f, Brushes.Black, new PointF(point.X - valStringSize.Width / 2, point.Y + 5));
                 }
                 else
                 {
-                    SizeF valStringSize = g.MeasureString(_yValue.ToString(), f);
+                    SizeF valStringSize = g.MeasureString(Convert.ToString(_yValue), f);
                     // Non-numeric values are printed 50 px above the computed bottom line, 15 px
                     // higher per series index, so labels from different series do not overlap.
                     float y = (float)((p.MarginTopPct + p.DrawingHeightPct) * g.ClipBounds.Height / 100 - 50 - seriesIndex * 15);
-                    g.DrawString(_yValue.ToString(), f, new SolidBrush(Color.FromArgb(200,this._series.SeriesColor)), 
-                        new PointF(point.X - valStringSize.Width / 2, y));
+                    using (Brush brush = new SolidBrush(Color.FromArgb(200,this._series.SeriesColor)))
+                        g.DrawString(Convert.ToString(_yValue), f, brush, 
+                            new PointF(point.X - valStringSize.Width / 2, y));
                       
                 }
                 string xValueString = "";
@@ -126,11 +128,12 @@ namespace BrideLor.UI.Charts
                 float bottomY = (float)((p.MarginTopPct + p.DrawingHeightPct) * g.ClipBounds.Height / 100);
                 // A 4 px tick mark centred on the bottom line, with the X label drawn just below
                 // it.
-                g.DrawLine(new Pen(Brushes.Black), point.X, bottomY - 2, point.X, bottomY + 2);
+                g.DrawLine(Pens.Black, point.X, bottomY - 2, point.X, bottomY + 2);
                 g.DrawString(xValueString, f, Brushes.Black, new PointF(point.X - stringSize.Width / 2, bottomY));
                      
 
             }
+            f.Dispose();
         }
     }
 }
