@@ -233,6 +233,12 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 sexe.Value = Genre.M;
                 Assert.Equal(Genre.M, sexe.Value);
                 Assert.False(sexe.Controls.OfType<ButtonX>().Single().Visible);
+
+                // Ouvrir la liste quand un élément n'a pas de nom affiché.
+                combo.DisplayMember = "Nom";
+                combo.Items.Add(new Fiche { Nom = null });
+                combo.DroppedDown = true;
+                combo.DroppedDown = false;
             }
         }
 

@@ -17,6 +17,7 @@ namespace BrideLor.UI.Controls
     public class ComboBoxGh : DevComponents.DotNetBar.Controls.ComboBoxEx, IDataBindingControl
     {
         private DevComponents.DotNetBar.ButtonX btnDel = null;
+        private Control _parentResize = null;
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
@@ -97,10 +98,12 @@ namespace BrideLor.UI.Controls
         protected override void OnParentChanged(EventArgs e)
         {
             base.OnParentChanged(e);
+            // The handler follows the control: it leaves the old parent and joins the new one.
+            if (_parentResize != null)
+                _parentResize.Resize -= new EventHandler(this.Parent_Resize);
+            _parentResize = this.Parent;
             if (this.Parent != null)
             {
-                // The handler is added on every parent change and never removed, so a control
-                // moved between parents stays subscribed to each old parent.
                 this.Parent.Resize += new EventHandler(this.Parent_Resize);
             }
             this.repositionBtnDelete();
@@ -348,8 +351,8 @@ namespace BrideLor.UI.Controls
                     PropertyInfo info = Items[i].GetType().GetProperty(this.DisplayMember);
                     if (info != null)
                     {
-                        // Throws if the DisplayMember property returns null for an item.
-                        displayItem = info.GetValue(Items[i], null).ToString();
+                        // A null display value measures as an empty text.
+                        displayItem = Convert.ToString(info.GetValue(Items[i], null));
                     }
                     else
                     {
@@ -411,6 +414,7 @@ namespace BrideLor.UI.Controls
             {
                 components.Dispose();
             }
+            if (disposing) _errorProvider.Dispose();
             base.Dispose(disposing);
         }
 
