@@ -147,14 +147,17 @@ namespace BrideLor.UI.Controls
             }
             set
             {
+                // null ou une valeur hors de l'enum vide la sélection
+                EnumItem item = null;
                 foreach (EnumItem i in this.Items)
                 {
                     // le tostring de l'enum 
                     if (i.FieldInfo.GetValue(null).ToString() == Convert.ToString(value))
                     {
-                        base.Value = i;
+                        item = i;
                     }
                 }
+                base.Value = item;
             }
         }
         #endregion
