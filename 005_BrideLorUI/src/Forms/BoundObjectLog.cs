@@ -62,8 +62,9 @@ namespace BrideLor.UI.Forms
             PropertyLog pl = new PropertyLog();
 
             // Rebuilds the current time without its milliseconds, so every log entry is stamped to
-            // the whole second.
-            pl.LogDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            // the whole second; the clock is read once, so all parts come from the same instant.
+            DateTime now = DateTime.Now;
+            pl.LogDate = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
             pl.PropertyName = propertyName;
             pl.PropertyDisplayName = propertyDisplayName;
             pl.OldValue = oldValue;
