@@ -91,7 +91,8 @@ namespace BrideLor.UI
         {
             // This overload shows the exception viewer instead of a standard message box, and
             // returns whatever result that dialog reports.
-            return new BrideLor.UI.Exceptions.ExceptionViewerDialog(exception, message).ShowDialog();
+            using (BrideLor.UI.Exceptions.ExceptionViewerDialog dialog = new BrideLor.UI.Exceptions.ExceptionViewerDialog(exception, message))
+                return dialog.ShowDialog();
         }
 
         /// <summary>
