@@ -119,8 +119,16 @@ namespace BrideLor.UI.SplitterGh
             // content.
             readerSettings.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
             readerSettings.XmlResolver = null;
-            SplitterGhConfig splitterGhConfig = (SplitterGhConfig)xmlSerializer.Deserialize(System.Xml.XmlReader.Create(streamReader, readerSettings));
-            streamReader.Close();
+            SplitterGhConfig splitterGhConfig;
+            try
+            {
+                splitterGhConfig = (SplitterGhConfig)xmlSerializer.Deserialize(System.Xml.XmlReader.Create(streamReader, readerSettings));
+            }
+            finally
+            {
+                // Closed even when the file does not deserialize.
+                streamReader.Close();
+            }
             this.Expanded = splitterGhConfig.Expanded;
         }
 
