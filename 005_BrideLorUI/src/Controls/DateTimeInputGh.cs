@@ -175,9 +175,6 @@ namespace BrideLor.UI.Controls
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
-            // Resets the field to Date without going through the setter, so CustomFormat is left
-            // unchanged.
-            _dateTimeStyle = BrideLor.UI.ComponentModel.DateTimeControlAttribute.DateTimeStyles.Date;
             // Validates once the control exists, so a mandatory empty field shows its error from
             // the start.
             checkValid();
