@@ -365,6 +365,7 @@ namespace BrideLor.UI.Controls {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing) _errorProvider.Dispose();
             base.Dispose(disposing);
         }
 

@@ -170,6 +170,7 @@ namespace BrideLor.UI.Controls
             {
                 components.Dispose();
             }
+            if (disposing) _errorProvider.Dispose();
             base.Dispose(disposing);
         }
 

@@ -26,6 +26,12 @@ namespace BrideLor.UI.Controls
             this.ValueObjectChanged += new EventHandler(DoubleInputGh_ValueObjectChanged);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _errorProvider.Dispose();
+            base.Dispose(disposing);
+        }
+
         /// <summary>
         /// Validé à la création, pour qu'un champ obligatoire vide montre son erreur d'emblée.
         /// </summary>

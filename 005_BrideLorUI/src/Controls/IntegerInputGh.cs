@@ -72,6 +72,7 @@ namespace BrideLor.UI.Controls
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null) components.Dispose();
+            if (disposing) _errorProvider.Dispose();
             base.Dispose(disposing);
         }
 

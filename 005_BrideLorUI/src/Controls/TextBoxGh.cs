@@ -279,6 +279,10 @@ namespace BrideLor.UI.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                _errorProvider.Dispose();
+            }
             base.Dispose(disposing);
         }
         #endregion
