@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BrideLor.UI;
+using BrideLor.UI.BackgroundWorkers;
 using BrideLor.UI.Charts;
 using BrideLor.UI.ComponentModel;
 using BrideLor.UI.Controls;
@@ -81,11 +82,13 @@ namespace RepriseDonneesQUAVOVIK.Tests
         private class SaisieEntier : IntegerInputGh
         {
             public void Taper(string s) { foreach (char c in s) OnKeyPress(new KeyPressEventArgs(c)); }
+            public void Appuyer(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
         }
 
         private class SaisieDouble : DoubleInputGh
         {
             public void Taper(string s) { foreach (char c in s) OnKeyPress(new KeyPressEventArgs(c)); }
+            public void Appuyer(Keys k) { OnKeyDown(new KeyEventArgs(k)); }
         }
 
         private static Form Montrer(params Control[] controles)
@@ -183,6 +186,16 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Assert.True(coche.Checked);
             Assert.Equal(Color.Red, couleur.SelectedColor);
             Assert.Equal(7, changements);
+
+            // Entrée : les abonnés de KeyDown des saisies numériques sont prévenus.
+            SaisieEntier entier = new SaisieEntier();
+            SaisieDouble reel = new SaisieDouble();
+            List<Keys> touches = new List<Keys>();
+            entier.KeyDown += (s, e) => touches.Add(e.KeyCode);
+            reel.KeyDown += (s, e) => touches.Add(e.KeyCode);
+            entier.Appuyer(Keys.Enter);
+            reel.Appuyer(Keys.Enter);
+            Assert.Equal(new[] { Keys.Enter, Keys.Enter }, touches.ToArray());
         }
 
         [Fact]
@@ -220,6 +233,12 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 sexe.Value = Genre.M;
                 Assert.Equal(Genre.M, sexe.Value);
                 Assert.False(sexe.Controls.OfType<ButtonX>().Single().Visible);
+
+                // Ouvrir la liste quand un élément n'a pas de nom affiché.
+                combo.DisplayMember = "Nom";
+                combo.Items.Add(new Fiche { Nom = null });
+                combo.DroppedDown = true;
+                combo.DroppedDown = false;
             }
         }
 
@@ -259,6 +278,8 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Viewer v = new Viewer();
             object modifie = null;
             v.BoundObjectModified += o => modifie = o;
+            List<string> journalSurOk = null;
+            v.BtnOkClicked += delegate { journalSurOk = v.Log.PropertiesLogs.Select(l => l.PropertyName).ToList(); };
             using (Montrer(v))
             {
                 v.BoundObject = fiche;
@@ -268,9 +289,11 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.True(v.IsOkEnabled);
                 Assert.Single(v.Log.PropertiesLogs);
                 v.ButtonOk.PerformClick();
+                Assert.False(v.IsOkEnabled);
             }
             Assert.Equal("Durand", fiche.Nom);
             Assert.Same(fiche, modifie);
+            Assert.Equal(new[] { "Nom" }, journalSurOk);
         }
 
         [Fact]
@@ -365,16 +388,46 @@ namespace RepriseDonneesQUAVOVIK.Tests
                     Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(ecran.X, ecran.Y).ToArgb());
                 }
             }
+
+            // Un objet dont la valeur Y est vide (null) se dessine aussi.
+            List<Fiche> fiches = new List<Fiche> { new Fiche { Age = 1, Nombre = null }, new Fiche { Age = 2, Nombre = 4 } };
+            Series vide = new Series("N", typeof(Fiche), fiches, "Age", "Nombre", Color.Blue);
+            Dessiner(vide, p).Dispose();
         }
 
         [Fact]
-        public void ClickOnceCheckerDialog_SOuvreHorsClickOnce()
+        public void FrmBackgroundWorker_AnnulerDemandeLArretEtAttendLaFinDuTravail()
+        {
+            BackgroundWorker bw = new BackgroundWorker { WorkerSupportsCancellation = true };
+            bool travailFini = false;
+            bw.DoWork += (s, e) =>
+            {
+                while (!bw.CancellationPending) Thread.Sleep(10);
+                Thread.Sleep(300); // le travail s'arrête proprement, ce qui prend un moment
+                travailFini = true;
+                e.Cancel = true;
+            };
+            using (FrmBackgroundWorker f = new FrmBackgroundWorker(bw, null))
+            {
+                f.Shown += delegate { TestsCommuns.Champ<ButtonX>(f, "btnCancel").PerformClick(); };
+                f.ShowDialog();
+                Assert.True(travailFini);
+                Assert.Equal(DialogResult.Cancel, f.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void ClickOnceCheckerDialog_HorsClickOnce_SeFermeSurOk()
         {
             using (ClickOnceCheckerDialog d = new ClickOnceCheckerDialog { AppName = "Outil" })
             {
-                d.Show();
-                Application.DoEvents();
-                Assert.True(d.Visible);
+                // Garde-fou du test : un dialogue resté ouvert est fermé (Cancel) au bout de 3 s.
+                using (System.Windows.Forms.Timer garde = new System.Windows.Forms.Timer { Interval = 3000 })
+                {
+                    garde.Tick += delegate { garde.Stop(); d.Close(); };
+                    garde.Start();
+                    Assert.Equal(DialogResult.OK, d.ShowDialog());
+                }
                 Assert.Equal("Outil - Recherche de mise à jour", d.Text);
             }
         }
@@ -386,6 +439,18 @@ namespace RepriseDonneesQUAVOVIK.Tests
             List<Type> types = new TypeToString().GetStandardValues(null).Cast<Type>().ToList();
             Assert.Contains(typeof(FormBase), types);
             Assert.Equal(types.OrderBy(t => t.ToString(), StringComparer.CurrentCulture).ToList(), types);
+
+            // Sans AssemblyName donné (cas du concepteur) : un domaine neuf, où le nom n'a jamais été posé.
+            AppDomain domaine = AppDomain.CreateDomain("TypeToString", null, AppDomain.CurrentDomain.SetupInformation);
+            try { domaine.DoCallBack(ConvertirSansAssemblyName); }
+            finally { AppDomain.Unload(domaine); }
+        }
+
+        private static void ConvertirSansAssemblyName()
+        {
+            TypeToString convertisseur = new TypeToString();
+            Assert.Equal(typeof(FormBase), convertisseur.ConvertFrom(null, null, typeof(FormBase).FullName));
+            Assert.Equal(typeof(FormBase), convertisseur.ConvertTo(null, null, typeof(FormBase).FullName, typeof(Type)));
         }
 
         #region Défauts
@@ -401,6 +466,10 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 entier.Taper("-1234");
                 Assert.Equal("-1 234", entier.Text);
                 Assert.Equal(-1234, entier.Value);
+                // Jusqu'au plus grand entier, chiffre après chiffre.
+                entier = new SaisieEntier();
+                entier.Taper("2147483647");
+                Assert.Equal(int.MaxValue, entier.Value);
 
                 SaisieDouble reel = new SaisieDouble();
                 reel.Taper("-1234,5");
