@@ -632,7 +632,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         {
             public string Nom { get; set; }
             public int Tours { get; set; }
-            public bool Principale { get; set; }
+            public bool? Principale { get; set; }
             public Ouvrage Voisin { get; set; }
 
             public void Save()
@@ -730,6 +730,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 grille.ShowGroups = false;
                 Application.DoEvents();
                 Assert.Equal(3, vue.RowCount);
+                // V2 et V3 sans valeur (bool? nul) : la case radio vide se dessine décochée, sans exception.
                 using (Bitmap image = new Bitmap(vue.Width, vue.Height))
                 {
                     vue.DrawToBitmap(image, new Rectangle(Point.Empty, image.Size));

@@ -94,9 +94,10 @@ namespace BrideLor.UI.GroupGrid.Columns
             graphics.FillRectangle(Brushes.White, cellBounds);
             if ((ColumnIndex > -1 && RowIndex > -1))
             {
-                // Value is cast to bool although ValueType is String, so a null or string value
-                // throws while painting.
-                bool oncheck = (bool)Value;
+                // Value is a bool or, ValueType being String, a string: "True"/"False" from the
+                // editor, empty for a null value (a new row, an empty bool?), drawn unchecked.
+                bool oncheck;
+                bool.TryParse(Convert.ToString(Value), out oncheck);
                 if (oncheck)
                 {
                     // The images are drawn at a fixed 2,3 pixel offset and are not scaled to the
