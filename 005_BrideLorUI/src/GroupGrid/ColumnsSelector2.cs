@@ -45,8 +45,8 @@ namespace BrideLor.UI.GroupGrid
         private bool _populating = true;
         private int _droppedItemIndex = -1;
         /// <summary>
-        /// Set during a drag move, because removing and reinserting an item raises ItemChecked, and
-        /// that must not change column visibility.
+        /// Set during a move (drag or up/down buttons), because removing and reinserting an item
+        /// raises ItemChecked, and that must not change column visibility.
         /// </summary>
         private bool _changingColumnIndex = false;
         private GroupGridView _dataGridView = null;
@@ -211,10 +211,12 @@ namespace BrideLor.UI.GroupGrid
 
             int index = item.Index;
 
+            _changingColumnIndex = true;
             this.listViewEx.BeginUpdate();
             this.listViewEx.Items.RemoveAt(item.Index);
             this.listViewEx.Items.Insert(index + 1, item);
             this.listViewEx.EndUpdate();
+            _changingColumnIndex = false;
 
             this.appliquerOrdre();
             this.listViewEx.Focus();
@@ -234,10 +236,12 @@ namespace BrideLor.UI.GroupGrid
 
             int index = item.Index;
 
+            _changingColumnIndex = true;
             this.listViewEx.BeginUpdate();
             this.listViewEx.Items.RemoveAt(item.Index);
             this.listViewEx.Items.Insert(index - 1, item);
             this.listViewEx.EndUpdate();
+            _changingColumnIndex = false;
 
             this.appliquerOrdre();
 
