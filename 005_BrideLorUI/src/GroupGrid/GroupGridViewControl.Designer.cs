@@ -946,12 +946,12 @@ namespace BrideLor.UI.GroupGrid
 
 		private	void	GroupGridView_FilterStringChanged(object sender, EventArgs e)
 		{
-			this.txt_Filter.TextChanged -= new EventHandler(this.txt_FilterTextBox_TextChanged);
+			this.txt_Filter.TextBox.TextChanged -= new EventHandler(this.txt_FilterTextBox_TextChanged);
 
 			txt_Filter.TextBox.Text = this._groupGridView.FilterString;
 			setControlsFromFilter();
 
-			this.txt_Filter.TextChanged += new EventHandler(this.txt_FilterTextBox_TextChanged);
+			this.txt_Filter.TextBox.TextChanged += new EventHandler(this.txt_FilterTextBox_TextChanged);
 		}
 
 		private void groupGridView1_SelectionChanged_1(object sender, EventArgs e)
