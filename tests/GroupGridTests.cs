@@ -462,6 +462,14 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Clic(grille, "btn_OpenAllGroups");
                 Assert.Equal(new[] { "[groupe]", "?", "?", "[groupe]", "Charlie", "[groupe]", "Bravo" }, Noms(grille).Select(n => n == "Alpha" || n == "Delta" ? "?" : n));
             }
+            // Un groupe alphabétique face à une date la compare par sa première lettre (il levait une FormatException).
+            DateTime date = new DateTime(2024, 3, 5);
+            Assert.Equal(0, new AlphabeticGroup { Value = date }.CompareTo(date));
+            // Une case à cocher vide (null, DBNull, "" que la grille donne pour null) faisait échouer l'en-tête.
+            foreach (object vide in new object[] { null, DBNull.Value, "" })
+            {
+                Assert.Equal("Contrôle :  (1 élément)", new DefaultGroup(new DataGridViewCheckBoxColumn { HeaderText = "Contrôle" }) { Value = vide, ItemCount = 1 }.GetText());
+            }
         }
 
         public class Releve

@@ -37,10 +37,11 @@ namespace BrideLor.UI.GroupGrid.Sorting
             }
             else
             {
-                // For checkbox columns the group value must be a boxed bool.
+                // For checkbox columns a bool reads Oui or Non; an empty value (null, DBNull, "")
+                // reads as empty text, as in other columns.
                 if (_column is DataGridViewCheckBoxColumn)
                 {
-                    return string.Format("{0} : {1} ({2})", _column.HeaderText, ((bool)_val ? "Oui" : "Non"), (_itemCount == 1 ? "1 élément" : _itemCount.ToString() + " éléments"));
+                    return string.Format("{0} : {1} ({2})", _column.HeaderText, (_val is bool ? ((bool)_val ? "Oui" : "Non") : Convert.ToString(_val)), (_itemCount == 1 ? "1 élément" : _itemCount.ToString() + " éléments"));
                 }
                 else
                 {
@@ -182,13 +183,13 @@ namespace BrideLor.UI.GroupGrid.Sorting
             return (object)clone;
         }
         /// <summary>
-        /// obj may not be null here; non-dates compare the letter (empty for the group of empty
-        /// values) with obj's first letter, e.g. "B" vs "bassin" gives 0.
+        /// obj may not be null here; the letter (empty for the group of empty values) is compared
+        /// with the first letter of obj's text, a date's included, e.g. "B" vs "bassin" gives 0.
         /// </summary>
         public override int CompareTo(object obj)
         {
             if (obj.GetType() == typeof(DateTime))
-                return DateTime.Compare(Convert.ToDateTime(this._val), (DateTime)obj);
+                return string.Compare(Convert.ToString(_val).ToUpper(), obj.ToString().Substring(0, 1).ToUpper());
             else if (obj.ToString().Length > 0)
                 return string.Compare(Convert.ToString(_val).ToUpper(), obj.ToString().Substring(0, 1).ToUpper());
             else
