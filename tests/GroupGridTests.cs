@@ -446,6 +446,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
             OutlookDateTimeGroup groupe = new OutlookDateTimeGroup();
             object code = Appel(groupe, "compare", new DateTime(2024, 1, 2), new DateTime(2024, 1, 10));
             Assert.Equal("La semaine dernière", Appel(groupe, "groupName", code));
+            // Une date nulle (cellule vide) faisait échouer Value.
+            groupe.Value = null;
+            Assert.True(groupe.MatchesValue(null));
         }
 
         // Défaut 4 : un groupe alphabétique de valeurs vides faisait échouer le tri des groupes.

@@ -138,9 +138,9 @@ namespace BrideLor.UI.GroupGrid.Sorting
             get { return this._val; }
             set
             {
-                // DateTime.MinValue marks an unset date and maps to NaN; non-DateTime values fall
-                // into the current-week group.
-                if (value.GetType() == typeof(System.DateTime))
+                // DateTime.MinValue marks an unset date and maps to NaN; non-DateTime values, null
+                // included, fall into the current-week group.
+                if (value is DateTime)
                 {
                     if ((DateTime)value == DateTime.MinValue)
                     {
