@@ -6,6 +6,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using BrideLor.UI.Controls;
@@ -158,6 +160,20 @@ namespace RepriseDonneesQUAVOVIK.Tests
             }
             File.Delete(fichier);
             return lignes;
+        }
+
+        [DllImport("libc")]
+        private static extern IntPtr readlink(string chemin, byte[] tampon, IntPtr taille);
+
+        // Descripteurs du processus ouverts sur ce fichier (liens de /proc/self/fd).
+        private static int Ouvertures(string fichier)
+        {
+            byte[] tampon = new byte[4096];
+            return Directory.GetFiles("/proc/self/fd").Count(fd =>
+            {
+                int n = (int)readlink(fd, tampon, (IntPtr)tampon.Length);
+                return n > 0 && Encoding.UTF8.GetString(tampon, 0, n) == Path.GetFullPath(fichier);
+            });
         }
 
         #endregion
@@ -363,6 +379,10 @@ namespace RepriseDonneesQUAVOVIK.Tests
             using (Fenetre(Liste(), out GroupGridViewControl grille))
             {
                 Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille));
+                // Une feuille qui existe déjà : l'export échoue sans garder le classeur ouvert.
+                Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille, "Export_bis", null));
+                Assert.Throws<Exception>(() => Excel.ExportGroupGridViewToExcel(fichier, grille, "Export_bis", null));
+                Assert.Equal(0, Ouvertures(fichier));
             }
             Assert.Equal(new[] { "Charlie=7", "Alpha=" + 12.5, "Delta=25", "Bravo=40" }, LignesExcel(fichier, "ORDER BY Profondeur"));
         }

@@ -126,103 +126,109 @@ namespace BrideLor.UI.GroupGrid.Export
             System.Data.Common.DbConnection connection = factory.CreateConnection();
             connection.ConnectionString = connectionString;
             connection.Open();
-            System.Data.Common.DbCommand command = connection.CreateCommand();
-            command.CommandText = string.Format("CREATE TABLE [{0}] ({1})", sheetName, fields);
             try
             {
-                // This fails when the sheet name already exists or the workbook is open elsewhere.
-                command.ExecuteNonQuery();
-            }
-            catch (Exception ex)
-            {
-                throw new Exception("L'export a échoué pour une raison inconnue. Si le fichier de destination est déjà ouvert, fermez-le et ré-essayez.", ex);
-            }
-            finally
-            {
-                command.Dispose();
-                command = null;
-            }
-            int rowNumber = 1;
-            // Les objets qui passent le filtre, groupes fermés compris, sans les en-têtes de groupe.
-            List<BrideLor.UI.GroupGridOld.DataSourceRow> rows = ((GroupGridView)grid).LignesFiltrees();
-            foreach (BrideLor.UI.GroupGridOld.DataSourceRow row in rows)
-            {
-                System.Data.Common.DbCommand cmd = connection.CreateCommand();
-                for (int column = 0; column < columns.Count; column++)
-                {
-                    System.Data.Common.DbParameter parameter = factory.CreateParameter();
-                    parameter.ParameterName = string.Format("@{0}", column);
-                    if (columns[column].ValueType == typeof(double))
-                    {
-                        parameter.DbType = DbType.Double;
-                        parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
-                    }
-                    else if (columns[column].ValueType == typeof(Int32))
-                    {
-                        parameter.DbType = DbType.Int32;
-                        parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
-                    }
-                    else if (columns[column].ValueType == typeof(DateTime))
-                    {
-                        parameter.DbType = DbType.DateTime;
-                        parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
-                        if (parameter.Value != DBNull.Value)
-                        {
-                            DateTime d = (DateTime)parameter.Value;
-                            // Drops milliseconds, keeping the value to whole seconds.
-                            d = new DateTime(d.Year, d.Month, d.Day, d.Hour, d.Minute, d.Second);
-                            parameter.Value = d;
-                        }
-                    }
-                    else if (columns[column].ValueType == typeof(Image))
-                    {
-                        parameter.DbType = DbType.String;
-                        // Image cells export their tooltip, or "X" when an image is present
-                        // without tooltip, and empty text when there is no image.
-                        parameter.Value = GroupGridView.TexteImage(row, columns[column].Index);
-                    }
-                    else
-                    {
-                        parameter.DbType = DbType.String;
-                        parameter.Value = row[columns[column].Index] == null ? string.Empty : row[columns[column].Index].ToString();
-                    }
-                    cmd.Parameters.Add(parameter);
-                }
-                // The "$" suffix targets the worksheet created above by CREATE TABLE.
-                cmd.CommandText = string.Format("INSERT INTO [{2}$] ({0}) values ({1})", fieldslist, parameters, sheetName);
+                System.Data.Common.DbCommand command = connection.CreateCommand();
+                command.CommandText = string.Format("CREATE TABLE [{0}] ({1})", sheetName, fields);
                 try
                 {
-                    cmd.ExecuteNonQuery();
+                    // This fails when the sheet name already exists or the workbook is open elsewhere.
+                    command.ExecuteNonQuery();
                 }
                 catch (Exception ex)
                 {
-                    // A failed row is recorded and skipped so the remaining rows are still
-                    // written.
-                    exceptions.Add(ex);
+                    throw new Exception("L'export a échoué pour une raison inconnue. Si le fichier de destination est déjà ouvert, fermez-le et ré-essayez.", ex);
                 }
                 finally
                 {
-                    cmd.Dispose();
-                    cmd = null;
+                    command.Dispose();
+                    command = null;
+                }
+                int rowNumber = 1;
+                // Les objets qui passent le filtre, groupes fermés compris, sans les en-têtes de groupe.
+                List<BrideLor.UI.GroupGridOld.DataSourceRow> rows = ((GroupGridView)grid).LignesFiltrees();
+                foreach (BrideLor.UI.GroupGridOld.DataSourceRow row in rows)
+                {
+                    System.Data.Common.DbCommand cmd = connection.CreateCommand();
+                    for (int column = 0; column < columns.Count; column++)
+                    {
+                        System.Data.Common.DbParameter parameter = factory.CreateParameter();
+                        parameter.ParameterName = string.Format("@{0}", column);
+                        if (columns[column].ValueType == typeof(double))
+                        {
+                            parameter.DbType = DbType.Double;
+                            parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
+                        }
+                        else if (columns[column].ValueType == typeof(Int32))
+                        {
+                            parameter.DbType = DbType.Int32;
+                            parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
+                        }
+                        else if (columns[column].ValueType == typeof(DateTime))
+                        {
+                            parameter.DbType = DbType.DateTime;
+                            parameter.Value = Convert.ToString(row[columns[column].Index]) == string.Empty ? DBNull.Value : row[columns[column].Index];
+                            if (parameter.Value != DBNull.Value)
+                            {
+                                DateTime d = (DateTime)parameter.Value;
+                                // Drops milliseconds, keeping the value to whole seconds.
+                                d = new DateTime(d.Year, d.Month, d.Day, d.Hour, d.Minute, d.Second);
+                                parameter.Value = d;
+                            }
+                        }
+                        else if (columns[column].ValueType == typeof(Image))
+                        {
+                            parameter.DbType = DbType.String;
+                            // Image cells export their tooltip, or "X" when an image is present
+                            // without tooltip, and empty text when there is no image.
+                            parameter.Value = GroupGridView.TexteImage(row, columns[column].Index);
+                        }
+                        else
+                        {
+                            parameter.DbType = DbType.String;
+                            parameter.Value = row[columns[column].Index] == null ? string.Empty : row[columns[column].Index].ToString();
+                        }
+                        cmd.Parameters.Add(parameter);
+                    }
+                    // The "$" suffix targets the worksheet created above by CREATE TABLE.
+                    cmd.CommandText = string.Format("INSERT INTO [{2}$] ({0}) values ({1})", fieldslist, parameters, sheetName);
+                    try
+                    {
+                        cmd.ExecuteNonQuery();
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed row is recorded and skipped so the remaining rows are still
+                        // written.
+                        exceptions.Add(ex);
+                    }
+                    finally
+                    {
+                        cmd.Dispose();
+                        cmd = null;
+                    }
+                    if (bw != null)
+                    {
+                        // Example: row 25 of 200 reports 12.5, rounded to 12 (banker's rounding).
+                        double Pct = ((double)rowNumber / (double)rows.Count) * 100.0;
+                        bw.ReportProgress((int)Math.Round(Pct), "Export des données vers Excel...");
+                        rowNumber++;
+                    }
                 }
                 if (bw != null)
                 {
-                    // Example: row 25 of 200 reports 12.5, rounded to 12 (banker's rounding).
-                    double Pct = ((double)rowNumber / (double)rows.Count) * 100.0;
-                    bw.ReportProgress((int)Math.Round(Pct), "Export des données vers Excel...");
+                    bw.ReportProgress(100, "Export terminé.");
                     rowNumber++;
                 }
             }
-            if (bw != null)
+            finally
             {
-                bw.ReportProgress(100, "Export terminé.");
-                rowNumber++;
+                // The connection is closed on every path, also when CREATE TABLE fails or an
+                // exception escapes the row loop.
+                connection.Close();
+                connection.Dispose();
+                connection = null;
             }
-            // The connection is closed only on this path; an exception from CREATE TABLE leaves it
-            // open.
-            connection.Close();
-            connection.Dispose();
-            connection = null;
 
             factory = null;
             return exceptions;
