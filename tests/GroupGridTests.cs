@@ -618,9 +618,12 @@ namespace RepriseDonneesQUAVOVIK.Tests
             public double Debit { get; set; }
             [Browsable(false)]
             public int Sauvegardes { get; set; }
+            [Browsable(false)]
+            public bool Verrouillee { get; set; }
 
             public void Save()
             {
+                if (Verrouillee) throw new InvalidOperationException("Vanne verrouillée");
                 Sauvegardes++;
             }
         }
@@ -656,6 +659,13 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.True(vue.EndEdit());
                 Assert.Equal(7.5, vannes[1].Debit);
                 Assert.True(vannes[1].Sauvegardes > 2);
+                // Un Save refusé est montré à l'utilisateur, pas seulement écrit en trace.
+                vannes[0].Verrouillee = true;
+                vue.CurrentCell = vue.Rows[0].Cells["Controle"];
+                List<Form> dialogues = new List<Form>();
+                List<string> vus = TestsCommuns.AvecDialogues(() => Appel(vue, "OnCellContentClick", new DataGridViewCellEventArgs(0, 0)), f => { dialogues.Add(f); f.Close(); });
+                Assert.Equal("ExceptionViewerDialog", dialogues.Single().GetType().Name);
+                Assert.Contains("case à cocher", vus.Single());
             }
         }
 

@@ -24,7 +24,8 @@ namespace BrideLor.UI.GroupGrid.Columns
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debug.WriteLine(string.Format("Exception sur clic de contenu : {0}", ex.Message));
+                // L'échec (un Save refusé...) est montré à l'utilisateur : la case n'est pas enregistrée.
+                MessageBoxGh.Show("La modification de la case à cocher a échoué.", ex);
             }
         }
 
