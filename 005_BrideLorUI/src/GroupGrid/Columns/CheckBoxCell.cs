@@ -65,9 +65,9 @@ namespace BrideLor.UI.GroupGrid.Columns
                 prop.SetValue(owner, val,null);
                 Type t = owner.GetType();
                 // Any public parameterless Save method on the row object is called, so every
-                // toggle persists immediately. When there is no Save method, only the property
+                // toggle persists immediately. When there is no such Save method, only the property
                 // changes.
-                MethodInfo methodInfo = t.GetMethod("Save");
+                MethodInfo methodInfo = t.GetMethod("Save", Type.EmptyTypes);
                 if (methodInfo != null)
                 {
                     methodInfo.Invoke(owner, null);
