@@ -5,6 +5,8 @@ namespace BrideLor.UI.GroupGrid.Columns
 {
     public class CheckBoxColumn : GroupGridEditableColumn<CheckBoxCell>
     {
+        // Grid whose CellValueChanged the column listens to.
+        private DataGridView _grille;
 
         public CheckBoxColumn() : base()
         {
@@ -15,10 +17,12 @@ namespace BrideLor.UI.GroupGrid.Columns
         protected override void OnDataGridViewChanged()
         {
             base.OnDataGridViewChanged();
+            // The previous grid's subscription is removed, so a column moved or re-added listens
+            // to its current grid only, once.
+            if (_grille != null) _grille.CellValueChanged -= DataGridView_CellValueChanged;
+            _grille = DataGridView;
             if (DataGridView != null)
             {
-                // Subscribes every time the column joins a grid. The handler is never removed, so
-                // moving the column between grids or re-adding it leaves extra subscriptions.
                 DataGridView.CellValueChanged += DataGridView_CellValueChanged;
             }
         }

@@ -24,6 +24,9 @@ namespace BrideLor.UI.GroupGrid.Columns
         where CellType : DataGridViewCell
     {
 
+        // Grid whose ReadOnlyChanged the column listens to.
+        private DataGridView _grille;
+
         #region Constructor
 
         public GroupGridEditableColumn()
@@ -47,8 +50,10 @@ namespace BrideLor.UI.GroupGrid.Columns
         {
             base.OnDataGridViewChanged();
 
-            // The handler is added each time the column joins a grid and never removed, so moving
-            // the column between grids leaves it subscribed to the earlier ones.
+            // The previous grid's subscription is removed, so a column moved or re-added listens
+            // to its current grid only, once.
+            if (_grille != null) _grille.ReadOnlyChanged -= new EventHandler(DataGridView_ReadOnlyChanged);
+            _grille = DataGridView;
             if (DataGridView != null)
             {
                 DataGridView.ReadOnlyChanged += new EventHandler(DataGridView_ReadOnlyChanged);
