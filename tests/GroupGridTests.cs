@@ -6,6 +6,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using BrideLor.UI.Controls;
@@ -158,6 +160,20 @@ namespace RepriseDonneesQUAVOVIK.Tests
             }
             File.Delete(fichier);
             return lignes;
+        }
+
+        [DllImport("libc")]
+        private static extern IntPtr readlink(string chemin, byte[] tampon, IntPtr taille);
+
+        // Descripteurs du processus ouverts sur ce fichier (liens de /proc/self/fd).
+        private static int Ouvertures(string fichier)
+        {
+            byte[] tampon = new byte[4096];
+            return Directory.GetFiles("/proc/self/fd").Count(fd =>
+            {
+                int n = (int)readlink(fd, tampon, (IntPtr)tampon.Length);
+                return n > 0 && Encoding.UTF8.GetString(tampon, 0, n) == Path.GetFullPath(fichier);
+            });
         }
 
         #endregion
@@ -363,6 +379,10 @@ namespace RepriseDonneesQUAVOVIK.Tests
             using (Fenetre(Liste(), out GroupGridViewControl grille))
             {
                 Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille));
+                // Une feuille qui existe déjà : l'export échoue sans garder le classeur ouvert.
+                Assert.Empty(Excel.ExportGroupGridViewToExcel(fichier, grille, "Export_bis", null));
+                Assert.Throws<Exception>(() => Excel.ExportGroupGridViewToExcel(fichier, grille, "Export_bis", null));
+                Assert.Equal(0, Ouvertures(fichier));
             }
             Assert.Equal(new[] { "Charlie=7", "Alpha=" + 12.5, "Delta=25", "Bravo=40" }, LignesExcel(fichier, "ORDER BY Profondeur"));
         }
@@ -446,6 +466,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
             OutlookDateTimeGroup groupe = new OutlookDateTimeGroup();
             object code = Appel(groupe, "compare", new DateTime(2024, 1, 2), new DateTime(2024, 1, 10));
             Assert.Equal("La semaine dernière", Appel(groupe, "groupName", code));
+            // Une date nulle (cellule vide) faisait échouer Value.
+            groupe.Value = null;
+            Assert.True(groupe.MatchesValue(null));
         }
 
         // Défaut 4 : un groupe alphabétique de valeurs vides faisait échouer le tri des groupes.
@@ -461,6 +484,14 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 grille.ShowGroups = true;
                 Clic(grille, "btn_OpenAllGroups");
                 Assert.Equal(new[] { "[groupe]", "?", "?", "[groupe]", "Charlie", "[groupe]", "Bravo" }, Noms(grille).Select(n => n == "Alpha" || n == "Delta" ? "?" : n));
+            }
+            // Un groupe alphabétique face à une date la compare par sa première lettre (il levait une FormatException).
+            DateTime date = new DateTime(2024, 3, 5);
+            Assert.Equal(0, new AlphabeticGroup { Value = date }.CompareTo(date));
+            // Une case à cocher vide (null, DBNull, "" que la grille donne pour null) faisait échouer l'en-tête.
+            foreach (object vide in new object[] { null, DBNull.Value, "" })
+            {
+                Assert.Equal("Contrôle :  (1 élément)", new DefaultGroup(new DataGridViewCheckBoxColumn { HeaderText = "Contrôle" }) { Value = vide, ItemCount = 1 }.GetText());
             }
         }
 
@@ -587,9 +618,12 @@ namespace RepriseDonneesQUAVOVIK.Tests
             public double Debit { get; set; }
             [Browsable(false)]
             public int Sauvegardes { get; set; }
+            [Browsable(false)]
+            public bool Verrouillee { get; set; }
 
             public void Save()
             {
+                if (Verrouillee) throw new InvalidOperationException("Vanne verrouillée");
                 Sauvegardes++;
             }
         }
@@ -625,6 +659,13 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.True(vue.EndEdit());
                 Assert.Equal(7.5, vannes[1].Debit);
                 Assert.True(vannes[1].Sauvegardes > 2);
+                // Un Save refusé est montré à l'utilisateur, pas seulement écrit en trace.
+                vannes[0].Verrouillee = true;
+                vue.CurrentCell = vue.Rows[0].Cells["Controle"];
+                List<Form> dialogues = new List<Form>();
+                List<string> vus = TestsCommuns.AvecDialogues(() => Appel(vue, "OnCellContentClick", new DataGridViewCellEventArgs(0, 0)), f => { dialogues.Add(f); f.Close(); });
+                Assert.Equal("ExceptionViewerDialog", dialogues.Single().GetType().Name);
+                Assert.Contains("case à cocher", vus.Single());
             }
         }
 
@@ -632,7 +673,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         {
             public string Nom { get; set; }
             public int Tours { get; set; }
-            public bool Principale { get; set; }
+            public bool? Principale { get; set; }
             public Ouvrage Voisin { get; set; }
 
             public void Save()
@@ -730,6 +771,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 grille.ShowGroups = false;
                 Application.DoEvents();
                 Assert.Equal(3, vue.RowCount);
+                // V2 et V3 sans valeur (bool? nul) : la case radio vide se dessine décochée, sans exception.
                 using (Bitmap image = new Bitmap(vue.Width, vue.Height))
                 {
                     vue.DrawToBitmap(image, new Rectangle(Point.Empty, image.Size));
