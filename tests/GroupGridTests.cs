@@ -707,6 +707,18 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 vue.CurrentCell = vue.Rows[0].Cells["Nom"];
                 Assert.Same(ouvrages[2], ouvrages[1].Voisin);
             }
+            // Colonne texte de GroupGridOld : le texte saisi, puis une autre cellule, arrive à l'objet et est enregistré.
+            List<Puits> puits = Liste();
+            using (Fenetre(puits, out GroupGridViewControl grille, g => { g.ColumnTypeOverride["Nom"] = typeof(BrideLor.UI.GroupGridOld.Columns.TextBoxColumn); g.AllowSaisieEnLigne = true; }))
+            {
+                GroupGridView vue = Vue(grille);
+                vue.CurrentCell = vue.Rows[1].Cells["Nom"];
+                Assert.True(vue.BeginEdit(true));
+                vue.EditingControl.Text = "Bravo 2";
+                vue.CurrentCell = vue.Rows[1].Cells["Profondeur"];
+                Assert.Equal("Bravo 2", puits[1].Nom);
+                Assert.True(puits[1].Sauvegardes > 0);
+            }
         }
 
         [Fact]

@@ -47,6 +47,27 @@ namespace BrideLor.UI.GroupGridOld.Columns
             base.OnLeave(rowIndex, throughMouseClick);
         }
 
+        /// <summary>
+        /// A committed edit is written, saved and its row read again here: the grid (virtual mode)
+        /// keeps no value of its own, and the cell may be left before the commit, OnLeave then
+        /// writing the value the cell had.
+        /// </summary>
+        protected override bool SetValue(int rowIndex, object value)
+        {
+            object obj = DataGridView == null ? null : DataGridView.Rows[rowIndex].Tag;
+            if (obj != null)
+            {
+                ((BrideLor.UI.GroupGrid.ColumnInfo)DataGridView.Columns[ColumnIndex].Tag).PropertyInfo.SetValue(obj, Convert.ToString(value), null);
+                System.Reflection.MethodInfo mi = obj.GetType().GetMethod("Save");
+                if (mi != null)
+                {
+                    mi.Invoke(obj, null);
+                }
+                ((GroupGridViewRow)DataGridView.Rows[rowIndex]).UpdateValues();
+            }
+            return base.SetValue(rowIndex, value);
+        }
+
         protected override void OnDataGridViewChanged()
         {
             base.OnDataGridViewChanged();
