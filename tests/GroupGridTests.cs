@@ -446,6 +446,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
             OutlookDateTimeGroup groupe = new OutlookDateTimeGroup();
             object code = Appel(groupe, "compare", new DateTime(2024, 1, 2), new DateTime(2024, 1, 10));
             Assert.Equal("La semaine dernière", Appel(groupe, "groupName", code));
+            // Même règle dans celui de GroupGridOld.
+            BrideLor.UI.GroupGridOld.Sorting.OutlookDateTimeGroup ancien = new BrideLor.UI.GroupGridOld.Sorting.OutlookDateTimeGroup();
+            Assert.Equal("La semaine dernière", Appel(ancien, "groupName", Appel(ancien, "compare", new DateTime(2024, 1, 2), new DateTime(2024, 1, 10))));
         }
 
         // Défaut 4 : un groupe alphabétique de valeurs vides faisait échouer le tri des groupes.

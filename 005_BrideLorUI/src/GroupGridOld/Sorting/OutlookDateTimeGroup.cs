@@ -55,10 +55,10 @@ namespace BrideLor.UI.GroupGridOld.Sorting
                     return d1.Month;
                 else
                 {
-                    // Weeks are counted from the first full week starting on Sunday, whatever the
-                    // current culture's own rule is.
-                    int week1 = calendar.GetWeekOfYear(d1, CalendarWeekRule.FirstFullWeek, DayOfWeek.Sunday);
-                    int week2 = calendar.GetWeekOfYear(d2, CalendarWeekRule.FirstFullWeek, DayOfWeek.Sunday);
+                    // Weeks start on Sunday, week 1 being the one of January 1st, whatever the
+                    // current culture's own rule is: early January days stay in this year's weeks.
+                    int week1 = calendar.GetWeekOfYear(d1, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
+                    int week2 = calendar.GetWeekOfYear(d2, CalendarWeekRule.FirstDay, DayOfWeek.Sunday);
                     if (week1 == week2)
                         return 0d;
                     else
