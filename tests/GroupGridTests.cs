@@ -465,6 +465,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Clic(grille, "btn_OpenAllGroups");
                 Assert.Equal(new[] { "[groupe]", "?", "?", "[groupe]", "Charlie", "[groupe]", "Bravo" }, Noms(grille).Select(n => n == "Alpha" || n == "Delta" ? "?" : n));
             }
+            // Le groupe alphabétique de GroupGridOld sur une date : il ne garde que son premier caractère.
+            DateTime date = new DateTime(2024, 5, 12);
+            Assert.Equal(0, new BrideLor.UI.GroupGridOld.Sorting.AlphabeticGroup { Value = date }.CompareTo(date));
         }
 
         public class Releve

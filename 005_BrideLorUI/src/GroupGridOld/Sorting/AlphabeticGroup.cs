@@ -63,11 +63,12 @@ namespace BrideLor.UI.GroupGridOld.Sorting {
         }
 
         /// <summary>
-        /// A DateTime argument is compared as a date; an empty string is compared whole, and
-        /// anything else by its upper-cased first character.
+        /// A DateTime argument is compared by the first character of its text, the one its group
+        /// keeps (the group holds no date); an empty string is compared whole, and anything else
+        /// by its upper-cased first character.
         /// </summary>
         public override int CompareTo(object obj) {
-            if (obj.GetType() == typeof(DateTime)) return DateTime.Compare(Convert.ToDateTime(_val), (DateTime)obj);
+            if (obj.GetType() == typeof(DateTime)) return String.Compare(_val.ToString(), obj.ToString().Substring(0, 1).ToUpper());
             if (obj.ToString().Length<1) return String.Compare(_val.ToString().ToUpper(), obj.ToString());
                 return String.Compare(_val.ToString().ToUpper(), obj.ToString().Substring(0, 1).ToUpper());
         }
