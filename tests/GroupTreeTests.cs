@@ -174,6 +174,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.Equal(1, changements);
                 Assert.Equal(new[] { "Ville", "Region" }, arbre.PropertyNames);
                 Assert.Equal("Ville : Brest|Ville : Colmar|Ville : Rennes", Textes(arbre.Nodes[0].Nodes));
+                // Un assemblage compilé en mémoire n'a pas de fichier : aucune référence vide au compilateur.
+                string[] references = (string[])typeof(GroupTreeView).GetMethod("GetReferencedAssemblies", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(arbre, new object[] { typeof(PosteArbre) });
+                Assert.DoesNotContain("", references);
             }
         }
 

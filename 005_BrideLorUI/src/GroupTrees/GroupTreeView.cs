@@ -934,8 +934,9 @@ namespace BrideLor.UI.GroupTrees
             // twice.
             foreach (Assembly r in classAssemblies)
             {
-                // A dynamic assembly has no file to reference (its Location throws).
-                if (!r.IsDynamic)
+                // A dynamic assembly has no file to reference (its Location throws), nor has one
+                // compiled in memory by an earlier reorganisation (its Location is empty).
+                if (!r.IsDynamic && r.Location.Length > 0)
                 {
                     assemblies.Add(r.Location);
                 }
