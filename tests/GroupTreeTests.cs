@@ -25,6 +25,12 @@ namespace RepriseDonneesQUAVOVIK.Tests
         }
     }
 
+    /// <summary>Type que le code généré ne peut pas nommer (il n'est pas public).</summary>
+    internal class PosteInterne
+    {
+        public string Region { get; set; }
+    }
+
     /// <summary>
     /// Un appelant pose un GroupTreeView dans une fenêtre, lui donne une liste d'objets et les niveaux de
     /// regroupement, puis s'en sert comme un utilisateur.
@@ -148,6 +154,12 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 GroupNode brest = (GroupNode)bretagne.Nodes[0];
                 Developper(brest, 2);
                 Assert.Equal("Gare|Port", Textes(brest.Nodes));
+            }
+            // Le code généré ne compile pas : l'exception donne les erreurs du compilateur.
+            using (Form form = new Form())
+            {
+                Exception erreur = Assert.Throws<Exception>(() => Ouvrir(form, new List<PosteInterne> { new PosteInterne { Region = "Alsace" } }, false, "Region"));
+                Assert.Contains("PosteInterne", erreur.Message);
             }
         }
 

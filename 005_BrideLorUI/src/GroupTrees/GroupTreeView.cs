@@ -1204,8 +1204,7 @@ namespace BrideLor.UI.GroupTrees
             // it stays loaded for the life of the process.
             CompilerResults cr = cscp.CompileAssemblyFromSource(cp, new string[] { _xPathCode });
 
-            // When compilation fails, null is returned and GetGroupNodes then calls GetType on
-            // null.
+            // When compilation fails, the compiler's errors are thrown.
             if (cr.Errors.HasErrors)
             {
                 StringBuilder error = new StringBuilder("Compiler Errors :\r\n");
@@ -1213,7 +1212,7 @@ namespace BrideLor.UI.GroupTrees
                 {
                     error.AppendFormat("Line {0},{1}\t: {2}\n", ce.Line, ce.Column, ce.ErrorText);
                 }
-                return null;
+                throw new Exception(error.ToString());
             }
             else
             {
