@@ -18,6 +18,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
         [DisplayName("Ville")] public string Ville { get; set; }
         [DisplayName("Nom")] public string Nom { get; set; }
         public int? Capteurs { get; set; }
+        public Etats? Etat { get; set; }
+
+        public enum Etats { Ouvert, Ferme }
 
         public override string ToString()
         {
@@ -431,6 +434,10 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 GroupTreeView arbre = Ouvrir(form, postes, false, "Capteurs");
                 Assert.Equal("Capteurs : [Non renseigné]|Capteurs : 2|Capteurs : 5", Textes(arbre.Nodes[0].Nodes));
                 Assert.Equal(2, ((GroupNode)arbre.Nodes[0].Nodes[1]).Items.Count);
+                // Type imbriqué : son nom de réflexion (PosteArbre+Etats) n'est pas du C#.
+                postes[2].Etat = PosteArbre.Etats.Ferme;
+                arbre.PropertyNames = new[] { "Etat" };
+                Assert.Equal("Etat : [Non renseigné]|Etat : Ferme", Textes(arbre.Nodes[0].Nodes));
             }
         }
 

@@ -998,6 +998,9 @@ namespace BrideLor.UI.GroupTrees
             }
             _assemblyIndex++;
             Type objectType = List[0].GetType();
+            // Types are written in C# by the provider: a reflection FullName is no C# name for a
+            // nested type (Outer+Inner) nor for a generic one (Nullable`1[[...]]).
+            string nomObjet = new CSharpCodeProvider().GetTypeOutput(new CodeTypeReference(objectType));
                  
             // The generated source defines a partial XPathGenHelper class whose method names carry
             // _assemblyIndex as a suffix, so each compiled assembly exposes uniquely named
@@ -1015,7 +1018,7 @@ namespace BrideLor.UI.GroupTrees
             {
             public static partial class XPathGenHelper 
             {
-                public static string GetXPathGen" + _assemblyIndex + @"(" + objectType.FullName + @" obj)
+                public static string GetXPathGen" + _assemblyIndex + @"(" + nomObjet + @" obj)
                 {
                     string result = """";" + Environment.NewLine;
 
@@ -1051,7 +1054,7 @@ namespace BrideLor.UI.GroupTrees
                 {       
                     List<object[]> results = new List<object[]>();
                     
-                    foreach(" + objectType.FullName + @" item in collection)
+                    foreach(" + nomObjet + @" item in collection)
                     {
                         string xPath = GetXPathGen" + _assemblyIndex + @"(item);
                         object[] tab = new object[]{xPath, item};                   
@@ -1100,13 +1103,13 @@ namespace BrideLor.UI.GroupTrees
                         // Each level keeps its current value and node; when prebuilt nodes are
                         // passed in, the generated code walks down their first-child chain so that
                         // grouping continues from those nodes instead of starting new ones. A nullable
-                        // type is written "T?" (its FullName is no C# name) and starts at null.
+                        // type starts at null.
                         Type sousType = Nullable.GetUnderlyingType(info.PropertyType);
-                        string nomType = sousType != null ? sousType.FullName + "?" : info.PropertyType.FullName;
+                        string nomType = new CSharpCodeProvider().GetTypeOutput(new CodeTypeReference(info.PropertyType));
                         _xPathCode += @"
                     " +
                                 nomType + " current" + info.Name +
-                                " = " + (info.PropertyType.IsClass || sousType != null?"null":((info.PropertyType == typeof(DateTime))?"DateTime.MinValue":((info.PropertyType == typeof(Boolean))?"false":"("+info.PropertyType.FullName+")0")))+@";
+                                " = " + (info.PropertyType.IsClass || sousType != null?"null":((info.PropertyType == typeof(DateTime))?"DateTime.MinValue":((info.PropertyType == typeof(Boolean))?"false":"("+nomType+")0")))+@";
                       " +
                                 "GroupNode " + info.Name + "Node = null;" + @"
                         if(initNode != null)
@@ -1124,7 +1127,7 @@ namespace BrideLor.UI.GroupTrees
                     foreach(object[] item in items)
                     {
                         //Console.WriteLine((string)item[0]);
-                        " + objectType.FullName + " typedItem = item[1] as " + objectType.FullName + @";" + Environment.NewLine;
+                        " + nomObjet + " typedItem = item[1] as " + nomObjet + @";" + Environment.NewLine;
                 
                         bool begin = true;
                         for (int i = 0; i < this.Properties.Length; i++)
