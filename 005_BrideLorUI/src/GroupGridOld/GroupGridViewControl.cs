@@ -110,8 +110,9 @@ namespace BrideLor.UI.GroupGridOld
 
         private void groupGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            // The row's Tag, the bound object, is passed as sender, and the arguments are null.
-            CellValueChanged?.Invoke(((DataGridView)GroupGridView).Rows[e.RowIndex].Tag, null);
+            // The row's Tag, the bound object, is passed as sender, and the arguments are null; a
+            // header cell (row -1) has no object and passes null, as GroupGrid's control does.
+            CellValueChanged?.Invoke(e.RowIndex < 0 ? null : ((DataGridView)GroupGridView).Rows[e.RowIndex].Tag, null);
         }
 
         private void groupGridView1_CellValidated(object sender, DataGridViewCellEventArgs e)
