@@ -381,7 +381,7 @@ namespace BrideLor.UI.GroupGridOld
             if (e.ItemIndex == _droppedItemIndex)
             {
                 Rectangle rect = e.Bounds;
-                e.Graphics.DrawLine(new Pen(Color.Gray, 1), new Point(0, rect.Top), new Point(listViewEx.Width, rect.Top));
+                e.Graphics.DrawLine(Pens.Gray, new Point(0, rect.Top), new Point(listViewEx.Width, rect.Top));
             }
         }
 
@@ -390,7 +390,7 @@ namespace BrideLor.UI.GroupGridOld
             if (e.ItemIndex == _droppedItemIndex)
             {
                 Rectangle rect = e.Bounds;
-                e.Graphics.DrawLine(new Pen(Color.Gray, 1), new Point(0, rect.Top), new Point(listViewEx.Width, rect.Top));
+                e.Graphics.DrawLine(Pens.Gray, new Point(0, rect.Top), new Point(listViewEx.Width, rect.Top));
             }
         }
 
