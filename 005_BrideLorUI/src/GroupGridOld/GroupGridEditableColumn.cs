@@ -88,9 +88,9 @@ namespace BrideLor.UI.GroupGridOld
             }
             set
             {
-                // Rejects templates more derived than CellType; null reaches the base setter.
+                // Takes only a CellType or a subclass of it; null reaches the base setter.
                 if (value != null &&
-                    !value.GetType().IsAssignableFrom(typeof(CellType)))
+                    !typeof(CellType).IsAssignableFrom(value.GetType()))
                 {
                     throw new InvalidCastException("Le modèle de cellule doit être de type " + typeof(CellType).Name);
                 }

@@ -38,9 +38,8 @@ namespace BrideLor.UI.GroupGridOld.Columns {
                 return base.CellTemplate;
             }
             set {
-                // Takes only a template type that Int32InputGhCell can be assigned to; null is
-                // allowed.
-                if ((value != null) && !value.GetType().IsAssignableFrom(typeof(Int32InputGhCell))) {
+                // Takes only an Int32InputGhCell or a subclass of it; null is allowed.
+                if ((value != null) && !typeof(Int32InputGhCell).IsAssignableFrom(value.GetType())) {
                     throw new System.InvalidCastException("Le modèle de cellule doit être de type Int32InputGh");
                 }
                 base.CellTemplate = value;
