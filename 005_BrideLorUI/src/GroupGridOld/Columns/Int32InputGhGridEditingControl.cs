@@ -93,7 +93,7 @@ namespace BrideLor.UI.GroupGridOld.Columns
 
         public object EditingControlFormattedValue
         {
-            get { return int.MinValue; }
+            get { return GetEditingControlFormattedValue(DataGridViewDataErrorContexts.Formatting); }
             set
             {
                 Value = value;
