@@ -27,6 +27,9 @@ namespace BrideLor.UI.GroupGridOld
 
         #endregion Constructor
 
+        // Grid whose ReadOnlyChanged is subscribed.
+        private DataGridView _grille;
+
 
 
         /// <summary>
@@ -37,9 +40,15 @@ namespace BrideLor.UI.GroupGridOld
         {
             base.OnDataGridViewChanged();
 
+            // The grid the column leaves is unsubscribed, so it neither keeps the column nor
+            // updates it.
+            if (_grille != null)
+            {
+                _grille.ReadOnlyChanged -= new EventHandler(DataGridView_ReadOnlyChanged);
+            }
+            _grille = DataGridView;
             if (DataGridView != null)
             {
-                // Subscribed each time the column joins a grid and never removed.
                 DataGridView.ReadOnlyChanged += new EventHandler(DataGridView_ReadOnlyChanged);
                 updateEditableAppearance();
             }

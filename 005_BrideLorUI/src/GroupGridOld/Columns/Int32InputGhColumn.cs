@@ -12,11 +12,18 @@ namespace BrideLor.UI.GroupGridOld.Columns {
             this.ReadOnly = false;
         }
 
+        // Grid whose ReadOnlyChanged is subscribed.
+        private DataGridView _grille;
+
         protected override void OnDataGridViewChanged() {
             base.OnDataGridViewChanged();
+            // The grid the column leaves is unsubscribed, so it neither keeps the column nor
+            // updates it.
+            if (_grille != null) {
+                _grille.ReadOnlyChanged -= new EventHandler(DataGridView_ReadOnlyChanged);
+            }
+            _grille = this.DataGridView;
             if (this.DataGridView != null) {
-                // Subscribes on every grid change, and the handler is never removed, so a column
-                // moved between grids keeps the old grid's handler.
                 this.DataGridView.ReadOnlyChanged += new EventHandler(DataGridView_ReadOnlyChanged);
                 updateEditableAppearance();
             }
