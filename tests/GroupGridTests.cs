@@ -314,6 +314,23 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.True(puits[1].Sauvegardes > 0);
                 Assert.Equal("Bravo 2", vue.Rows[1].Cells["Nom"].Value);
             }
+            // Colonne texte de GroupGridOld : le texte saisi, puis une autre cellule, arrive à l'objet et est enregistré.
+            puits = Liste();
+            using (Fenetre(puits, out GroupGridViewControl grille, g => { g.ColumnTypeOverride["Nom"] = typeof(BrideLor.UI.GroupGridOld.Columns.TextBoxColumn); g.AllowSaisieEnLigne = true; }))
+            {
+                GroupGridView vue = Vue(grille);
+                vue.CurrentCell = vue.Rows[1].Cells["Nom"];
+                Assert.True(vue.BeginEdit(true));
+                vue.EditingControl.Text = "Bravo 2";
+                vue.CurrentCell = vue.Rows[1].Cells["Profondeur"];
+                Assert.Equal("Bravo 2", puits[1].Nom);
+                Assert.True(puits[1].Sauvegardes > 0);
+                // Un filtre retire la ligne de la cellule courante : elle est quittée sans rien écrire dans l'objet.
+                vue.CurrentCell = vue.Rows[1].Cells["Nom"];
+                grille.SetFilterString("Alpha");
+                Assert.Equal(1, vue.RowCount);
+                Assert.Equal("Bravo 2", puits[1].Nom);
+            }
         }
 
         [Fact]
@@ -712,18 +729,6 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 grille.FindForm().ActiveControl = vue;
                 vue.CurrentCell = vue.Rows[0].Cells["Nom"];
                 Assert.Same(ouvrages[2], ouvrages[1].Voisin);
-            }
-            // Colonne texte de GroupGridOld : le texte saisi, puis une autre cellule, arrive à l'objet et est enregistré.
-            List<Puits> puits = Liste();
-            using (Fenetre(puits, out GroupGridViewControl grille, g => { g.ColumnTypeOverride["Nom"] = typeof(BrideLor.UI.GroupGridOld.Columns.TextBoxColumn); g.AllowSaisieEnLigne = true; }))
-            {
-                GroupGridView vue = Vue(grille);
-                vue.CurrentCell = vue.Rows[1].Cells["Nom"];
-                Assert.True(vue.BeginEdit(true));
-                vue.EditingControl.Text = "Bravo 2";
-                vue.CurrentCell = vue.Rows[1].Cells["Profondeur"];
-                Assert.Equal("Bravo 2", puits[1].Nom);
-                Assert.True(puits[1].Sauvegardes > 0);
             }
         }
 

@@ -22,7 +22,7 @@ namespace BrideLor.UI.GroupGridOld.Columns
 
         /// <summary>
         /// The cell text is written as a string to the property named by the column's ColumnInfo on
-        /// the row's Tag object, so that property must accept a string. A public method named
+        /// the row's object, so that property must accept a string. A public method named
         /// "Save" on the object runs after the write, and only then is the row refreshed.
         /// </summary>
         protected override void OnLeave(int rowIndex, bool throughMouseClick)
@@ -31,7 +31,14 @@ namespace BrideLor.UI.GroupGridOld.Columns
             BrideLor.UI.GroupGrid.ColumnInfo fb = (BrideLor.UI.GroupGrid.ColumnInfo)DataGridView.Columns[ColumnIndex].Tag;
             System.Reflection.PropertyInfo prop = fb.PropertyInfo;
 
-            object obj = DataGridView.Rows[RowIndex].Tag;
+            // The object the grid shows on the row now: none on a group header, nor on a row the
+            // grid is removing (a filter), whose cell is left as it is.
+            object obj = ((BrideLor.UI.GroupGrid.GroupGridView)DataGridView).GetObjectAt(rowIndex);
+            if (obj == null)
+            {
+                base.OnLeave(rowIndex, throughMouseClick);
+                return;
+            }
             prop.SetValue(obj, s, null);
             Type type = obj.GetType();
             // An object with no public Save method is updated in memory only.
