@@ -34,13 +34,14 @@ namespace BrideLor.UI.GroupGridOld.Columns
             // true.
             bool newState = !Convert.ToBoolean(Value);
 
-            // Needs a ColumnInfo in the column Tag and the bound object in the row Tag; otherwise
-            // this throws.
+            // Needs a ColumnInfo in the column Tag, otherwise this throws, and takes the bound
+            // object from the row Tag.
             BrideLor.UI.GroupGrid.ColumnInfo ci = (BrideLor.UI.GroupGrid.ColumnInfo)DataGridView.Columns[e.ColumnIndex].Tag;
             System.Reflection.PropertyInfo propInfo = ci.PropertyInfo;
 
             object rowObject = DataGridView.Rows[e.RowIndex].Tag;
-
+            // A group header row has no object: the click only opens or closes its group.
+            if (rowObject == null) return;
 
             propInfo.SetValue(rowObject, newState, null);
 
