@@ -330,6 +330,23 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.True(puits[1].Sauvegardes > 0);
                 Assert.Equal("Bravo 2", vue.Rows[1].Cells["Nom"].Value);
             }
+            // Colonne texte de GroupGridOld : le texte saisi, puis une autre cellule, arrive à l'objet et est enregistré.
+            puits = Liste();
+            using (Fenetre(puits, out GroupGridViewControl grille, g => { g.ColumnTypeOverride["Nom"] = typeof(BrideLor.UI.GroupGridOld.Columns.TextBoxColumn); g.AllowSaisieEnLigne = true; }))
+            {
+                GroupGridView vue = Vue(grille);
+                vue.CurrentCell = vue.Rows[1].Cells["Nom"];
+                Assert.True(vue.BeginEdit(true));
+                vue.EditingControl.Text = "Bravo 2";
+                vue.CurrentCell = vue.Rows[1].Cells["Profondeur"];
+                Assert.Equal("Bravo 2", puits[1].Nom);
+                Assert.True(puits[1].Sauvegardes > 0);
+                // Un filtre retire la ligne de la cellule courante : elle est quittée sans rien écrire dans l'objet.
+                vue.CurrentCell = vue.Rows[1].Cells["Nom"];
+                grille.SetFilterString("Alpha");
+                Assert.Equal(1, vue.RowCount);
+                Assert.Equal("Bravo 2", puits[1].Nom);
+            }
         }
 
         [Fact]
@@ -469,6 +486,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
             // Une date nulle (cellule vide) faisait échouer Value.
             groupe.Value = null;
             Assert.True(groupe.MatchesValue(null));
+            // Même règle dans celui de GroupGridOld.
+            BrideLor.UI.GroupGridOld.Sorting.OutlookDateTimeGroup ancien = new BrideLor.UI.GroupGridOld.Sorting.OutlookDateTimeGroup();
+            Assert.Equal("La semaine dernière", Appel(ancien, "groupName", Appel(ancien, "compare", new DateTime(2024, 1, 2), new DateTime(2024, 1, 10))));
         }
 
         // Défaut 4 : un groupe alphabétique de valeurs vides faisait échouer le tri des groupes.
@@ -493,6 +513,8 @@ namespace RepriseDonneesQUAVOVIK.Tests
             {
                 Assert.Equal("Contrôle :  (1 élément)", new DefaultGroup(new DataGridViewCheckBoxColumn { HeaderText = "Contrôle" }) { Value = vide, ItemCount = 1 }.GetText());
             }
+            // Le groupe alphabétique de GroupGridOld sur une date : il ne garde que son premier caractère.
+            Assert.Equal(0, new BrideLor.UI.GroupGridOld.Sorting.AlphabeticGroup { Value = date }.CompareTo(date));
         }
 
         public class Releve

@@ -18,11 +18,20 @@ namespace RepriseDonneesQUAVOVIK.Tests
         [DisplayName("Ville")] public string Ville { get; set; }
         [DisplayName("Nom")] public string Nom { get; set; }
         public int? Capteurs { get; set; }
+        public Etats? Etat { get; set; }
+
+        public enum Etats { Ouvert, Ferme }
 
         public override string ToString()
         {
             return Nom;
         }
+    }
+
+    /// <summary>Type que le code généré ne peut pas nommer (il n'est pas public).</summary>
+    internal class PosteInterne
+    {
+        public string Region { get; set; }
     }
 
     /// <summary>
@@ -149,6 +158,12 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Developper(brest, 2);
                 Assert.Equal("Gare|Port", Textes(brest.Nodes));
             }
+            // Le code généré ne compile pas : l'exception donne les erreurs du compilateur.
+            using (Form form = new Form())
+            {
+                Exception erreur = Assert.Throws<Exception>(() => Ouvrir(form, new List<PosteInterne> { new PosteInterne { Region = "Alsace" } }, false, "Region"));
+                Assert.Contains("PosteInterne", erreur.Message);
+            }
         }
 
         [Fact]
@@ -174,6 +189,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.Equal(1, changements);
                 Assert.Equal(new[] { "Ville", "Region" }, arbre.PropertyNames);
                 Assert.Equal("Ville : Brest|Ville : Colmar|Ville : Rennes", Textes(arbre.Nodes[0].Nodes));
+                // Un assemblage compilé en mémoire n'a pas de fichier : aucune référence vide au compilateur.
+                string[] references = (string[])typeof(GroupTreeView).GetMethod("GetReferencedAssemblies", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(arbre, new object[] { typeof(PosteArbre) });
+                Assert.DoesNotContain("", references);
             }
         }
 
@@ -416,6 +434,10 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 GroupTreeView arbre = Ouvrir(form, postes, false, "Capteurs");
                 Assert.Equal("Capteurs : [Non renseigné]|Capteurs : 2|Capteurs : 5", Textes(arbre.Nodes[0].Nodes));
                 Assert.Equal(2, ((GroupNode)arbre.Nodes[0].Nodes[1]).Items.Count);
+                // Type imbriqué : son nom de réflexion (PosteArbre+Etats) n'est pas du C#.
+                postes[2].Etat = PosteArbre.Etats.Ferme;
+                arbre.PropertyNames = new[] { "Etat" };
+                Assert.Equal("Etat : [Non renseigné]|Etat : Ferme", Textes(arbre.Nodes[0].Nodes));
             }
         }
 

@@ -12,11 +12,18 @@ namespace BrideLor.UI.GroupGridOld.Columns {
             this.ReadOnly = false;
         }
 
+        // Grid whose ReadOnlyChanged is subscribed.
+        private DataGridView _grille;
+
         protected override void OnDataGridViewChanged() {
             base.OnDataGridViewChanged();
+            // The grid the column leaves is unsubscribed, so it neither keeps the column nor
+            // updates it.
+            if (_grille != null) {
+                _grille.ReadOnlyChanged -= new EventHandler(DataGridView_ReadOnlyChanged);
+            }
+            _grille = this.DataGridView;
             if (this.DataGridView != null) {
-                // Subscribes on every grid change, and the handler is never removed, so a column
-                // moved between grids keeps the old grid's handler.
                 this.DataGridView.ReadOnlyChanged += new EventHandler(DataGridView_ReadOnlyChanged);
                 updateEditableAppearance();
             }
@@ -38,9 +45,8 @@ namespace BrideLor.UI.GroupGridOld.Columns {
                 return base.CellTemplate;
             }
             set {
-                // Takes only a template type that Int32InputGhCell can be assigned to; null is
-                // allowed.
-                if ((value != null) && !value.GetType().IsAssignableFrom(typeof(Int32InputGhCell))) {
+                // Takes only an Int32InputGhCell or a subclass of it; null is allowed.
+                if ((value != null) && !typeof(Int32InputGhCell).IsAssignableFrom(value.GetType())) {
                     throw new System.InvalidCastException("Le modèle de cellule doit être de type Int32InputGh");
                 }
                 base.CellTemplate = value;
