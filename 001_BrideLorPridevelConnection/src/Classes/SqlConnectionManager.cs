@@ -161,13 +161,15 @@ namespace BrideLor.Pridevel.Connection.Classes
                 string query = "RESTORE DATABASE @dataBaseName FROM  DISK = @fileName WITH  NOUNLOAD,  STATS = 10;";
 
                 // fermeture des connexion sur le base en cours
-                SqlConnection nc = new SqlConnection(string.Format("Data Source={0};Initial Catalog=master;Integrated Security=SSPI;MultipleActiveResultSets=True;",ServerName));
-                // The master connection always uses Windows authentication, whatever
-                // TypeAuthentification says.
+                // The master connection takes this manager's own authentication and credentials.
+                SqlConnectionStringBuilder masterCsb = new SqlConnectionStringBuilder(ConnectionString);
+                masterCsb.InitialCatalog = "master";
+                SqlConnection nc = new SqlConnection(masterCsb.ConnectionString);
                 nc.Open();
                 // Closes this manager's own connection to the database being restored before the
-                // restore starts.
+                // restore starts, and empties its pool so that no pooled session stays in it.
                 this.Connection.Close();
+                SqlConnection.ClearPool(this.Connection);
                 SqlCommand cmd = new SqlCommand(query, nc);
                 cmd.Parameters.AddWithValue("@dataBaseName", DataBaseName);
                 cmd.Parameters.AddWithValue("@fileName", openDlg.FileName);
