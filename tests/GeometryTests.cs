@@ -59,7 +59,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Line line = new Line(P(0, 0), P(10, 0));
             Assert.Equal(3, line.Distance(P(5, 3)), 6);
             Near(5, 0, line.ClosestPoint(P(5, 3)));
-            Assert.Throws<BrideLor.Geometry.Exception>(() => line.GravityCenter);
+            Assert.Null(((IGeometricObject)line).GravityCenter);
             Assert.Equal(double.MaxValue, line.BoundingBox.XMax);
         }
 
@@ -114,6 +114,10 @@ namespace RepriseDonneesQUAVOVIK.Tests
             Box(BoundingBox.Union(new BoundingBox(0, 1, 0, 1), new BoundingBox()), 0, 1, 0, 1);
             Box(BoundingBox.Intersect(new BoundingBox(0, 2, 0, 2), new BoundingBox(1, 3, 1, 3)), 1, 2, 1, 2);
             Assert.True(BoundingBox.Intersect(new BoundingBox(0, 1, 0, 1), new BoundingBox(2, 3, 2, 3)).IsEmpty);
+            BoundingBox vide = new BoundingBox(0, 2, 0, 2);
+            Assert.True(vide.Contains(P(1, 1)));
+            vide.Intersect(new BoundingBox(5, 6, 5, 6));
+            Assert.False(vide.Contains(P(1, 1)));
             BoundingBox b = new BoundingBox(0, 10, 0, 10);
             Box(b.GetZoomBox(P(5, 5), 2), 2.5, 7.5, 2.5, 7.5);
             Box(b.GetZoomBox(P(9, 5), 2), 4.5, 9.5, 2.5, 7.5);

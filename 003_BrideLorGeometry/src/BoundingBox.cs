@@ -584,9 +584,8 @@ namespace BrideLor.Geometry
         /// <returns>True if the point is inside the rectangle, else false.</returns>
         public bool Contains(Point Point)
         {
-            // The edges are inclusive. The empty flag is not checked, so an empty box built with
-            // zero limits contains the origin.
-            return (_xMin <= Point.X && _xMax >= Point.X && _yMin <= Point.Y && _yMax >= Point.Y);
+            // The edges are inclusive. An empty box contains no point, whatever limits it keeps.
+            return (!_isEmpty && _xMin <= Point.X && _xMax >= Point.X && _yMin <= Point.Y && _yMax >= Point.Y);
         }
 
         /// <summary>

@@ -73,15 +73,13 @@ namespace BrideLor.Geometry
         #region public properties
 
         /// <summary>
-        /// Get the line gravity center. (There is no gravity center for a 2D line, it return an exeption)
+        /// Get the line gravity center. (There is no gravity center for a 2D line, it returns null)
         /// </summary>
         public Point GravityCenter
         {
             get
             {
-                // Reason is an enum value passed to Exception, so the message is the enum name as
-                // text.
-                throw new Exception(Reason.NoGravityCenter);
+                return null;
             }
         }
 

@@ -85,12 +85,17 @@ namespace BrideLor.Geometry
                     _yGravityCenter += EdgeYGravityCenter * EdgeLength;
                     _length += EdgeLength;
                 }
-                // With one point, or only coincident points, the total length is 0, and (0,0) is
-                // returned rather than the point.
+                // With one point, or only coincident points, the total length is 0, and that
+                // point is the center.
                 if (_length > 0)
                 {
                     _xGravityCenter /= _length;
                     _yGravityCenter /= _length;
+                }
+                else
+                {
+                    _xGravityCenter = this.Item(0).X;
+                    _yGravityCenter = this.Item(0).Y;
                 }
                 return new Point(_xGravityCenter, _yGravityCenter);
             }
