@@ -271,6 +271,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
             BasesDeTest.AncienneBase(entree, "bonne.mdb");
             Directory.CreateDirectory(Path.Combine(entree, "sous"));
             BasesDeTest.Executer(BasesDeTest.AncienneBase(Path.Combine(entree, "sous"), "mauvaise.mdb"), "DROP TABLE MESURE_PHYTO;");
+            BasesDeTest.AncienneBase(Path.Combine(entree, "sous"), "bonne.mdb");
             string sortie = BasesDeTest.NouveauRepertoire();
             Settings.Default.Multi_InputDirectory = entree;
             Settings.Default.Multi_Database = BasesDeTest.BaseVierge(BasesDeTest.NouveauRepertoire());
@@ -284,6 +285,9 @@ namespace RepriseDonneesQUAVOVIK.Tests
                 Assert.Contains("Ancienne base : " + Path.Combine(entree, "bonne.mdb") + Environment.NewLine + "Nouvelle base : " + Path.Combine(sortie, "bonne.mdb")
                     + Environment.NewLine + Environment.NewLine + "La conversion a réussi !", rapport);
                 Assert.Contains("3 stations ont été transférées", rapport);
+                // Une base du même nom dans un sous-répertoire garde, dans le répertoire de travail, son chemin relatif
+                Assert.Contains("Ancienne base : " + Path.Combine(entree, "sous", "bonne.mdb") + Environment.NewLine + "Nouvelle base : " + Path.Combine(sortie, "sous", "bonne.mdb")
+                    + Environment.NewLine + Environment.NewLine + "La conversion a réussi !", rapport);
                 Assert.Contains("Nouvelle base : " + Path.Combine(sortie, "mauvaise.mdb") + Environment.NewLine + Environment.NewLine + "La conversion a échoué !", rapport);
                 Assert.Contains("MESURE_PHYTO", rapport);
 

@@ -185,10 +185,14 @@ namespace RepriseDonneesQUAVOVIK
 
             foreach (FileInfo fileInfo in availableFiles)
             {
-                // Output files keep the input file name only. Two inputs with the same name in
-                // different subfolders map to the same path, and the second File.Copy throws
-                // because the file exists.
+                // Output files keep the input file name. An input whose name was already taken by
+                // a base of another subfolder keeps its path relative to the input folder instead.
                 string outputFile = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, fileInfo.Name);
+                if (File.Exists(outputFile))
+                {
+                    outputFile = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, fileInfo.FullName.Substring(diInputDirectory.FullName.Length).TrimStart(Path.DirectorySeparatorChar));
+                    Directory.CreateDirectory(Path.GetDirectoryName(outputFile));
+                }
                 File.Copy(Properties.Settings.Default.Multi_Database, outputFile);
 
                 _oldQuavovikFile = fileInfo.FullName;
