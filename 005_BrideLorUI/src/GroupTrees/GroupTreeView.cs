@@ -1000,7 +1000,8 @@ namespace BrideLor.UI.GroupTrees
             Type objectType = List[0].GetType();
             // Types are written in C# by the provider: a reflection FullName is no C# name for a
             // nested type (Outer+Inner) nor for a generic one (Nullable`1[[...]]).
-            string nomObjet = new CSharpCodeProvider().GetTypeOutput(new CodeTypeReference(objectType));
+            CSharpCodeProvider fournisseurDeNoms = new CSharpCodeProvider();
+            string nomObjet = fournisseurDeNoms.GetTypeOutput(new CodeTypeReference(objectType));
                  
             // The generated source defines a partial XPathGenHelper class whose method names carry
             // _assemblyIndex as a suffix, so each compiled assembly exposes uniquely named
@@ -1105,7 +1106,7 @@ namespace BrideLor.UI.GroupTrees
                         // grouping continues from those nodes instead of starting new ones. A nullable
                         // type starts at null.
                         Type sousType = Nullable.GetUnderlyingType(info.PropertyType);
-                        string nomType = new CSharpCodeProvider().GetTypeOutput(new CodeTypeReference(info.PropertyType));
+                        string nomType = fournisseurDeNoms.GetTypeOutput(new CodeTypeReference(info.PropertyType));
                         _xPathCode += @"
                     " +
                                 nomType + " current" + info.Name +
