@@ -376,10 +376,10 @@ namespace BrideLor.Geometry
 
             // With center 5, ZoomCenter 9 and factor 2, the box moves by (9 - 5) / 2 = 2 toward
             // the zoom center.
-            double MaximumX = MiddleX + ((Width / 2) * 1 / (ZoomFactor)) + ((ZoomCenter.X - Center.X) / ZoomFactor);
-            double MinimumX = MiddleX - ((Width / 2) * 1 / (ZoomFactor)) + ((ZoomCenter.X - Center.X) / ZoomFactor);
-            double MaximumY = MiddleY + ((Height / 2) * 1 / (ZoomFactor)) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
-            double MinimumY = MiddleY - ((Height / 2) * 1 / (ZoomFactor)) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
+            double MaximumX = MiddleX + ((Width / 2) / ZoomFactor) + ((ZoomCenter.X - Center.X) / ZoomFactor);
+            double MinimumX = MiddleX - ((Width / 2) / ZoomFactor) + ((ZoomCenter.X - Center.X) / ZoomFactor);
+            double MaximumY = MiddleY + ((Height / 2) / ZoomFactor) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
+            double MinimumY = MiddleY - ((Height / 2) / ZoomFactor) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
 
             BoundingBox Hasil = new BoundingBox(MinimumX, MaximumX, MinimumY, MaximumY);
             return Hasil;
@@ -429,8 +429,8 @@ namespace BrideLor.Geometry
             // keeps a zero-width box out of the division.
             if (W != 0 && (H / W) < (Height / Width))
             {
-                _yMin = my - ((double)W / 2) * ((double)Height / Width);
-                _yMax = my + ((double)W / 2) * ((double)Height / Width);
+                _yMin = my - (W / 2) * (Height / Width);
+                _yMax = my + (W / 2) * (Height / Width);
             }
             else
             {

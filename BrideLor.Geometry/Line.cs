@@ -172,8 +172,8 @@ namespace BrideLor.Geometry
                 return null; //Droites confondues
             }
 
-            double x = ((double)B - Line.B) / ((double)Line.A - A);
-            double y = ((double)A) * x + B;
+            double x = (B - Line.B) / (Line.A - A);
+            double y = A * x + B;
 
             return new Point(x, y);
 
@@ -212,7 +212,7 @@ namespace BrideLor.Geometry
 
             // The perpendicular through the point has slope -1/A. The case A = 0 was handled above
             // to avoid a division by zero. For Y = X with point (0,2), this gives (1,1).
-            double a2 = (double)-1 / A;
+            double a2 = -1 / A;
             double b2 = Point.Y - a2 * Point.X;
             x = (b2 - B) / (A - a2);
             y = A * x + B;

@@ -146,8 +146,8 @@ namespace BrideLor.Geometry
             // gives π/4. Equal Y, including coincident points, gives π/2.
             if (p1.Y != p2.Y)
             {
-                return (Math.Atan((Convert.ToDouble(p2.X) - Convert.ToDouble(p1.X))
-                    / (Convert.ToDouble(p2.Y) - Convert.ToDouble(p1.Y))));
+                return (Math.Atan((p2.X - p1.X)
+                    / (p2.Y - p1.Y)));
             }
             else
             {

@@ -154,12 +154,12 @@ namespace BrideLor.Geometry
             Point Vector23 = new Point(Point3.X - Point2.X, Point3.Y - Point2.Y);
 
             //Angle for the Vector12
-            double Tan12 = (double)Vector13.Y * 1 / ((double)1 * Vector13.X);
-            double Angle12 = (double)((double)180 * System.Math.Atan(Tan12) / System.Math.PI);
+            double Tan12 = Vector13.Y / Vector13.X;
+            double Angle12 = 180 * System.Math.Atan(Tan12) / System.Math.PI;
             if (System.Math.Sign(Vector13.X) < 0) Angle12 += 180;
             //Angle for the Vector23
-            double Tan23 = (double)Vector23.Y * 1 / ((double)1 * Vector23.X);
-            double Angle23 = (double)((double)180 * System.Math.Atan(Tan23) / System.Math.PI);
+            double Tan23 = Vector23.Y / Vector23.X;
+            double Angle23 = 180 * System.Math.Atan(Tan23) / System.Math.PI;
             if (System.Math.Sign(Vector23.X) < 0) Angle23 += 180;
 
             //Angle for the triangle Point1,Point2,Point3
