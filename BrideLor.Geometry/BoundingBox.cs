@@ -381,8 +381,7 @@ namespace BrideLor.Geometry
             double MaximumY = MiddleY + ((Height / 2) / ZoomFactor) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
             double MinimumY = MiddleY - ((Height / 2) / ZoomFactor) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
 
-            BoundingBox Hasil = new BoundingBox(MinimumX, MaximumX, MinimumY, MaximumY);
-            return Hasil;
+            return new BoundingBox(MinimumX, MaximumX, MinimumY, MaximumY);
         }
 
         /// <summary>

@@ -18,19 +18,18 @@ namespace BrideLor.Geometry
         {
             get
             {
-                string message = "";
                 // Each reason maps to a fixed French text; any reason not listed falls to the
                 // default and reads "?".
                 switch (_reason)
                 {
                     case Reason.Unknown:
-                        return (message + "Erreur inconnue");
+                        return "Erreur inconnue";
                     case Reason.EmptyCollection:
-                        return (message + "Opération impossible. La collection est vide. ");
+                        return "Opération impossible. La collection est vide. ";
                     case Reason.NoGravityCenter:
-                        return message + "Centre de gravité indéfini";
+                        return "Centre de gravité indéfini";
                     default:
-                        return message + "?";
+                        return "?";
                 }
             }
         }

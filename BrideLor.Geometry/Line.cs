@@ -217,8 +217,7 @@ namespace BrideLor.Geometry
             x = (b2 - B) / (A - a2);
             y = A * x + B;
 
-            Point Result = new Point(x, y);
-            return Result;
+            return new Point(x, y);
         }
 
         /// <summary>

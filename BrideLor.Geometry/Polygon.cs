@@ -89,8 +89,7 @@ namespace BrideLor.Geometry
                 }
                 // A zero area, such as a collinear or open ring, divides by zero and gives
                 // infinite or NaN coordinates.
-                Point oP = new Point(G_x / (6 * Aire), G_y / (6 * Aire));
-                return oP;
+                return new Point(G_x / (6 * Aire), G_y / (6 * Aire));
             }
         }
 
@@ -142,8 +141,7 @@ namespace BrideLor.Geometry
             {
                 return 0;
             }
-            double z1 = (p2.X - p1.X) * (p3.Y - p2.Y) - (p2.Y - p1.Y) * (p3.X - p2.X);
-            return z1;
+            return (p2.X - p1.X) * (p3.Y - p2.Y) - (p2.Y - p1.Y) * (p3.X - p2.X);
         }
 
         private static double getAngleDegree(Point Point1, Point Point2, Point Point3)

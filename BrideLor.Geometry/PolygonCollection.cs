@@ -73,8 +73,7 @@ namespace BrideLor.Geometry
                     xgc += a*g.X;
                     ygc += a*g.Y;
                 }
-                Point GC = new Point(xgc / area,ygc / area);
-                return GC;
+                return new Point(xgc / area,ygc / area);
             }
         }
         #endregion GravityCenter

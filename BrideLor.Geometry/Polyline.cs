@@ -172,8 +172,7 @@ namespace BrideLor.Geometry
             double dist = Math.Sqrt(dX * dX + dY * dY);
             double X_ProjK = this.Item(j).X + dX * longCumlJJ1 / dist;
             double Y_ProjK = this.Item(j).Y + dY * longCumlJJ1 / dist;
-            Point pr2 = new Point(X_ProjK, Y_ProjK);
-            return pr2;
+            return new Point(X_ProjK, Y_ProjK);
         }
         #endregion GetPointOnLinear
 
