@@ -248,18 +248,18 @@ namespace BrideLor.Geometry
         /// </summary>
         public void Normalize()
         {
-            double NewValue;
-            NewValue = System.Math.Min(_xMin, _xMax);
-            double NewValue2;
-            NewValue2 = System.Math.Max(_xMin, _xMax);
-            double NewValue3;
-            NewValue3 = System.Math.Min(_yMin, _yMax);
-            double NewValue4;
-            NewValue4 = System.Math.Max(_yMin, _yMax);
-            _xMin = NewValue;
-            _xMax = NewValue2;
-            _yMin = NewValue3;
-            _yMax = NewValue4;
+            double NewXMin;
+            NewXMin = System.Math.Min(_xMin, _xMax);
+            double NewXMax;
+            NewXMax = System.Math.Max(_xMin, _xMax);
+            double NewYMin;
+            NewYMin = System.Math.Min(_yMin, _yMax);
+            double NewYMax;
+            NewYMax = System.Math.Max(_yMin, _yMax);
+            _xMin = NewXMin;
+            _xMax = NewXMax;
+            _yMin = NewYMin;
+            _yMax = NewYMax;
         }
 
         /// <summary>
@@ -303,9 +303,9 @@ namespace BrideLor.Geometry
         /// <returns></returns>
         public static BoundingBox Union(BoundingBox BoundingBox1, BoundingBox BoundingBox2)
         {
-            BoundingBox Hasil = new BoundingBox(BoundingBox1);
-            Hasil.Union(BoundingBox2);
-            return Hasil;
+            BoundingBox Result = new BoundingBox(BoundingBox1);
+            Result.Union(BoundingBox2);
+            return Result;
         }
 
         /// <summary>
@@ -355,9 +355,9 @@ namespace BrideLor.Geometry
         /// <returns></returns>
         public static BoundingBox Intersect(BoundingBox BoundingBox1, BoundingBox BoundingBox2)
         {
-            BoundingBox Hasil = new BoundingBox(BoundingBox1);
-            Hasil.Intersect(BoundingBox2);
-            return Hasil;
+            BoundingBox Result = new BoundingBox(BoundingBox1);
+            Result.Intersect(BoundingBox2);
+            return Result;
         }
 
         /// <summary>

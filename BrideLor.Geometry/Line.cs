@@ -16,7 +16,7 @@ namespace BrideLor.Geometry
         private bool _vertical;
         #endregion
 
-        #region public variables
+        #region Constructors
         /// <summary>
         /// Create a new Line object with specified equation A and B.
         /// </summary>

@@ -148,13 +148,13 @@ namespace BrideLor.Geometry
         {
             // An invalid point adds nothing to the sum instead of spoiling it with NaN.
             if (!Point1.IsValid || !Point2.IsValid || !Point3.IsValid) return 0;
-            Point Vector13 = new Point(Point1.X - Point2.X, Point1.Y - Point2.Y);
+            Point Vector12 = new Point(Point1.X - Point2.X, Point1.Y - Point2.Y);
             Point Vector23 = new Point(Point3.X - Point2.X, Point3.Y - Point2.Y);
 
             //Angle for the Vector12
-            double Tan12 = Vector13.Y / Vector13.X;
+            double Tan12 = Vector12.Y / Vector12.X;
             double Angle12 = 180 * System.Math.Atan(Tan12) / System.Math.PI;
-            if (System.Math.Sign(Vector13.X) < 0) Angle12 += 180;
+            if (System.Math.Sign(Vector12.X) < 0) Angle12 += 180;
             //Angle for the Vector23
             double Tan23 = Vector23.Y / Vector23.X;
             double Angle23 = 180 * System.Math.Atan(Tan23) / System.Math.PI;

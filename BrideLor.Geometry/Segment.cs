@@ -98,7 +98,7 @@ namespace BrideLor.Geometry
         #endregion
         #endregion
         #region Méthodes
-        #region HaldingLine
+        #region HoldingLine
         public Line HoldingLine()
         {
             return new Line(this._point1, this._point2);
