@@ -28,7 +28,7 @@ namespace BrideLor.Geometry
         }
         #region GravityCenter
         /// <summary>
-        /// Calcule le centre de gravité de la polyligne
+        /// Calcule le centre de gravité des points de la collection
         /// </summary>
         public virtual Point GravityCenter
         {

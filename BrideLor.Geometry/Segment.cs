@@ -198,7 +198,7 @@ namespace BrideLor.Geometry
         #endregion Distance
         #region ClosestPoint
         /// <summary>
-        /// Donne lepoint de la ligne le plus proche d'un point
+        /// Donne le point du segment le plus proche d'un point
         /// </summary>
         public Point ClosestPoint(Point Point)
         {
