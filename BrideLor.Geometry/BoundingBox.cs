@@ -248,18 +248,18 @@ namespace BrideLor.Geometry
         /// </summary>
         public void Normalize()
         {
-            double NewValue;
-            NewValue = System.Math.Min(_xMin, _xMax);
-            double NewValue2;
-            NewValue2 = System.Math.Max(_xMin, _xMax);
-            double NewValue3;
-            NewValue3 = System.Math.Min(_yMin, _yMax);
-            double NewValue4;
-            NewValue4 = System.Math.Max(_yMin, _yMax);
-            _xMin = NewValue;
-            _xMax = NewValue2;
-            _yMin = NewValue3;
-            _yMax = NewValue4;
+            double NewXMin;
+            NewXMin = System.Math.Min(_xMin, _xMax);
+            double NewXMax;
+            NewXMax = System.Math.Max(_xMin, _xMax);
+            double NewYMin;
+            NewYMin = System.Math.Min(_yMin, _yMax);
+            double NewYMax;
+            NewYMax = System.Math.Max(_yMin, _yMax);
+            _xMin = NewXMin;
+            _xMax = NewXMax;
+            _yMin = NewYMin;
+            _yMax = NewYMax;
         }
 
         /// <summary>
@@ -303,9 +303,9 @@ namespace BrideLor.Geometry
         /// <returns></returns>
         public static BoundingBox Union(BoundingBox BoundingBox1, BoundingBox BoundingBox2)
         {
-            BoundingBox Hasil = new BoundingBox(BoundingBox1);
-            Hasil.Union(BoundingBox2);
-            return Hasil;
+            BoundingBox Result = new BoundingBox(BoundingBox1);
+            Result.Union(BoundingBox2);
+            return Result;
         }
 
         /// <summary>
@@ -355,9 +355,9 @@ namespace BrideLor.Geometry
         /// <returns></returns>
         public static BoundingBox Intersect(BoundingBox BoundingBox1, BoundingBox BoundingBox2)
         {
-            BoundingBox Hasil = new BoundingBox(BoundingBox1);
-            Hasil.Intersect(BoundingBox2);
-            return Hasil;
+            BoundingBox Result = new BoundingBox(BoundingBox1);
+            Result.Intersect(BoundingBox2);
+            return Result;
         }
 
         /// <summary>
@@ -376,13 +376,12 @@ namespace BrideLor.Geometry
 
             // With center 5, ZoomCenter 9 and factor 2, the box moves by (9 - 5) / 2 = 2 toward
             // the zoom center.
-            double MaximumX = MiddleX + ((Width / 2) * 1 / (ZoomFactor)) + ((ZoomCenter.X - Center.X) / ZoomFactor);
-            double MinimumX = MiddleX - ((Width / 2) * 1 / (ZoomFactor)) + ((ZoomCenter.X - Center.X) / ZoomFactor);
-            double MaximumY = MiddleY + ((Height / 2) * 1 / (ZoomFactor)) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
-            double MinimumY = MiddleY - ((Height / 2) * 1 / (ZoomFactor)) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
+            double MaximumX = MiddleX + ((Width / 2) / ZoomFactor) + ((ZoomCenter.X - Center.X) / ZoomFactor);
+            double MinimumX = MiddleX - ((Width / 2) / ZoomFactor) + ((ZoomCenter.X - Center.X) / ZoomFactor);
+            double MaximumY = MiddleY + ((Height / 2) / ZoomFactor) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
+            double MinimumY = MiddleY - ((Height / 2) / ZoomFactor) + ((ZoomCenter.Y - Center.Y) / ZoomFactor);
 
-            BoundingBox Hasil = new BoundingBox(MinimumX, MaximumX, MinimumY, MaximumY);
-            return Hasil;
+            return new BoundingBox(MinimumX, MaximumX, MinimumY, MaximumY);
         }
 
         /// <summary>
@@ -429,8 +428,8 @@ namespace BrideLor.Geometry
             // keeps a zero-width box out of the division.
             if (W != 0 && (H / W) < (Height / Width))
             {
-                _yMin = my - ((double)W / 2) * ((double)Height / Width);
-                _yMax = my + ((double)W / 2) * ((double)Height / Width);
+                _yMin = my - (W / 2) * (Height / Width);
+                _yMax = my + (W / 2) * (Height / Width);
             }
             else
             {

@@ -89,8 +89,7 @@ namespace BrideLor.Geometry
                 }
                 // A zero area, such as a collinear or open ring, divides by zero and gives
                 // infinite or NaN coordinates.
-                Point oP = new Point(G_x / (6 * Aire), G_y / (6 * Aire));
-                return oP;
+                return new Point(G_x / (6 * Aire), G_y / (6 * Aire));
             }
         }
 
@@ -142,24 +141,23 @@ namespace BrideLor.Geometry
             {
                 return 0;
             }
-            double z1 = (p2.X - p1.X) * (p3.Y - p2.Y) - (p2.Y - p1.Y) * (p3.X - p2.X);
-            return z1;
+            return (p2.X - p1.X) * (p3.Y - p2.Y) - (p2.Y - p1.Y) * (p3.X - p2.X);
         }
 
         private static double getAngleDegree(Point Point1, Point Point2, Point Point3)
         {
             // An invalid point adds nothing to the sum instead of spoiling it with NaN.
             if (!Point1.IsValid || !Point2.IsValid || !Point3.IsValid) return 0;
-            Point Vector13 = new Point(Point1.X - Point2.X, Point1.Y - Point2.Y);
+            Point Vector12 = new Point(Point1.X - Point2.X, Point1.Y - Point2.Y);
             Point Vector23 = new Point(Point3.X - Point2.X, Point3.Y - Point2.Y);
 
             //Angle for the Vector12
-            double Tan12 = (double)Vector13.Y * 1 / ((double)1 * Vector13.X);
-            double Angle12 = (double)((double)180 * System.Math.Atan(Tan12) / System.Math.PI);
-            if (System.Math.Sign(Vector13.X) < 0) Angle12 += 180;
+            double Tan12 = Vector12.Y / Vector12.X;
+            double Angle12 = 180 * System.Math.Atan(Tan12) / System.Math.PI;
+            if (System.Math.Sign(Vector12.X) < 0) Angle12 += 180;
             //Angle for the Vector23
-            double Tan23 = (double)Vector23.Y * 1 / ((double)1 * Vector23.X);
-            double Angle23 = (double)((double)180 * System.Math.Atan(Tan23) / System.Math.PI);
+            double Tan23 = Vector23.Y / Vector23.X;
+            double Angle23 = 180 * System.Math.Atan(Tan23) / System.Math.PI;
             if (System.Math.Sign(Vector23.X) < 0) Angle23 += 180;
 
             //Angle for the triangle Point1,Point2,Point3
