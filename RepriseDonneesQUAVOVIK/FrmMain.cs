@@ -91,18 +91,18 @@ namespace RepriseDonneesQUAVOVIK
         {
             _mode = Modes.One;
 
-            string oldQuavovikFile = Properties.Settings.Default.One_OldDatabase;
+            string newQuavovikFile = Properties.Settings.Default.One_OldDatabase;
             // Builds the output path from the old base's path with a timestamp suffix
             // (yyyyMMdd_HHmmss) before ".mdb", so "D:\quavovik.mdb" becomes "D:\quavovik_<timestamp>.mdb".
             // Replace acts on every ".mdb" in the path, including one inside a folder name.
-            oldQuavovikFile = oldQuavovikFile.Replace(".mdb", "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".mdb");
+            newQuavovikFile = newQuavovikFile.Replace(".mdb", "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".mdb");
             // The blank database is copied next to the old one, and that copy becomes the target.
             // The old base is only ever read through IN clauses, and File.Copy throws if the
             // timestamped name already exists.
-            File.Copy(Properties.Settings.Default.One_NewDatabase, oldQuavovikFile);
+            File.Copy(Properties.Settings.Default.One_NewDatabase, newQuavovikFile);
 
             _oldQuavovikFile = Properties.Settings.Default.One_OldDatabase;
-            _newQuavovikFile = oldQuavovikFile;
+            _newQuavovikFile = newQuavovikFile;
 
             doConversion();
         }
