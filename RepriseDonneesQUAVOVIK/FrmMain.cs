@@ -325,7 +325,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -353,7 +353,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -399,7 +399,7 @@ namespace RepriseDonneesQUAVOVIK
                     AND tmpIntervenantOld.NomInterv = tmpIntervenantMapping.AncienLibelle ;";
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -427,7 +427,7 @@ namespace RepriseDonneesQUAVOVIK
                 try
                 {
                     sql = "INSERT INTO [" + table + "] SELECT * FROM [" + table + "] IN \"" + _oldQuavovikFile + "\";";
-                    executeCommandsByTransaction(sql, bw, e);
+                    executeCommands(sql, bw, e);
                 }
                 catch (Exception) { }
             }
@@ -529,7 +529,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -587,7 +587,7 @@ namespace RepriseDonneesQUAVOVIK
                  WHERE CodeSandreStationM NOT IN (SELECT CdStation FROM OSUR_STATIONS);";
                 try
                 {
-                    executeCommandsByTransaction(sql, bw, e);
+                    executeCommands(sql, bw, e);
                     e.Result = null;
                 }
                 catch (Exception ex)
@@ -746,7 +746,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -823,7 +823,7 @@ namespace RepriseDonneesQUAVOVIK
                              WHERE CodeParam LIKE 1037";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -863,7 +863,7 @@ namespace RepriseDonneesQUAVOVIK
                              WHERE CodeParam LIKE 1361";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -902,7 +902,7 @@ namespace RepriseDonneesQUAVOVIK
                              WHERE CodeParam LIKE 1551";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
 
@@ -941,7 +941,7 @@ namespace RepriseDonneesQUAVOVIK
                              WHERE CodeParam LIKE 1933";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -1003,7 +1003,7 @@ namespace RepriseDonneesQUAVOVIK
                           DELETE FROM PARAMETRE      WHERE CodeParam LIKE 1307;";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -1039,7 +1039,7 @@ namespace RepriseDonneesQUAVOVIK
                           DELETE FROM PARAMETRE      WHERE CodeParam LIKE 1759;";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -1073,7 +1073,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -1211,7 +1211,7 @@ namespace RepriseDonneesQUAVOVIK
         /// Runs each ';'-separated statement against the target database in order, stopping at the
         /// first failure.
         /// </summary>
-        private static void executeCommandsByTransaction(string sql, BackgroundWorker bw, EventArgs e)
+        private static void executeCommands(string sql, BackgroundWorker bw, EventArgs e)
         {
             // Statements are split on every ';'. Any statement passed here, including the embedded
             // old database path, must therefore contain no ';' except as a separator. Empty pieces
