@@ -546,7 +546,7 @@ namespace RepriseDonneesQUAVOVIK
                 // Lists the stations that will get the default point. Read errors are swallowed,
                 // so the warning may be missing but the conversion goes on.
                 string rapport1 = @"Attention, les stations suivantes sont actuellement absentes du référentiel OSUR et se verront provisoirement attribuer la localisation par défaut '031' : ";
-                bool hasStationAlertes1 = false;
+                bool hasStationAlertes = false;
                 DbDataReader reader = null;
                 DbCommand cmd = new OleDbCommand(sql1, PridevelConnection.Connection);
                 try
@@ -558,7 +558,7 @@ namespace RepriseDonneesQUAVOVIK
                         if (!String.IsNullOrEmpty(cdStation))
                         {
                             rapport1 += cdStation + "; ";
-                            hasStationAlertes1 = true;
+                            hasStationAlertes = true;
                         }
                     }
                 }
@@ -571,7 +571,7 @@ namespace RepriseDonneesQUAVOVIK
                     }
                 }
 
-                if (hasStationAlertes1)
+                if (hasStationAlertes)
                 {
                     _rapport += Environment.NewLine + rapport1;
                 }
