@@ -1099,8 +1099,8 @@ namespace RepriseDonneesQUAVOVIK
                 {
                     // In multi mode, errors are appended to one shared rapport.txt so the batch
                     // carries on to the next base.
-                    string fileURL = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, "rapport.txt");
-                    StreamWriter writer = new StreamWriter(fileURL, true, Encoding.Default);
+                    string filePath = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, "rapport.txt");
+                    StreamWriter writer = new StreamWriter(filePath, true, Encoding.Default);
                     writer.WriteLine("****************************************************************************************************");
                     writer.WriteLine(String.Empty);
                     writer.WriteLine("Ancienne base : " + _oldQuavovikFile);
@@ -1171,8 +1171,8 @@ namespace RepriseDonneesQUAVOVIK
             }
             else if (_mode == Modes.Multi)
             {
-                string fileURL = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, "rapport.txt");
-                StreamWriter writer = new StreamWriter(fileURL, true, Encoding.Default);
+                string filePath = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, "rapport.txt");
+                StreamWriter writer = new StreamWriter(filePath, true, Encoding.Default);
                 writer.WriteLine("****************************************************************************************************");
                 writer.WriteLine(String.Empty);
                 writer.WriteLine("Ancienne base : " + _oldQuavovikFile);
