@@ -91,18 +91,18 @@ namespace RepriseDonneesQUAVOVIK
         {
             _mode = Modes.One;
 
-            string oldQuavovikFile = Properties.Settings.Default.One_OldDatabase;
+            string newQuavovikFile = Properties.Settings.Default.One_OldDatabase;
             // Builds the output path from the old base's path with a timestamp suffix
             // (yyyyMMdd_HHmmss) before ".mdb", so "D:\quavovik.mdb" becomes "D:\quavovik_<timestamp>.mdb".
             // Replace acts on every ".mdb" in the path, including one inside a folder name.
-            oldQuavovikFile = oldQuavovikFile.Replace(".mdb", "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".mdb");
+            newQuavovikFile = newQuavovikFile.Replace(".mdb", "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".mdb");
             // The blank database is copied next to the old one, and that copy becomes the target.
             // The old base is only ever read through IN clauses, and File.Copy throws if the
             // timestamped name already exists.
-            File.Copy(Properties.Settings.Default.One_NewDatabase, oldQuavovikFile);
+            File.Copy(Properties.Settings.Default.One_NewDatabase, newQuavovikFile);
 
             _oldQuavovikFile = Properties.Settings.Default.One_OldDatabase;
-            _newQuavovikFile = oldQuavovikFile;
+            _newQuavovikFile = newQuavovikFile;
 
             doConversion();
         }
@@ -325,7 +325,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -353,7 +353,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -399,7 +399,7 @@ namespace RepriseDonneesQUAVOVIK
                     AND tmpIntervenantOld.NomInterv = tmpIntervenantMapping.AncienLibelle ;";
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -427,7 +427,7 @@ namespace RepriseDonneesQUAVOVIK
                 try
                 {
                     sql = "INSERT INTO [" + table + "] SELECT * FROM [" + table + "] IN \"" + _oldQuavovikFile + "\";";
-                    executeCommandsByTransaction(sql, bw, e);
+                    executeCommands(sql, bw, e);
                 }
                 catch (Exception) { }
             }
@@ -529,7 +529,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -546,7 +546,7 @@ namespace RepriseDonneesQUAVOVIK
                 // Lists the stations that will get the default point. Read errors are swallowed,
                 // so the warning may be missing but the conversion goes on.
                 string rapport1 = @"Attention, les stations suivantes sont actuellement absentes du référentiel OSUR et se verront provisoirement attribuer la localisation par défaut '031' : ";
-                bool hasStationAlertes1 = false;
+                bool hasStationAlertes = false;
                 DbDataReader reader = null;
                 DbCommand cmd = new OleDbCommand(sql1, PridevelConnection.Connection);
                 try
@@ -558,7 +558,7 @@ namespace RepriseDonneesQUAVOVIK
                         if (!String.IsNullOrEmpty(cdStation))
                         {
                             rapport1 += cdStation + "; ";
-                            hasStationAlertes1 = true;
+                            hasStationAlertes = true;
                         }
                     }
                 }
@@ -571,7 +571,7 @@ namespace RepriseDonneesQUAVOVIK
                     }
                 }
 
-                if (hasStationAlertes1)
+                if (hasStationAlertes)
                 {
                     _rapport += Environment.NewLine + rapport1;
                 }
@@ -587,7 +587,7 @@ namespace RepriseDonneesQUAVOVIK
                  WHERE CodeSandreStationM NOT IN (SELECT CdStation FROM OSUR_STATIONS);";
                 try
                 {
-                    executeCommandsByTransaction(sql, bw, e);
+                    executeCommands(sql, bw, e);
                     e.Result = null;
                 }
                 catch (Exception ex)
@@ -746,7 +746,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -823,7 +823,7 @@ namespace RepriseDonneesQUAVOVIK
                              WHERE CodeParam LIKE 1037";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -863,7 +863,7 @@ namespace RepriseDonneesQUAVOVIK
                              WHERE CodeParam LIKE 1361";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -902,7 +902,7 @@ namespace RepriseDonneesQUAVOVIK
                              WHERE CodeParam LIKE 1551";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
 
@@ -941,7 +941,7 @@ namespace RepriseDonneesQUAVOVIK
                              WHERE CodeParam LIKE 1933";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -1003,7 +1003,7 @@ namespace RepriseDonneesQUAVOVIK
                           DELETE FROM PARAMETRE      WHERE CodeParam LIKE 1307;";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -1039,7 +1039,7 @@ namespace RepriseDonneesQUAVOVIK
                           DELETE FROM PARAMETRE      WHERE CodeParam LIKE 1759;";
                         try
                         {
-                            executeCommandsByTransaction(sql2, bw, e);
+                            executeCommands(sql2, bw, e);
                             e.Result = null;
                         }
                         catch (Exception ex)
@@ -1073,7 +1073,7 @@ namespace RepriseDonneesQUAVOVIK
 
             try
             {
-                executeCommandsByTransaction(sql, bw, e);
+                executeCommands(sql, bw, e);
                 e.Result = null;
             }
             catch (Exception ex)
@@ -1099,8 +1099,8 @@ namespace RepriseDonneesQUAVOVIK
                 {
                     // In multi mode, errors are appended to one shared rapport.txt so the batch
                     // carries on to the next base.
-                    string fileURL = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, "rapport.txt");
-                    StreamWriter writer = new StreamWriter(fileURL, true, Encoding.Default);
+                    string filePath = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, "rapport.txt");
+                    StreamWriter writer = new StreamWriter(filePath, true, Encoding.Default);
                     writer.WriteLine("****************************************************************************************************");
                     writer.WriteLine(String.Empty);
                     writer.WriteLine("Ancienne base : " + _oldQuavovikFile);
@@ -1171,8 +1171,8 @@ namespace RepriseDonneesQUAVOVIK
             }
             else if (_mode == Modes.Multi)
             {
-                string fileURL = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, "rapport.txt");
-                StreamWriter writer = new StreamWriter(fileURL, true, Encoding.Default);
+                string filePath = Path.Combine(Properties.Settings.Default.Multi_OutputDirectory, "rapport.txt");
+                StreamWriter writer = new StreamWriter(filePath, true, Encoding.Default);
                 writer.WriteLine("****************************************************************************************************");
                 writer.WriteLine(String.Empty);
                 writer.WriteLine("Ancienne base : " + _oldQuavovikFile);
@@ -1211,7 +1211,7 @@ namespace RepriseDonneesQUAVOVIK
         /// Runs each ';'-separated statement against the target database in order, stopping at the
         /// first failure.
         /// </summary>
-        private static void executeCommandsByTransaction(string sql, BackgroundWorker bw, EventArgs e)
+        private static void executeCommands(string sql, BackgroundWorker bw, EventArgs e)
         {
             // Statements are split on every ';'. Any statement passed here, including the embedded
             // old database path, must therefore contain no ';' except as a separator. Empty pieces
