@@ -260,7 +260,6 @@ namespace BrideLor.UI.GroupTrees
 
         private void listViewEx1_ItemCheck(object sender, ItemCheckEventArgs e)
         {
-            DataGridViewColumn column = listViewEx1.Items[e.Index].Tag as DataGridViewColumn;
             // When the item being changed is the only checked one, its uncheck is cancelled, so at
             // least one column always stays selected.
             if (listViewEx1.CheckedItems.Count == 1 && e.CurrentValue == CheckState.Checked) e.NewValue = CheckState.Checked;

@@ -174,7 +174,6 @@ namespace BrideLor.UI.GroupTrees
             this.Text = _nodeLabel;
             if (property != null)
             {
-                int l = _nodeLabel.Length;
                 // Colours cycle every 6 levels: 0 green, 1 blue, 2 red, 3 green and blue, 4 red
                 // and blue, 5 red and green, at 100 or 50 per channel.
                 level = level % 6;
@@ -194,12 +193,10 @@ namespace BrideLor.UI.GroupTrees
         public GroupNode(PropertyInfo property1, object tag, int level, string propDisplayName)
         {
             _propertyInfo = property1;
-            string s = string.Empty;
             this.Tag = (tag == null || string.IsNullOrEmpty(Convert.ToString(tag))) ? "[Non renseigné]" : tag;
 
             _nodeLabel = propDisplayName + " : " + Convert.ToString(this.Tag);
             this.Text = _nodeLabel;
-            int l = _nodeLabel.Length;
             level = level % 6;
             int g = level == 0 ? 100 : (level == 3 || level == 5 ? 50 : 0);
             int b = level == 1 ? 100 : (level == 3 || level == 4 ? 50 : 0);

@@ -698,8 +698,7 @@ namespace BrideLor.UI.GroupTrees
             try
             {
                 int count = 0;
-                IList list = null;
-                list = _list;
+                IList list = _list;
                 // Assumes a non-empty list; an empty one throws here, and the exception is
                 // swallowed by the catch below.
                 Type t = _list[0].GetType();
@@ -879,10 +878,8 @@ namespace BrideLor.UI.GroupTrees
             }
             else
             {
-                GroupNode currentNode;
-                foreach (object n in nodes)
+                foreach (GroupNode currentNode in nodes)
                 {
-                    currentNode = (GroupNode)n;
                     // The "/" suffix keeps "/A" from matching "/AB" as a prefix.
                     if (xPath == currentNode.XPath || xPath.StartsWith(currentNode.XPath + "/"))
                     {
@@ -1025,9 +1022,8 @@ namespace BrideLor.UI.GroupTrees
 
                         
                                                         
-            foreach (PropertyInfo prop in this.Properties)
+            foreach (PropertyInfo info in this.Properties)
             {
-                PropertyInfo info = prop as PropertyInfo;
                 if(info != null)
                 {
                 _xPathCode +=   @"    
@@ -1070,9 +1066,8 @@ namespace BrideLor.UI.GroupTrees
                 public static List<GroupNode> MakeGroupNode" + _assemblyIndex + @" (List<object[]> items, PropertyInfo[] properties, List<GroupNode> preBuiltNodes)
                 {
                     ";
-                    foreach (PropertyInfo prop in this.Properties)
+                    foreach (PropertyInfo info in this.Properties)
                     {
-                        PropertyInfo info = prop as PropertyInfo;
                         if(info != null)
                         {
                             _xPathCode += "\r\n                        string lb" + info.Name + " = ";
@@ -1096,9 +1091,8 @@ namespace BrideLor.UI.GroupTrees
                     List<GroupNode> liste = preBuiltNodes;
                     GroupNode initNode = liste.Count > 0 ? liste[0] : null;
                     ";
-                    foreach (PropertyInfo prop in this.Properties)
+                    foreach (PropertyInfo info in this.Properties)
                     {
-                        PropertyInfo info = prop as PropertyInfo;
                         if(info != null)
                         {
                         // Each level keeps its current value and node; when prebuilt nodes are
@@ -1134,7 +1128,7 @@ namespace BrideLor.UI.GroupTrees
                         for (int i = 0; i < this.Properties.Length; i++)
                         {
                             PropertyInfo pi = this.Properties[i];
-                            if (pi is PropertyInfo == false)
+                            if (pi == null)
                             {
                                 continue;
                             }
@@ -1220,8 +1214,7 @@ namespace BrideLor.UI.GroupTrees
             }
             else
             {
-                Assembly a= cr.CompiledAssembly;
-                return a;
+                return cr.CompiledAssembly;
             }
         }
 
@@ -1356,8 +1349,6 @@ namespace BrideLor.UI.GroupTrees
             ColumnsManagerDialog dialog = new ColumnsManagerDialog();
             dialog.TreeView = this;
             dialog.StartPosition = FormStartPosition.CenterParent;
-            Control c = this.ParentForm;
-            bool hasSelectedNode = SelectedNode != null;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 PropertyNames = dialog.SelectedProperties;
@@ -1436,17 +1427,15 @@ namespace BrideLor.UI.GroupTrees
                 // only the selected nodes.
                 if (treeControl1.SelectedNodes.Count == 0)
                 {
-                    foreach (object o in treeControl1.Nodes)
+                    foreach (GroupNode node in treeControl1.Nodes)
                     {
-                        GroupNode node = (GroupNode)o;
                         _evalFunction(node, bw, e);
                     }
                 }
                 else
                 {
-                    foreach (object o in treeControl1.SelectedNodes)
+                    foreach (GroupNode node in treeControl1.SelectedNodes)
                     {
-                        GroupNode node = (GroupNode)o;
                         _evalFunction(node, bw, e);
                     }
                 }
@@ -1559,7 +1548,7 @@ namespace BrideLor.UI.GroupTrees
         private void menuItem_Click(object sender, EventArgs e)
         {
             PropertyInfo info = (sender as MenuItem).Tag as PropertyInfo;
-            GroupNode node = this.SelectedNode as GroupNode;
+            GroupNode node = this.SelectedNode;
             developNode(node, info);
         }
 
@@ -1601,9 +1590,8 @@ namespace BrideLor.UI.GroupTrees
             {
                 object value = propertyInfo.GetValue(item, null);
                 bool found = false;
-                foreach (object o in gn.Nodes)
+                foreach (GroupNode node in gn.Nodes)
                 {
-                    GroupNode node = (GroupNode)o;
                     // Values are matched by their string form, and a null value matches the "[Non
                     // renseigné]" node.
                     if (Convert.ToString(node.Tag) == Convert.ToString(value) || (value==null && Convert.ToString(node.Tag)=="[Non renseigné]"))
