@@ -190,9 +190,9 @@ namespace BrideLor.UI.GroupTrees
                 this.Style.TextColor = Color.Black;
             }
         }
-        public GroupNode(PropertyInfo property1, object tag, int level, string propDisplayName)
+        public GroupNode(PropertyInfo property, object tag, int level, string propDisplayName)
         {
-            _propertyInfo = property1;
+            _propertyInfo = property;
             this.Tag = (tag == null || string.IsNullOrEmpty(Convert.ToString(tag))) ? "[Non renseigné]" : tag;
 
             _nodeLabel = propDisplayName + " : " + Convert.ToString(this.Tag);

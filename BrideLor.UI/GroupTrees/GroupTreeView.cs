@@ -804,26 +804,26 @@ namespace BrideLor.UI.GroupTrees
         /// </summary>
         void addLeaf(NodeCollection nodes, GroupNode leaf)
         {
-            string text1 = leaf.Text;
+            string leafText = leaf.Text;
             int index=0;
             for (; index < nodes.Count; index++)
             {
-                string text2 = nodes[index].Text;
+                string nodeText = nodes[index].Text;
 
-                string soustext1 = text1.Split(' ')[0];
-                string soustext2 = text2.Split(' ')[0];
-                int sousint1, sousint2;
-                if (int.TryParse(soustext1, out sousint1) &&
-                    int.TryParse(soustext2, out sousint2))
+                string leafFirstWord = leafText.Split(' ')[0];
+                string nodeFirstWord = nodeText.Split(' ')[0];
+                int leafNumber, nodeNumber;
+                if (int.TryParse(leafFirstWord, out leafNumber) &&
+                    int.TryParse(nodeFirstWord, out nodeNumber))
                 {
-                    if (sousint1 < sousint2)
+                    if (leafNumber < nodeNumber)
                     {
                         break;
                     }
                 }
                 else
                 {
-                    if (text1.CompareTo(text2) < 0)
+                    if (leafText.CompareTo(nodeText) < 0)
                     {
                         break;
                     }
@@ -970,14 +970,12 @@ namespace BrideLor.UI.GroupTrees
                 // The method name has to carry the same _assemblyIndex as MakeAssembly used; the
                 // static field could change between the two calls if another instance rebuilt in
                 // the meantime.
-                MethodInfo metHelper = helper.GetMethod("GetXPathGenForCollection" + _assemblyIndex);
+                MethodInfo getSortedPathsMethod = helper.GetMethod("GetXPathGenForCollection" + _assemblyIndex);
                 // Returns pairs of {path string, item}, sorted by path.
-                object xlist = metHelper.Invoke(null, new object[] { List });
+                object sortedPaths = getSortedPathsMethod.Invoke(null, new object[] { List });
 
-                MethodInfo metHelper2 = helper.GetMethod("MakeGroupNode" + _assemblyIndex);
-                object listeInvoked = metHelper2.Invoke(null, new object[] { (xlist as List<object[]>), this.Properties, groupNodes });
-
-                return listeInvoked as List<GroupNode>;
+                MethodInfo makeGroupNodeMethod = helper.GetMethod("MakeGroupNode" + _assemblyIndex);
+                return makeGroupNodeMethod.Invoke(null, new object[] { sortedPaths, this.Properties, groupNodes }) as List<GroupNode>;
             }
                       
         }
@@ -1242,24 +1240,24 @@ namespace BrideLor.UI.GroupTrees
             }
             return xPath;
         }
-        private int compareRows(object obj1, object obj2)
+        private int compareRows(object item1, object item2)
         {
-            // Caches the type from obj1 before the null checks below.
+            // Caches the type from item1 before the null checks below.
             if (_objectType == null)
             {
-                _objectType = obj1.GetType();
+                _objectType = item1.GetType();
             }
 
-            if (obj1 == null && obj2 == null) return 0;
-            if (obj1 == null) return -1;
-            if (obj2 == null) return 1;
+            if (item1 == null && item2 == null) return 0;
+            if (item1 == null) return -1;
+            if (item2 == null) return 1;
 
             foreach (PropertyInfo property in this.Properties)
             {
-                string f1 = Convert.ToString(property.GetValue(obj1, null));
-                string f2 = Convert.ToString(property.GetValue(obj2, null));
+                string value1 = Convert.ToString(property.GetValue(item1, null));
+                string value2 = Convert.ToString(property.GetValue(item2, null));
 
-                int result = f1.CompareTo(f2);
+                int result = value1.CompareTo(value2);
                 if (result != 0) return result;
             }
 
