@@ -134,11 +134,8 @@ namespace BrideLor.UI.GroupGridOld
 
         private void ArrayListToListViewEx()
         {
-            DataGridViewColumn dataGridViewColumn;
-            foreach (Object obj in _arrayList)
+            foreach (DataGridViewColumn dataGridViewColumn in _arrayList)
             {
-                dataGridViewColumn = (DataGridViewColumn)obj;
-
                 ListViewItem listViewItem = new ListViewItem();
 
                 setlistViewItemTextFromDataGridViewColumn(listViewItem, dataGridViewColumn);

@@ -161,7 +161,7 @@ namespace BrideLor.UI.GroupGridOld
                 DataGridViewColumn col = null;
                 // columnTypeOverride can supply a column class for a property; the type needs a
                 // public parameterless constructor, or the Invoke call fails.
-                Type overrideColumnType = (Type)columnTypeOverride[propertyInfo.Name];
+                Type overrideColumnType = columnTypeOverride[propertyInfo.Name];
                 
                 if (overrideColumnType == null)
                 {

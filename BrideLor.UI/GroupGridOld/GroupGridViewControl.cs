@@ -64,13 +64,13 @@ namespace BrideLor.UI.GroupGridOld
         {
             InitializeComponent();
 
-            ((DataGridView)GroupGridView).CellValidating += new DataGridViewCellValidatingEventHandler(groupGridView1_CellValidating);
-            ((DataGridView)GroupGridView).CellValidated += new DataGridViewCellEventHandler(groupGridView1_CellValidated);
+            GroupGridView.CellValidating += new DataGridViewCellValidatingEventHandler(groupGridView1_CellValidating);
+            GroupGridView.CellValidated += new DataGridViewCellEventHandler(groupGridView1_CellValidated);
 
             // Give the grid the exec configuration. It is null until the property is set.
             GroupGridView.DefaultColumnConfiguration = DefaultConfigurationExec;
-            ((DataGridView)GroupGridView).CellValueChanged += new DataGridViewCellEventHandler(groupGridView1_CellValueChanged);
-            ((DataGridView)GroupGridView).Rows.CollectionChanged += new CollectionChangeEventHandler(Rows_CollectionChanged);
+            GroupGridView.CellValueChanged += new DataGridViewCellEventHandler(groupGridView1_CellValueChanged);
+            GroupGridView.Rows.CollectionChanged += new CollectionChangeEventHandler(Rows_CollectionChanged);
             txt_Filter.TextBox.TextChanged += new EventHandler(txt_FilterTextBox_TextChanged);
             // Align the buttons and status labels with the grid's initial state before any data is
             // bound.
@@ -112,7 +112,7 @@ namespace BrideLor.UI.GroupGridOld
         {
             // The row's Tag, the bound object, is passed as sender, and the arguments are null; a
             // header cell (row -1) has no object and passes null, as GroupGrid's control does.
-            CellValueChanged?.Invoke(e.RowIndex < 0 ? null : ((DataGridView)GroupGridView).Rows[e.RowIndex].Tag, null);
+            CellValueChanged?.Invoke(e.RowIndex < 0 ? null : GroupGridView.Rows[e.RowIndex].Tag, null);
         }
 
         private void groupGridView1_CellValidated(object sender, DataGridViewCellEventArgs e)
@@ -122,7 +122,6 @@ namespace BrideLor.UI.GroupGridOld
 
         private void groupGridView1_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            object s = e.FormattedValue;
         }
 
 
@@ -219,7 +218,7 @@ namespace BrideLor.UI.GroupGridOld
 
 
         public DataGridViewColumnCollection Columns =>
-            ((DataGridView)GroupGridView).Columns;
+            GroupGridView.Columns;
 
 
 
@@ -257,7 +256,7 @@ namespace BrideLor.UI.GroupGridOld
         /// <summary>
         /// True when the grid has no rows at all, including after a bind with an empty list.
         /// </summary>
-        public bool NoBoundData => ((DataGridView)GroupGridView).Rows.Count == 0;
+        public bool NoBoundData => GroupGridView.Rows.Count == 0;
         
 
 
@@ -437,7 +436,7 @@ namespace BrideLor.UI.GroupGridOld
         private void SetControlsFromSelection()
         {
             // Copy, delete and edit are enabled only while at least one row is selected.
-            bool b = (((DataGridView)GroupGridView).SelectedRows.Count > 0);
+            bool b = (GroupGridView.SelectedRows.Count > 0);
             btn_CopySelection.Enabled = b;
             btn_Del.Enabled = b;
             btn_Maj.Enabled = b;
@@ -457,7 +456,7 @@ namespace BrideLor.UI.GroupGridOld
         {
             int n = GroupGridView.getFilteredCounts();
             // The search label is shown only while a filter string is set.
-            lbl_Filter.Visible = (string.IsNullOrEmpty(GroupGridView.FilterString)) ? false : true;
+            lbl_Filter.Visible = !string.IsNullOrEmpty(GroupGridView.FilterString);
             string s = string.Empty;
             // Only counts above one take the plural. For example, 0 gives "0 trouvé" and 5 gives
             // "5 trouvés".
@@ -493,7 +492,7 @@ namespace BrideLor.UI.GroupGridOld
                 }
                 else
                 {
-                    var col = ((DataGridView)GroupGridView).Columns[GroupGridView.SearchFieldName];
+                    var col = GroupGridView.Columns[GroupGridView.SearchFieldName];
                     if (col != null)
                     {
                         txt_Filter.WatermarkText = $"Recherche [{col.HeaderText}]";
@@ -526,10 +525,10 @@ namespace BrideLor.UI.GroupGridOld
 
         public void SetSelectedObject(object item, IComparer comparer)
         {
-            ((DataGridView)GroupGridView).ClearSelection();
+            GroupGridView.ClearSelection();
             // Only the first row for which the comparer returns 0 is selected. The comparer is
             // called on every row until a match, so it must not be null.
-            foreach (GroupGridViewRow row in ((DataGridView)GroupGridView).Rows)
+            foreach (GroupGridViewRow row in GroupGridView.Rows)
             {
                 if (comparer.Compare(row.Tag, item) == 0)
                 {
@@ -539,7 +538,7 @@ namespace BrideLor.UI.GroupGridOld
                     // when the row is already visible.
                     if (!row.Displayed)
                     {
-                        ((DataGridView)GroupGridView).FirstDisplayedScrollingRowIndex = row.Index;
+                        GroupGridView.FirstDisplayedScrollingRowIndex = row.Index;
                     }
                     GroupGridView.Refresh();
                     return;
@@ -623,7 +622,7 @@ namespace BrideLor.UI.GroupGridOld
 
         protected virtual void btn_SelectAll_Click(object sender, EventArgs e)
         {
-            ((DataGridView)GroupGridView).SelectAll();
+            GroupGridView.SelectAll();
             ButtonSelectAllClicked?.Invoke(sender, e);
         }
 
@@ -756,7 +755,7 @@ namespace BrideLor.UI.GroupGridOld
             contextMenuStrip1.Items.Add(cmi_AllFields);
             contextMenuStrip1.Items.Add(cmi_VisibleFields);
             contextMenuStrip1.Items.Add("-");
-            foreach (DataGridViewColumn col in ((DataGridView)GroupGridView).Columns)
+            foreach (DataGridViewColumn col in GroupGridView.Columns)
             {
                 // Columns with an empty header are left out of the menu.
                 if (col.HeaderText != "")

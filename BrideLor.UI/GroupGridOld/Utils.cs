@@ -61,9 +61,7 @@ namespace BrideLor.UI.GroupGridOld
 
         internal static object GetValue(PropertyInfo propertyInfo, object item)
         {
-            object value = null;
-            value = propertyInfo.GetValue(item, null);
-            return value;
+            return propertyInfo.GetValue(item, null);
         }
 
         /// <summary>

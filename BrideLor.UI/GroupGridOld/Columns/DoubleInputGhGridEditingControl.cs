@@ -178,8 +178,7 @@ namespace BrideLor.UI.GroupGridOld.Columns
             Type objType = targetObject.GetType();
             System.Reflection.PropertyInfo objPropertyInfo = objType.GetProperty(targetProperties);
             // The property must be of type double exactly; unboxing another numeric type throws.
-            double nGets = (double)objPropertyInfo.GetValue(targetObject, null);
-            Value = nGets;
+            Value = (double)objPropertyInfo.GetValue(targetObject, null);
 		}
 		
         #endregion

@@ -47,8 +47,7 @@ namespace BrideLor.UI.GroupGridOld.Sorting {
                 return String.IsNullOrEmpty(Value + "");
             } else {
                 // Compares the upper-cased first character of value with the stored letter.
-                bool matches = value.ToString().Substring(0, 1).ToUpper()==Value.ToString();
-                return matches;
+                return value.ToString().Substring(0, 1).ToUpper()==Value.ToString();
             }
         }
 
