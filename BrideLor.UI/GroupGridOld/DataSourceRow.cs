@@ -22,10 +22,10 @@ namespace BrideLor.UI.GroupGridOld
         /// The property list must be stored before Tag is assigned, because the Tag setter reads it
         /// to fill the row.
         /// </summary>
-        public DataSourceRow(object Tag, PropertyInfo[] properties)
+        public DataSourceRow(object tag, PropertyInfo[] properties)
         {
             _properties = properties;
-            this.Tag = Tag;
+            this.Tag = tag;
         }
 
         /// <summary>

@@ -59,10 +59,10 @@ namespace BrideLor.UI.GroupGridOld.Columns
             string editingCellName = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
 
             // par reflexion, obtention de l'objet souhaité
-            object boundObjTemp = ((GroupGridViewRow)this._dataGridView.Rows[this._rowIndex]).Tag;
-            Type objsType = boundObjTemp.GetType();
-            PropertyInfo objsProperty = objsType.GetProperty(editingCellName);
-            objsProperty.SetValue(boundObjTemp, newValue, null);
+            object boundObject = ((GroupGridViewRow)this._dataGridView.Rows[this._rowIndex]).Tag;
+            Type objType = boundObject.GetType();
+            PropertyInfo objProperty = objType.GetProperty(editingCellName);
+            objProperty.SetValue(boundObject, newValue, null);
 
             this._valueChanged = true;
 
@@ -147,10 +147,10 @@ namespace BrideLor.UI.GroupGridOld.Columns
             string editingCellName = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
 
             // par reflexion, obtention de l'objet souhaité
-            object boundObjTemp = ((GroupGridViewRow)this._dataGridView.Rows[this._rowIndex]).Tag;
-            Type objsType = boundObjTemp.GetType();
-            PropertyInfo objsProperty = objsType.GetProperty(editingCellName);
-            int val = (int)objsProperty.GetValue(boundObjTemp, null);
+            object boundObject = ((GroupGridViewRow)this._dataGridView.Rows[this._rowIndex]).Tag;
+            Type objType = boundObject.GetType();
+            PropertyInfo objProperty = objType.GetProperty(editingCellName);
+            int val = (int)objProperty.GetValue(boundObject, null);
 
             // affectation de la valeur au control
             this.Value = val;

@@ -28,8 +28,8 @@ namespace BrideLor.UI.GroupGridOld.Columns
         protected override void OnLeave(int rowIndex, bool throughMouseClick)
         {
             string s = Convert.ToString(Value);
-            BrideLor.UI.GroupGrid.ColumnInfo fb = (BrideLor.UI.GroupGrid.ColumnInfo)DataGridView.Columns[ColumnIndex].Tag;
-            System.Reflection.PropertyInfo prop = fb.PropertyInfo;
+            BrideLor.UI.GroupGrid.ColumnInfo columnInfo = (BrideLor.UI.GroupGrid.ColumnInfo)DataGridView.Columns[ColumnIndex].Tag;
+            System.Reflection.PropertyInfo prop = columnInfo.PropertyInfo;
 
             // The object the grid shows on the row now: none on a group header, nor on a row the
             // grid is removing (a filter), whose cell is left as it is.

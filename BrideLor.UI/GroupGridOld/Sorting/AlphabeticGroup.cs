@@ -52,13 +52,13 @@ namespace BrideLor.UI.GroupGridOld.Sorting {
         }
 
         public override object Clone() {
-            AlphabeticGroup _new = new AlphabeticGroup();
-            _new._column = _column;
-            _new._val = _val;
-            _new._collapsed = _collapsed;
-            _new._text = _text;
-            _new._height = _height;
-            return _new;
+            AlphabeticGroup clone = new AlphabeticGroup();
+            clone._column = _column;
+            clone._val = _val;
+            clone._collapsed = _collapsed;
+            clone._text = _text;
+            clone._height = _height;
+            return clone;
         }
 
         /// <summary>
