@@ -698,8 +698,7 @@ namespace BrideLor.UI.GroupTrees
             try
             {
                 int count = 0;
-                IList list = null;
-                list = _list;
+                IList list = _list;
                 // Assumes a non-empty list; an empty one throws here, and the exception is
                 // swallowed by the catch below.
                 Type t = _list[0].GetType();
@@ -805,26 +804,26 @@ namespace BrideLor.UI.GroupTrees
         /// </summary>
         void addLeaf(NodeCollection nodes, GroupNode leaf)
         {
-            string text1 = leaf.Text;
+            string leafText = leaf.Text;
             int index=0;
             for (; index < nodes.Count; index++)
             {
-                string text2 = nodes[index].Text;
+                string nodeText = nodes[index].Text;
 
-                string soustext1 = text1.Split(' ')[0];
-                string soustext2 = text2.Split(' ')[0];
-                int sousint1, sousint2;
-                if (int.TryParse(soustext1, out sousint1) &&
-                    int.TryParse(soustext2, out sousint2))
+                string leafFirstWord = leafText.Split(' ')[0];
+                string nodeFirstWord = nodeText.Split(' ')[0];
+                int leafNumber, nodeNumber;
+                if (int.TryParse(leafFirstWord, out leafNumber) &&
+                    int.TryParse(nodeFirstWord, out nodeNumber))
                 {
-                    if (sousint1 < sousint2)
+                    if (leafNumber < nodeNumber)
                     {
                         break;
                     }
                 }
                 else
                 {
-                    if (text1.CompareTo(text2) < 0)
+                    if (leafText.CompareTo(nodeText) < 0)
                     {
                         break;
                     }
@@ -879,10 +878,8 @@ namespace BrideLor.UI.GroupTrees
             }
             else
             {
-                GroupNode currentNode;
-                foreach (object n in nodes)
+                foreach (GroupNode currentNode in nodes)
                 {
-                    currentNode = (GroupNode)n;
                     // The "/" suffix keeps "/A" from matching "/AB" as a prefix.
                     if (xPath == currentNode.XPath || xPath.StartsWith(currentNode.XPath + "/"))
                     {
@@ -973,14 +970,12 @@ namespace BrideLor.UI.GroupTrees
                 // The method name has to carry the same _assemblyIndex as MakeAssembly used; the
                 // static field could change between the two calls if another instance rebuilt in
                 // the meantime.
-                MethodInfo metHelper = helper.GetMethod("GetXPathGenForCollection" + _assemblyIndex);
+                MethodInfo getSortedPathsMethod = helper.GetMethod("GetXPathGenForCollection" + _assemblyIndex);
                 // Returns pairs of {path string, item}, sorted by path.
-                object xlist = metHelper.Invoke(null, new object[] { List });
+                object sortedPaths = getSortedPathsMethod.Invoke(null, new object[] { List });
 
-                MethodInfo metHelper2 = helper.GetMethod("MakeGroupNode" + _assemblyIndex);
-                object listeInvoked = metHelper2.Invoke(null, new object[] { (xlist as List<object[]>), this.Properties, groupNodes });
-
-                return listeInvoked as List<GroupNode>;
+                MethodInfo makeGroupNodeMethod = helper.GetMethod("MakeGroupNode" + _assemblyIndex);
+                return makeGroupNodeMethod.Invoke(null, new object[] { sortedPaths, this.Properties, groupNodes }) as List<GroupNode>;
             }
                       
         }
@@ -1025,9 +1020,8 @@ namespace BrideLor.UI.GroupTrees
 
                         
                                                         
-            foreach (PropertyInfo prop in this.Properties)
+            foreach (PropertyInfo info in this.Properties)
             {
-                PropertyInfo info = prop as PropertyInfo;
                 if(info != null)
                 {
                 _xPathCode +=   @"    
@@ -1070,9 +1064,8 @@ namespace BrideLor.UI.GroupTrees
                 public static List<GroupNode> MakeGroupNode" + _assemblyIndex + @" (List<object[]> items, PropertyInfo[] properties, List<GroupNode> preBuiltNodes)
                 {
                     ";
-                    foreach (PropertyInfo prop in this.Properties)
+                    foreach (PropertyInfo info in this.Properties)
                     {
-                        PropertyInfo info = prop as PropertyInfo;
                         if(info != null)
                         {
                             _xPathCode += "\r\n                        string lb" + info.Name + " = ";
@@ -1096,9 +1089,8 @@ namespace BrideLor.UI.GroupTrees
                     List<GroupNode> liste = preBuiltNodes;
                     GroupNode initNode = liste.Count > 0 ? liste[0] : null;
                     ";
-                    foreach (PropertyInfo prop in this.Properties)
+                    foreach (PropertyInfo info in this.Properties)
                     {
-                        PropertyInfo info = prop as PropertyInfo;
                         if(info != null)
                         {
                         // Each level keeps its current value and node; when prebuilt nodes are
@@ -1134,7 +1126,7 @@ namespace BrideLor.UI.GroupTrees
                         for (int i = 0; i < this.Properties.Length; i++)
                         {
                             PropertyInfo pi = this.Properties[i];
-                            if (pi is PropertyInfo == false)
+                            if (pi == null)
                             {
                                 continue;
                             }
@@ -1220,8 +1212,7 @@ namespace BrideLor.UI.GroupTrees
             }
             else
             {
-                Assembly a= cr.CompiledAssembly;
-                return a;
+                return cr.CompiledAssembly;
             }
         }
 
@@ -1249,24 +1240,24 @@ namespace BrideLor.UI.GroupTrees
             }
             return xPath;
         }
-        private int compareRows(object obj1, object obj2)
+        private int compareRows(object item1, object item2)
         {
-            // Caches the type from obj1 before the null checks below.
+            // Caches the type from item1 before the null checks below.
             if (_objectType == null)
             {
-                _objectType = obj1.GetType();
+                _objectType = item1.GetType();
             }
 
-            if (obj1 == null && obj2 == null) return 0;
-            if (obj1 == null) return -1;
-            if (obj2 == null) return 1;
+            if (item1 == null && item2 == null) return 0;
+            if (item1 == null) return -1;
+            if (item2 == null) return 1;
 
             foreach (PropertyInfo property in this.Properties)
             {
-                string f1 = Convert.ToString(property.GetValue(obj1, null));
-                string f2 = Convert.ToString(property.GetValue(obj2, null));
+                string value1 = Convert.ToString(property.GetValue(item1, null));
+                string value2 = Convert.ToString(property.GetValue(item2, null));
 
-                int result = f1.CompareTo(f2);
+                int result = value1.CompareTo(value2);
                 if (result != 0) return result;
             }
 
@@ -1356,8 +1347,6 @@ namespace BrideLor.UI.GroupTrees
             ColumnsManagerDialog dialog = new ColumnsManagerDialog();
             dialog.TreeView = this;
             dialog.StartPosition = FormStartPosition.CenterParent;
-            Control c = this.ParentForm;
-            bool hasSelectedNode = SelectedNode != null;
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 PropertyNames = dialog.SelectedProperties;
@@ -1436,17 +1425,15 @@ namespace BrideLor.UI.GroupTrees
                 // only the selected nodes.
                 if (treeControl1.SelectedNodes.Count == 0)
                 {
-                    foreach (object o in treeControl1.Nodes)
+                    foreach (GroupNode node in treeControl1.Nodes)
                     {
-                        GroupNode node = (GroupNode)o;
                         _evalFunction(node, bw, e);
                     }
                 }
                 else
                 {
-                    foreach (object o in treeControl1.SelectedNodes)
+                    foreach (GroupNode node in treeControl1.SelectedNodes)
                     {
-                        GroupNode node = (GroupNode)o;
                         _evalFunction(node, bw, e);
                     }
                 }
@@ -1559,7 +1546,7 @@ namespace BrideLor.UI.GroupTrees
         private void menuItem_Click(object sender, EventArgs e)
         {
             PropertyInfo info = (sender as MenuItem).Tag as PropertyInfo;
-            GroupNode node = this.SelectedNode as GroupNode;
+            GroupNode node = this.SelectedNode;
             developNode(node, info);
         }
 
@@ -1601,9 +1588,8 @@ namespace BrideLor.UI.GroupTrees
             {
                 object value = propertyInfo.GetValue(item, null);
                 bool found = false;
-                foreach (object o in gn.Nodes)
+                foreach (GroupNode node in gn.Nodes)
                 {
-                    GroupNode node = (GroupNode)o;
                     // Values are matched by their string form, and a null value matches the "[Non
                     // renseigné]" node.
                     if (Convert.ToString(node.Tag) == Convert.ToString(value) || (value==null && Convert.ToString(node.Tag)=="[Non renseigné]"))

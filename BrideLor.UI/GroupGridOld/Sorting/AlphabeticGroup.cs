@@ -47,19 +47,18 @@ namespace BrideLor.UI.GroupGridOld.Sorting {
                 return String.IsNullOrEmpty(Value + "");
             } else {
                 // Compares the upper-cased first character of value with the stored letter.
-                bool matches = value.ToString().Substring(0, 1).ToUpper()==Value.ToString();
-                return matches;
+                return value.ToString().Substring(0, 1).ToUpper()==Value.ToString();
             }
         }
 
         public override object Clone() {
-            AlphabeticGroup _new = new AlphabeticGroup();
-            _new._column = _column;
-            _new._val = _val;
-            _new._collapsed = _collapsed;
-            _new._text = _text;
-            _new._height = _height;
-            return _new;
+            AlphabeticGroup clone = new AlphabeticGroup();
+            clone._column = _column;
+            clone._val = _val;
+            clone._collapsed = _collapsed;
+            clone._text = _text;
+            clone._height = _height;
+            return clone;
         }
 
         /// <summary>
