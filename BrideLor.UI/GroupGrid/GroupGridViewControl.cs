@@ -348,7 +348,7 @@ namespace BrideLor.UI.GroupGrid
                 Type objectType = dataSource[0].GetType();
                 if (filterDataType == null || (objectType != filterDataType && !objectType.IsSubclassOf (filterDataType)))
                 {
-                    filterDataType = dataSource[0].GetType();
+                    filterDataType = objectType;
                 }
 				_groupGridView.BindData(filterDataType,dataSource);	
 			}
@@ -769,8 +769,7 @@ namespace BrideLor.UI.GroupGrid
         {
             if (e.Error != null)
             {
-                Exception ex=e.Error;
-                MessageBoxGh.Show("Une erreur est survenue lors de l'export du fichier Excel", ex);
+                MessageBoxGh.Show("Une erreur est survenue lors de l'export du fichier Excel", e.Error);
             }
             else
             {
@@ -923,7 +922,6 @@ namespace BrideLor.UI.GroupGrid
 
 		private	void	groupGridView1_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
 		{
-            object	val = e.FormattedValue ;
 		}
 
 		private void GroupGridView2_Paint(object sender, PaintEventArgs e)

@@ -59,9 +59,7 @@ namespace BrideLor.UI.GroupGrid
 
         internal static object GetValue(PropertyInfo propertyInfo, object item)
         {
-            object val = null;
-            val = propertyInfo.GetValue(item, null);
-            return val;
+            return propertyInfo.GetValue(item, null);
         }
 
 

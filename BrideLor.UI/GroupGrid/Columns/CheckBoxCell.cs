@@ -31,8 +31,7 @@ namespace BrideLor.UI.GroupGrid.Columns
 
         protected override object GetValue(int rowIndex)
         {
-            object val = base.GetValue(rowIndex);
-            return val;
+            return base.GetValue(rowIndex);
         }
 
         protected override bool SetValue(int rowIndex, object value)

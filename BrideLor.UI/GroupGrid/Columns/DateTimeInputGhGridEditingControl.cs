@@ -161,8 +161,7 @@ namespace BrideLor.UI.GroupGrid.Columns
 
             // Throws if the property is null or not a DateTime, so only non-nullable DateTime
             // properties can be edited.
-            DateTime val = (DateTime)propInfo.GetValue(rowObject, null);
-            this.Value = val;
+            this.Value = (DateTime)propInfo.GetValue(rowObject, null);
         }
 
         public bool RepositionEditingControlOnValueChange

@@ -83,10 +83,9 @@ namespace BrideLor.UI.GroupGrid.Columns
             _valueChanged = true;
 
             //Sauvegarde de l'objet s'il possède une méthode Save
-            Type saveType = targetObject.GetType();
             // Only a single parameterless Save works: it is called with no arguments, and
             // overloads of Save make GetMethod throw.
-            System.Reflection.MethodInfo saveMethod = saveType.GetMethod("Save");
+            System.Reflection.MethodInfo saveMethod = objType.GetMethod("Save");
             if (saveMethod != null)
             {
                 try
@@ -219,8 +218,7 @@ namespace BrideLor.UI.GroupGrid.Columns
             Type objType = targetObject.GetType();
             System.Reflection.PropertyInfo objPropertyInfo = objType.GetProperty(targetProperties);
             // The property must be of type double exactly; unboxing another numeric type throws.
-            double nGets = (double)objPropertyInfo.GetValue(targetObject, null);
-            Value = nGets;
+            Value = (double)objPropertyInfo.GetValue(targetObject, null);
 
             //Le contrôle prend l'apparence de la colonne
             this.BackColor = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].DefaultCellStyle.BackColor;

@@ -35,7 +35,7 @@ namespace BrideLor.UI.GroupGrid.Columns
 
             object val = this.Value;
             // Setting the underlying object to the new value
-            string colName = ((GroupGridView)this._dataGridView).Columns[((GroupGridView)this._dataGridView).CurrentCell.ColumnIndex].Name;
+            string colName = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
             // The column name must match a public property of the row object; otherwise
             // GetProperty returns null and SetValue throws.
             object dataSource = ((GroupGridView)this._dataGridView).GetObjectAt(this._rowIndex);
@@ -45,10 +45,9 @@ namespace BrideLor.UI.GroupGrid.Columns
 
             this._valueChanged = true;
             // Try to invoke the Save() method to save the underlying object
-            System.Type saveType = dataSource.GetType();
             // Save is looked up by name only; a row object without a parameterless public Save is
             // left unsaved, and a failing Save turns the control red instead of throwing.
-            MethodInfo saveMethod = saveType.GetMethod("Save");
+            MethodInfo saveMethod = type.GetMethod("Save");
             if (saveMethod != null)
             {
                 try
@@ -92,7 +91,7 @@ namespace BrideLor.UI.GroupGrid.Columns
                 // PrepareEditingControlForEdit.
                 if (_rowIndex > 0)
                 {
-                    String colName = ((GroupGridView)this._dataGridView).Columns[((GroupGridView)this._dataGridView).CurrentCell.ColumnIndex].Name;
+                    String colName = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
                     object dataSource = ((GroupGridView)this._dataGridView).GetObjectAt(this._rowIndex);
                     System.Type type = dataSource.GetType();
                     PropertyInfo property = type.GetProperty(colName);
@@ -129,13 +128,12 @@ namespace BrideLor.UI.GroupGrid.Columns
         {
             // Sets EnumType before Value so the list holds the property's enum members when the
             // current value is assigned.
-            String colName = ((GroupGridView)this._dataGridView).Columns[((GroupGridView)this._dataGridView).CurrentCell.ColumnIndex].Name;
+            String colName = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
             object dataSource = ((GroupGridView)this._dataGridView).GetObjectAt(this._rowIndex);
             System.Type type = dataSource.GetType();
             PropertyInfo property = type.GetProperty(colName);
             base.EnumType = property.PropertyType;
-            object val = property.GetValue(dataSource, null);
-            Value = val;
+            Value = property.GetValue(dataSource, null);
         }
 
         public bool RepositionEditingControlOnValueChange

@@ -50,9 +50,8 @@ namespace BrideLor.UI.GroupGrid.Columns
             p.SetValue(o, currentValue, null);
 
             _valueChanged = true;
-            Type ot = o.GetType();
             //if object supports in memory save => dirty status
-            MethodInfo mi = ot.GetMethod("Save");
+            MethodInfo mi = t.GetMethod("Save");
             if (mi != null)
             {
                 try
@@ -154,8 +153,7 @@ namespace BrideLor.UI.GroupGrid.Columns
             Type t = o.GetType();
             PropertyInfo p = t.GetProperty(currentCellProperty);
             // The property must hold an int, or this cast throws.
-            int aValue = (int)p.GetValue(o, null);
-            Value = aValue;
+            Value = (int)p.GetValue(o, null);
         }
 
         public bool RepositionEditingControlOnValueChange

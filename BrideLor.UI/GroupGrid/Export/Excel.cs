@@ -53,7 +53,7 @@ namespace BrideLor.UI.GroupGrid.Export
             {
                 throw new Exception("Invalid Excel file extention");
             }
-            if (Path.GetExtension(excelFilePath).Equals(".xlsx", StringComparison.InvariantCultureIgnoreCase))
+            if (fichierExtention.Equals(".xlsx", StringComparison.InvariantCultureIgnoreCase))
             {
                 connectionString = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=\"Excel 12.0 Xml;HDR=YES\";", excelFilePath);
             }

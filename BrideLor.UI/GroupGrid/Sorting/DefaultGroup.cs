@@ -76,7 +76,7 @@ namespace BrideLor.UI.GroupGrid.Sorting
             clone._collapsed = this._collapsed;
             clone._text = this._text;
             clone._height = this._height;
-            return (object)clone;
+            return clone;
         }
         /// <summary>
         /// obj is a raw cell value, not another group; both sides are upper-cased, and null sorts
@@ -180,7 +180,7 @@ namespace BrideLor.UI.GroupGrid.Sorting
             clone._collapsed = this._collapsed;
             clone._text = this._text;
             clone._height = this._height;
-            return (object)clone;
+            return clone;
         }
         /// <summary>
         /// obj may not be null here; the letter (empty for the group of empty values) is compared
