@@ -37,7 +37,7 @@ namespace BrideLor.UI.GroupGrid
         }
         #endregion
 
-        private ArrayList _arrayList = new ArrayList();
+        private ArrayList _columns = new ArrayList();
         /// <summary>
         /// Stays true until OnLoad, so check events raised while the control is being built are
         /// ignored.
@@ -91,25 +91,25 @@ namespace BrideLor.UI.GroupGrid
             if (_dataGridView == null)
                 return;
 
-            _arrayList.Clear();
+            _columns.Clear();
             foreach (DataGridViewColumn col in _dataGridView.Columns)
             {
-                _arrayList.Add(col);
+                _columns.Add(col);
             }
             // Sorting here is what makes list position match DisplayIndex; the reorder methods
             // rely on that when they give the list order back to the grid.
-            _arrayList.Sort(new DataGridViewColumnComparer());
+            _columns.Sort(new DataGridViewColumnComparer());
         }
 
         private void ArrayListToListViewEx()
         {
             DataGridViewColumn column;
             ListViewItem lvi;
-            foreach (object item in _arrayList)
+            foreach (object item in _columns)
             {
                 column = (DataGridViewColumn)item;
                 lvi = new ListViewItem();
-                this.setlistViewItemTextFromDataGridViewColumn(lvi, column);
+                this.setListViewItemFromDataGridViewColumn(lvi, column);
                 this.listViewEx.Items.Add(lvi);
             }
         }
@@ -120,14 +120,14 @@ namespace BrideLor.UI.GroupGrid
             this.DataGridViewCollectionToArrayList();
             // Handlers are detached while items are added, so building the list never toggles
             // column visibility or runs the sorted-column guard.
-            listViewEx.ItemChecked -= new ItemCheckedEventHandler(listViewEx1_ItemChecked);
-            listViewEx.ItemCheck -= new ItemCheckEventHandler(listViewEx1_ItemCheck);
+            listViewEx.ItemChecked -= new ItemCheckedEventHandler(listViewEx_ItemChecked);
+            listViewEx.ItemCheck -= new ItemCheckEventHandler(listViewEx_ItemCheck);
             listViewEx.BeginUpdate();
             listViewEx.Items.Clear();
             this.ArrayListToListViewEx();
             listViewEx.EndUpdate();
-            listViewEx.ItemChecked += new ItemCheckedEventHandler(listViewEx1_ItemChecked);
-            listViewEx.ItemCheck += new ItemCheckEventHandler(listViewEx1_ItemCheck);
+            listViewEx.ItemChecked += new ItemCheckedEventHandler(listViewEx_ItemChecked);
+            listViewEx.ItemCheck += new ItemCheckEventHandler(listViewEx_ItemCheck);
 
         }
         #endregion
@@ -139,13 +139,13 @@ namespace BrideLor.UI.GroupGrid
             _populating = false;
         }
 
-        private void listViewEx1_ItemChecked(object sender, ItemCheckedEventArgs e)
+        private void listViewEx_ItemChecked(object sender, ItemCheckedEventArgs e)
         {
             if (_populating || _changingColumnIndex)
                 return;
 
             DataGridViewColumn column = e.Item.Tag as DataGridViewColumn;
-            // La ListView de Mono ne tient pas compte du NewValue de listViewEx1_ItemCheck : ses deux refus sont faits ici.
+            // La ListView de Mono ne tient pas compte du NewValue de listViewEx_ItemCheck : ses deux refus sont faits ici.
             if (!e.Item.Checked && (column == this._dataGridView.SortedColumn || this.listViewEx.CheckedItems.Count == 0))
                 e.Item.Checked = true;
             if (column.Visible != e.Item.Checked)
@@ -154,7 +154,7 @@ namespace BrideLor.UI.GroupGrid
             }
         }
 
-        private void listViewEx1_ItemCheck(object sender, ItemCheckEventArgs e)
+        private void listViewEx_ItemCheck(object sender, ItemCheckEventArgs e)
         {
             if (_populating)
                 return;
@@ -175,7 +175,7 @@ namespace BrideLor.UI.GroupGrid
         #endregion
 
         #region Helper Methods
-        private void setlistViewItemTextFromDataGridViewColumn(ListViewItem listViewItem, DataGridViewColumn dataGridViewColumn)
+        private void setListViewItemFromDataGridViewColumn(ListViewItem listViewItem, DataGridViewColumn dataGridViewColumn)
         {
 
             string text = "";

@@ -605,7 +605,7 @@ namespace BrideLor.UI.GroupGrid
         }
 
         /// <summary>Cache les colonnes dont le nom contient l'un des textes donnés, montre les autres.</summary>
-        public void ShowUsefullColumns(string[] hiddenColumns)
+        public void ShowUsefulColumns(string[] hiddenColumns)
         {
             foreach (DataGridViewColumn col in Columns)
             {

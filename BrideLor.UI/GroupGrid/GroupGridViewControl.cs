@@ -299,7 +299,7 @@ namespace BrideLor.UI.GroupGrid
 		/// <param name="hiddenColumns"></param>
 		public void	ShowUsefulColumns(string[] hiddenColumns)
 		{
-            _groupGridView.ShowUsefullColumns(hiddenColumns);
+            _groupGridView.ShowUsefulColumns(hiddenColumns);
 		}
 
 		public void	SaveAs()
@@ -562,10 +562,10 @@ namespace BrideLor.UI.GroupGrid
 		private void	setControlsFromSelection()
 		{
 			List<object>items= _groupGridView.GetSelectedObjects();
-			bool	visible = items.Count >0;
-			btn_CopySelection.Enabled = visible;
-			btn_Del.Enabled = visible;
-			btn_Maj.Enabled = visible;
+			bool	enabled = items.Count >0;
+			btn_CopySelection.Enabled = enabled;
+			btn_Del.Enabled = enabled;
+			btn_Maj.Enabled = enabled;
 			string s = "s";
 			if (items.Count <= 1)s="";
 			lbl_Selection.Text = this.HighlightSelectedRow ? string.Format("{0} enregistrement{1} sélectionné{1}",items.Count.ToString(),s):string.Empty ;

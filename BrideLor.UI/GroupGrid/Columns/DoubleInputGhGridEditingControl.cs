@@ -66,7 +66,7 @@ namespace BrideLor.UI.GroupGrid.Columns
             double inputValue = (double)this.Value;
             
             //Proprité dans laquelle stocker les données
-            string targetProperties = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
+            string targetPropertyName = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
 
             //Récupération des informations de l'objet
             object targetObject = ((GroupGridView)this._dataGridView).GetObjectAt(this._rowIndex);
@@ -75,7 +75,7 @@ namespace BrideLor.UI.GroupGrid.Columns
             Type objType = targetObject.GetType();
             // The column Name must match a public property of the row object that accepts a
             // double, or nothing can be written.
-            System.Reflection.PropertyInfo objPropertyInfo = objType.GetProperty(targetProperties);
+            System.Reflection.PropertyInfo objPropertyInfo = objType.GetProperty(targetPropertyName);
 	        objPropertyInfo.SetValue(targetObject, inputValue, null);
             
             //On force la mise à  jour, car il faut que ce soit fait avant la fin de l'édition d'un cell,
@@ -209,14 +209,14 @@ namespace BrideLor.UI.GroupGrid.Columns
             //et on peut donc récupérer la bonne variable dans l'objet correspondant
 
             //Nom de la colonne correspondant (utilisé souvent pour savoir quelle propriété il faut mettre à jour lors d'un événement , particulièrement quand on utilise la même cellule dans plusieurs colonnes)
-            string targetProperties = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
+            string targetPropertyName = this._dataGridView.Columns[this._dataGridView.CurrentCell.ColumnIndex].Name;
 
             //Récupération des informations de l'objet
             object targetObject = ((GroupGridView)this._dataGridView).GetObjectAt(this._rowIndex);
 
             //Récupération de la propriété de l'objet
             Type objType = targetObject.GetType();
-            System.Reflection.PropertyInfo objPropertyInfo = objType.GetProperty(targetProperties);
+            System.Reflection.PropertyInfo objPropertyInfo = objType.GetProperty(targetPropertyName);
             // The property must be of type double exactly; unboxing another numeric type throws.
             Value = (double)objPropertyInfo.GetValue(targetObject, null);
 

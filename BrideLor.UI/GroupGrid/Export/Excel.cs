@@ -43,17 +43,17 @@ namespace BrideLor.UI.GroupGrid.Export
                 bw.ReportProgress(-1, "Export des données vers Excel...");
             }
             List<Exception> exceptions = new List<Exception>();
-            string fichierExtention = Path.GetExtension(excelFilePath);
+            string fichierExtension = Path.GetExtension(excelFilePath);
             string connectionString = string.Empty;
             DataGridView grid = groupGridViewControl.GetDataGridView();
             // Only .xls and .xlsx are accepted; any other extension throws before a connection is
             // opened.
-            if (!fichierExtention.Equals(".xlsx", StringComparison.InvariantCultureIgnoreCase) &&
-                !fichierExtention.Equals(".xls", StringComparison.InvariantCultureIgnoreCase))
+            if (!fichierExtension.Equals(".xlsx", StringComparison.InvariantCultureIgnoreCase) &&
+                !fichierExtension.Equals(".xls", StringComparison.InvariantCultureIgnoreCase))
             {
                 throw new Exception("Invalid Excel file extention");
             }
-            if (fichierExtention.Equals(".xlsx", StringComparison.InvariantCultureIgnoreCase))
+            if (fichierExtension.Equals(".xlsx", StringComparison.InvariantCultureIgnoreCase))
             {
                 connectionString = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=\"Excel 12.0 Xml;HDR=YES\";", excelFilePath);
             }
