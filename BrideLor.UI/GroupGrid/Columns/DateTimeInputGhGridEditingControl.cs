@@ -45,7 +45,7 @@ namespace BrideLor.UI.GroupGrid.Columns
             // This cast assumes Value is always a DateTime.
             DateTime value = (DateTime)this.Value;
 
-            // getting proerty for row index
+            // the current column's name is the name of the row object's property
             string columnName = _dataGridView.Columns[_dataGridView.CurrentCell.ColumnIndex].Name;
 
             object rowObject = (_dataGridView as GroupGridView).GetObjectAt(_rowIndex);
@@ -151,7 +151,7 @@ namespace BrideLor.UI.GroupGrid.Columns
 
             this.CustomFormat = "dd/MM/yyyy HH:mm";
 
-            // getting proerty for row index
+            // the current column's name is the name of the row object's property
             string columnName = _dataGridView.Columns[_dataGridView.CurrentCell.ColumnIndex].Name;
 
             object rowObject = (_dataGridView as GroupGridView).GetObjectAt(_rowIndex);

@@ -57,7 +57,7 @@ namespace BrideLor.UI.GroupGrid.Columns
             DoubleInputGhGridEditingControl editGridCtrl = (DoubleInputGhGridEditingControl)sender;
             
 
-            //Si cet editeur ne concerne pas cette ligne, on sort,  on sort
+            //Si cet editeur ne concerne pas cette ligne, on sort
             if (editGridCtrl.EditingControlRowIndex != this._rowIndex)
             {
                 return;

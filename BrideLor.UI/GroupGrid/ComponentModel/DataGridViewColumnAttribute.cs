@@ -20,7 +20,7 @@ namespace BrideLor.UI.GroupGrid.ComponentModel
 
         /// <summary>
         /// Chooses the group class used when rows are grouped on this column; Sum has no case in
-        /// CreateGridViewGroup and so falls back to the default grouping.
+        /// GroupGridView.creerGroupe and so falls back to the default grouping.
         /// </summary>
         public enum GroupStyles
         {

@@ -104,7 +104,7 @@ namespace BrideLor.UI.GroupGrid.Sorting
 
     /// <summary>
     /// Represents a sortable set of rows that are grouped together.
-    /// This implementation creates on group per letter.
+    /// This implementation creates one group per letter.
     /// </summary>
     class AlphabeticGroup : DefaultGroup
     {
