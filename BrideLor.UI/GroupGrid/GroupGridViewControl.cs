@@ -882,7 +882,7 @@ namespace BrideLor.UI.GroupGrid
             populateFilterSearchColumns();
         }
 
-		private bool		_useV2 = false;
+		private bool		_deferSelectionChanged = false;
 		/// <summary>
 		/// Définit la délagation de l'évènement SelectionChanged
 		/// </summary>
@@ -890,9 +890,8 @@ namespace BrideLor.UI.GroupGrid
 		{
 			if (SelectionChanged != null)
 			{
-				if (_useV2)
+				if (_deferSelectionChanged)
 				{
-					_useV2 = true;
 					bool	handleCreated = this.Handle != null ;
 					this.BeginInvoke(SelectionChanged);
 				}

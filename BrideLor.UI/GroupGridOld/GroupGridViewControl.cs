@@ -53,7 +53,7 @@ namespace BrideLor.UI.GroupGridOld
         private string _elementNamePluriel = "éléments";
 
         private string _defaultConfigExec = null;
-        private bool _useV2 = false;
+        private bool _deferSelectionChanged = false;
         private bool _allowEdit = false;
         private bool _showStatusBar = true;
 
@@ -231,7 +231,7 @@ namespace BrideLor.UI.GroupGridOld
         }
 
         /// <summary>
-        /// When _useV2 is set, the grid is repainted first and SelectionChanged is queued with
+        /// When _deferSelectionChanged is set, the grid is repainted first and SelectionChanged is queued with
         /// BeginInvoke, so it runs after the current message. Otherwise it is raised at once, with
         /// this control as sender and null arguments.
         /// </summary>
@@ -239,9 +239,8 @@ namespace BrideLor.UI.GroupGridOld
         {
             if (SelectionChanged != null)
             {
-                if (_useV2)
+                if (_deferSelectionChanged)
                 {
-                    this._useV2 = true;
                     Refresh();
                     BeginInvoke(SelectionChanged);
                 }
