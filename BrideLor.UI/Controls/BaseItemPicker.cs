@@ -48,7 +48,7 @@ namespace BrideLor.UI.Controls {
 			set { _boundProperty = value; resetProperties();}
 		}
 		
-		#region oiunoiun
+		#region IDataGridViewEditingControl Members
 		private DataGridView _dgv;
 
 		public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle) {
@@ -170,7 +170,7 @@ namespace BrideLor.UI.Controls {
 					this.ReadOnly = (_currentValue != null);
 
 				// Setting Text fires TextChanged; a non-empty text would open the drop-down
-				// through ReferentielItemPicker_TextChanged if that handler is wired.
+				// through BaseItemPicker_TextChanged if that handler is wired.
 				this.Text=Convert.ToString(_currentValue);
 				this.SelectionStart = 0;
 				if (ValueChangedEvent != null) {
@@ -226,7 +226,7 @@ namespace BrideLor.UI.Controls {
         /// Moves typed text into the search grid and clears the box, so the text acts only as a
         /// search string.
         /// </summary>
-        private void ReferentielItemPicker_TextChanged(object sender, EventArgs e) {
+        private void BaseItemPicker_TextChanged(object sender, EventArgs e) {
             if (string.IsNullOrEmpty(this.Text)) return;
             string search = this.Text;
             this.Text = string.Empty;
@@ -274,14 +274,14 @@ namespace BrideLor.UI.Controls {
         }
 
         /// <summary>
-        /// Recupere le cas échéant le code exact du intervenant saisi manuellement avec la valeur du code et 
+        /// Recupere le cas échéant le code exact de l'élément saisi manuellement avec la valeur du code et 
         /// la valeur de la description ou null si pas de correspondance
         /// </summary>
         /// <param name="searchString"></param>
         /// <returns></returns>
         protected abstract object findExactMatch(string searchString);
 
-        private void intervenantSearchGrid1_ItemSelected(object sender, object selectedItem) {
+        private void referentielItemSearchGrid1_ItemSelected(object sender, object selectedItem) {
             Value = selectedItem;
             CloseDropDown();
         }
@@ -291,14 +291,14 @@ namespace BrideLor.UI.Controls {
         /// <summary>
         /// Errors while opening or closing the popup are swallowed so the drop-down keeps working.
         /// </summary>
-        private void IntervenantPicker_PopupOpen(object sender, EventArgs e) {
+        private void BaseItemPicker_PopupOpen(object sender, EventArgs e) {
             try {
                 this.BackColor = Color.LightGray;
                 referentielItemSearchGrid1.SearchString = this.Text;               
             } catch { }
         }
 
-        private void IntervenantPicker_PopupClose(object sender, EventArgs e) {
+        private void BaseItemPicker_PopupClose(object sender, EventArgs e) {
             try {
                 this.BackColor = SystemColors.Window;
             } catch { }
@@ -346,7 +346,7 @@ namespace BrideLor.UI.Controls {
         /// On leaving, an exact match for the typed text is selected; otherwise the text stays and
         /// Value is unchanged.
         /// </summary>
-        private void ReferentielItemPicker_Leave(object sender, EventArgs e) {
+        private void BaseItemPicker_Leave(object sender, EventArgs e) {
             object o = findExactMatch(this.Text);
             if (o != null) {
                 Value = o;
@@ -383,7 +383,7 @@ namespace BrideLor.UI.Controls {
             this.referentielItemSearchGrid1.SearchString = "";
             this.referentielItemSearchGrid1.Size = new System.Drawing.Size(497, 318);
             this.referentielItemSearchGrid1.TabIndex = 0;
-            this.referentielItemSearchGrid1.ItemSelected += new BaseItemSearchGrid.ItemSelectedEventHandler(this.intervenantSearchGrid1_ItemSelected);
+            this.referentielItemSearchGrid1.ItemSelected += new BaseItemSearchGrid.ItemSelectedEventHandler(this.referentielItemSearchGrid1_ItemSelected);
             // 
             // BaseItemPicker
             // 
@@ -392,9 +392,9 @@ namespace BrideLor.UI.Controls {
             this.DropDownControl = this.referentielItemSearchGrid1;
             this.ForeColor = System.Drawing.SystemColors.WindowText;
             this.WatermarkText = "Saisissez le code";
-            this.PopupOpen += new System.EventHandler(this.IntervenantPicker_PopupOpen);
-            this.PopupClose += new System.EventHandler(this.IntervenantPicker_PopupClose);
-            this.Leave += new System.EventHandler(this.ReferentielItemPicker_Leave);
+            this.PopupOpen += new System.EventHandler(this.BaseItemPicker_PopupOpen);
+            this.PopupClose += new System.EventHandler(this.BaseItemPicker_PopupClose);
+            this.Leave += new System.EventHandler(this.BaseItemPicker_Leave);
             this.ResumeLayout(false);
         }
     }

@@ -96,7 +96,7 @@ namespace BrideLor.UI.Controls {
             this.Controls.Add(this.panel1);
             this.Name = "ReferentielItemSearchGrid";
             this.Size = new System.Drawing.Size(497, 318);
-            this.VisibleChanged += new System.EventHandler(this.IntervenantSearchGrid_VisibleChanged);
+            this.VisibleChanged += new System.EventHandler(this.BaseItemSearchGrid_VisibleChanged);
             this.panel1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewX1)).EndInit();
             this.ResumeLayout(false);

@@ -78,7 +78,7 @@ namespace BrideLor.UI.Controls {
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        private void IntervenantSearchGrid_VisibleChanged(object sender, EventArgs e) {
+        private void BaseItemSearchGrid_VisibleChanged(object sender, EventArgs e) {
             textBoxX1.Focus();
         }
 

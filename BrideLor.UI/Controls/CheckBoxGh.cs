@@ -125,8 +125,8 @@ namespace BrideLor.UI.Controls
             // is set last.
             if (string.IsNullOrEmpty(BoundProperty) || BoundType == null)
                 return;
-            PropertyAttributesManager tgfm = new PropertyAttributesManager(this);
-            tgfm.SetProperties();
+            PropertyAttributesManager manager = new PropertyAttributesManager(this);
+            manager.SetProperties();
         }
 
         public Type BoundType

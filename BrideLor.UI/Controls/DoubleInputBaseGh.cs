@@ -56,8 +56,8 @@ namespace BrideLor.UI.Controls
             this.MaximumSize = new System.Drawing.Size(1200, 40);
             this.Size = new System.Drawing.Size(0, 20);
             this.TextAlign = HorizontalAlignment.Right;
-            this.ButtonCustom2Click += new System.EventHandler(this.DoubleInputGh2_ButtonCustom2Click);
-            this.ButtonCustomClick += new System.EventHandler(this.DoubleInputGh2_ButtonCustomClick);
+            this.ButtonCustom2Click += new System.EventHandler(this.DoubleInputBaseGh_ButtonCustom2Click);
+            this.ButtonCustomClick += new System.EventHandler(this.DoubleInputBaseGh_ButtonCustomClick);
             this.ResumeLayout(false);
 
         }
@@ -74,12 +74,12 @@ namespace BrideLor.UI.Controls
         public DoubleInputBaseGh()
         {
             InitializeComponent();
-            this.TextChanged += new EventHandler(DoubleInputGh2_TextChanged);
+            this.TextChanged += new EventHandler(DoubleInputBaseGh_TextChanged);
         }
 
         
         public event EventHandler ValueObjectChanged;
-        private void DoubleInputGh2_TextChanged(object sender, EventArgs e)
+        private void DoubleInputBaseGh_TextChanged(object sender, EventArgs e)
         {
             if (ValueObjectChanged != null) { ValueObjectChanged(this, null); }
         }
@@ -385,12 +385,12 @@ namespace BrideLor.UI.Controls
             base.OnTextChanged(e);
         }
 
-        private void DoubleInputGh2_ButtonCustom2Click(object sender, EventArgs e)
+        private void DoubleInputBaseGh_ButtonCustom2Click(object sender, EventArgs e)
         {
             this.Text = string.Empty;
         }
 
-        private void DoubleInputGh2_ButtonCustomClick(object sender, EventArgs e)
+        private void DoubleInputBaseGh_ButtonCustomClick(object sender, EventArgs e)
         {
             this.Text = string.Empty;
         }

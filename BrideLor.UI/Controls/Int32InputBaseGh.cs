@@ -23,7 +23,7 @@ namespace BrideLor.UI.Controls
             this.InitializeComponent();
             // Subscribed after InitializeComponent, so ValueObjectChanged is raised for text
             // changes made from then on.
-            this.TextChanged += new EventHandler(Int32InputGh2_TextChanged);
+            this.TextChanged += new EventHandler(Int32InputBaseGh_TextChanged);
         }
 
         protected override void Dispose(bool disposing)
@@ -51,7 +51,7 @@ namespace BrideLor.UI.Controls
         #region Evenements
         public event EventHandler ValueObjectChanged;
 
-        void Int32InputGh2_TextChanged(object sender, EventArgs e)
+        void Int32InputBaseGh_TextChanged(object sender, EventArgs e)
         {
             // Raised on every text change, whether the text is valid or not, with null event
             // arguments.
@@ -487,7 +487,7 @@ namespace BrideLor.UI.Controls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Int32InputGh2_ButtonCustom2Click(object sender, EventArgs e)
+        private void Int32InputBaseGh_ButtonCustom2Click(object sender, EventArgs e)
         {
             // Clearing the text makes Value int.MinValue and ValueObject null, and turns the text
             // red.
@@ -499,7 +499,7 @@ namespace BrideLor.UI.Controls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Int32InputGh2_ButtonCustomClick(object sender, EventArgs e)
+        private void Int32InputBaseGh_ButtonCustomClick(object sender, EventArgs e)
         {
             Text = string.Empty;
         }
@@ -529,8 +529,8 @@ namespace BrideLor.UI.Controls
             this.MaximumSize = new System.Drawing.Size(1200, 40);
             this.Size = new System.Drawing.Size(0, 20);
             this.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.ButtonCustom2Click += new System.EventHandler(this.Int32InputGh2_ButtonCustom2Click);
-            this.ButtonCustomClick += new System.EventHandler(this.Int32InputGh2_ButtonCustomClick);
+            this.ButtonCustom2Click += new System.EventHandler(this.Int32InputBaseGh_ButtonCustom2Click);
+            this.ButtonCustomClick += new System.EventHandler(this.Int32InputBaseGh_ButtonCustomClick);
             this.ResumeLayout(false);
         }
     }
