@@ -97,7 +97,6 @@ namespace BrideLor.UI.Controls {
 			// editor on a row; set after EditingControlDataGridView, since it reads _dgv.
 			set {
 				_rowIndex = value;
-                (_dgv as GroupGridView).GetObjectAt(_rowIndex);
                 object s = (_dgv as GroupGridView).GetObjectAt(_rowIndex);
                 PropertyInfo p = ((_dgv as GroupGridView).Columns[(_dgv as GroupGridView).CurrentCell.ColumnIndex].Tag as ColumnInfo).PropertyInfo;
                 Value = p.GetValue(s, null);

@@ -20,7 +20,7 @@ namespace BrideLor.UI.Controls
             ///
             /// Required for Windows.Forms Class Composition Designer support
             ///
-            container.Add((System.ComponentModel.IComponent)this);
+            container.Add(this);
 
             //
             // Required for Windows Form Designer support

@@ -405,7 +405,7 @@ namespace BrideLor.UI.Controls
             // already carry an hour keep the picked date at midnight.
             if (Value != null && ((DateTime)Value).Hour == 0)
             {
-                Value = currDate.AddHours(Convert.ToDouble(_defaultHour));
+                Value = currDate.AddHours(_defaultHour);
             }
         }
         #endregion Events Handling

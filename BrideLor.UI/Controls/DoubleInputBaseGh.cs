@@ -25,8 +25,7 @@ namespace BrideLor.UI.Controls
 
 
 
-        protected override void
-        Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
             {
@@ -106,7 +105,7 @@ namespace BrideLor.UI.Controls
                 if (double.IsNaN(value))
                     Text = string.Empty;
                 else
-                    Text = Convert.ToString(Convert.ToDouble(value));
+                    Text = Convert.ToString(value);
             }
         }
 
@@ -240,8 +239,7 @@ namespace BrideLor.UI.Controls
                 if (indx < 0)
                 {
                     //-- pas de separateur decimal
-                    if (indx < 0)
-                        indx = sortie.Length;
+                    indx = sortie.Length;
                 }
                 else
                 {

@@ -109,7 +109,6 @@ namespace BrideLor.UI.Controls
             if (this.BoundType != null && !string.IsNullOrEmpty(BoundProperty))
             {
                 //boundcomponent
-                if (string.IsNullOrEmpty(BoundProperty) || BoundType == null) return;
                 // Throws if BoundType has no public property named BoundProperty.
                 PropertyInfo info = BoundType.GetProperty(BoundProperty);
                 enumType = info.PropertyType;

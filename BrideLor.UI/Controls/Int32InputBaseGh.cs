@@ -225,7 +225,7 @@ namespace BrideLor.UI.Controls
                 // int.MinValue clears the box. Other values are written without separators,
                 // because grouping is only applied while the user types.
                 if (int.MinValue == value) Text = string.Empty;
-                else Text = Convert.ToString(Convert.ToInt32(value));
+                else Text = Convert.ToString(value);
             }
         }
 
@@ -245,7 +245,7 @@ namespace BrideLor.UI.Controls
             {
                 // Anything that is not a boxed int, including null, clears the text.
                 if (value is int) this.Value = (int)value;
-                else this.Text = null; ;
+                else this.Text = null;
             }
         }
 
@@ -424,7 +424,6 @@ namespace BrideLor.UI.Controls
             // Rebuilds the thousands groups of the text produced by a key press. When
             // SeparateurMilliers is off, the text is returned exactly as typed.
             if (!_separateursMilliers) return str;
-            int start = this.SelectionStart;
             string inputText = str;
             inputText = inputText.Trim();
 
@@ -456,7 +455,7 @@ namespace BrideLor.UI.Controls
                 // counts.
                 int sepPos = inputText.IndexOf(",");
 
-                if (sepPos < 0) if (sepPos < 0) sepPos = inputText.Length;
+                if (sepPos < 0) sepPos = inputText.Length;
                 int ind = 0;
 
                 // Groups are built from the right: "123456" gives "123 456". A space goes in only

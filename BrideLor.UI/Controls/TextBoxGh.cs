@@ -102,7 +102,7 @@ namespace BrideLor.UI.Controls
             }
             // An empty string clears the error icon.
             this._errorProvider.SetError(this, this._errorString);
-            return ((isValidMandatory) && (isValidLength != false) && isAdditionnalValid);
+            return ((isValidMandatory) && isValidLength && isAdditionnalValid);
         }
 
         /// <summary>
@@ -156,8 +156,8 @@ namespace BrideLor.UI.Controls
             {
                 return;
             }
-            TextPropertyAttributesManager _attributesManager = new TextPropertyAttributesManager(this);
-            _attributesManager.SetProperties();
+            TextPropertyAttributesManager manager = new TextPropertyAttributesManager(this);
+            manager.SetProperties();
         }
 
         public Type BoundType
