@@ -277,31 +277,8 @@ namespace BrideLor.UI.Controls
         /// </summary>
         public event System.EventHandler ValueChanged
         {
-            add
-            {
-                System.EventHandler tmpEventHandler = ValueChangedEvent;
-                System.EventHandler compareEventHandler;
-                // Lock-free add: retries until no other thread has replaced the delegate between
-                // the read and the exchange.
-                do
-                {
-                    compareEventHandler = tmpEventHandler;
-                    tmpEventHandler = System.Threading.Interlocked.CompareExchange(ref ValueChangedEvent, (EventHandler)System.Delegate.Combine(compareEventHandler, value), compareEventHandler);
-                }
-                while ((object)tmpEventHandler != (object)compareEventHandler);
-            }
-            remove
-            {
-                // Lock-free remove, using the same retry loop as add.
-                System.EventHandler tmpEventHandler = ValueChangedEvent;
-                System.EventHandler compareEventHandler;
-                do
-                {
-                    compareEventHandler = tmpEventHandler;
-                    tmpEventHandler = System.Threading.Interlocked.CompareExchange(ref ValueChangedEvent, (EventHandler)System.Delegate.Remove(compareEventHandler, value), compareEventHandler);
-                }
-                while ((object)tmpEventHandler != (object)compareEventHandler);
-            }
+            add { ValueChangedEvent += value; }
+            remove { ValueChangedEvent -= value; }
         }
 
         #endregion Event ValueChanged
