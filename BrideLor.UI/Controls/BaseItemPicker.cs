@@ -323,7 +323,7 @@ namespace BrideLor.UI.Controls {
             }
             _errorProvider.SetError(this, _errorString);
             // Fails if the mandatory check failed, whatever AdditionnalChecks returned.
-            return !isValidMandatory ? false : isValidCheckAddition;
+            return isValidMandatory && isValidCheckAddition;
 
         }
 

@@ -187,10 +187,9 @@ namespace BrideLor.UI.Controls
         /// <returns></returns>
         private bool checkValid()
         {
-            bool isValidMandatory = true;
             // Without a data source, typed text counts as a value; with one, an item must be
             // selected. A non-mandatory field always passes this part.
-            isValidMandatory = ((!this.Mandatory) || ((this.DataSource == null && this.Text.Length > 0) || (this.DataSource != null && this.SelectedItem != null)));
+            bool isValidMandatory = ((!this.Mandatory) || ((this.DataSource == null && this.Text.Length > 0) || (this.DataSource != null && this.SelectedItem != null)));
             updateErrorString(isValidMandatory);
 
             bool valid = true;
@@ -209,7 +208,7 @@ namespace BrideLor.UI.Controls
 
             // Both checks must pass; the mandatory failure wins even when the additional check
             // succeeds.
-            return ((!isValidMandatory) ? false : valid);
+            return isValidMandatory && valid;
 
         }
 

@@ -302,7 +302,7 @@ namespace BrideLor.UI.Controls
             {
                 // Anything other than a DateTime, null included, is stored as DateTime.MinValue,
                 // which the grid editor then shows as an empty cell.
-                base.Value = (value != null && value is System.DateTime) ?
+                base.Value = (value is System.DateTime) ?
                     (System.DateTime)value : DateTime.MinValue;
             }
         }

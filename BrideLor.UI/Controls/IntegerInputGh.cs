@@ -128,7 +128,7 @@ namespace BrideLor.UI.Controls
 
             // An empty string clears the error icon.
             this._errorProvider.SetError(this, _errorString);
-            return isValidMandatory ? isValidBusinessRules : false;
+            return isValidMandatory && isValidBusinessRules;
         }
 
         private void updateErrorString(bool isValidMandatory)
@@ -211,14 +211,14 @@ namespace BrideLor.UI.Controls
             // the box is empty or invalid.
             get
             {
-                if (this.ValueObject != null && (this.ValueObject is int))
+                if (this.ValueObject is int)
                     return this.ValueObject;
                 else return int.MinValue;
             }
             set
             {
                 // Anything but a boxed int clears the text by way of int.MinValue.
-                if ((value is int) && value != null)
+                if (value is int)
                     this.ValueObject = value;
                 else
                     this.ValueObject = int.MinValue;

@@ -292,7 +292,7 @@ namespace BrideLor.UI.Controls
                 {
                     // Every control is queried even after one fails, so IsValid getters with side
                     // effects all run.
-                    valid = !ctrl.IsValid ? false : valid;
+                    valid = ctrl.IsValid && valid;
                 }
                 if (btn_Ok != null)
                 {
