@@ -277,31 +277,8 @@ namespace BrideLor.UI.Controls
         /// </summary>
         public event System.EventHandler ValueChanged
         {
-            add
-            {
-                System.EventHandler tmpEventHandler = ValueChangedEvent;
-                System.EventHandler compareEventHandler;
-                // Lock-free add: retries until no other thread has replaced the delegate between
-                // the read and the exchange.
-                do
-                {
-                    compareEventHandler = tmpEventHandler;
-                    tmpEventHandler = System.Threading.Interlocked.CompareExchange(ref ValueChangedEvent, (EventHandler)System.Delegate.Combine(compareEventHandler, value), compareEventHandler);
-                }
-                while ((object)tmpEventHandler != (object)compareEventHandler);
-            }
-            remove
-            {
-                // Lock-free remove, using the same retry loop as add.
-                System.EventHandler tmpEventHandler = ValueChangedEvent;
-                System.EventHandler compareEventHandler;
-                do
-                {
-                    compareEventHandler = tmpEventHandler;
-                    tmpEventHandler = System.Threading.Interlocked.CompareExchange(ref ValueChangedEvent, (EventHandler)System.Delegate.Remove(compareEventHandler, value), compareEventHandler);
-                }
-                while ((object)tmpEventHandler != (object)compareEventHandler);
-            }
+            add { ValueChangedEvent += value; }
+            remove { ValueChangedEvent -= value; }
         }
 
         #endregion Event ValueChanged
@@ -325,7 +302,7 @@ namespace BrideLor.UI.Controls
             {
                 // Anything other than a DateTime, null included, is stored as DateTime.MinValue,
                 // which the grid editor then shows as an empty cell.
-                base.Value = (value != null && value is System.DateTime) ?
+                base.Value = (value is System.DateTime) ?
                     (System.DateTime)value : DateTime.MinValue;
             }
         }
@@ -405,7 +382,7 @@ namespace BrideLor.UI.Controls
             // already carry an hour keep the picked date at midnight.
             if (Value != null && ((DateTime)Value).Hour == 0)
             {
-                Value = currDate.AddHours(Convert.ToDouble(_defaultHour));
+                Value = currDate.AddHours(_defaultHour);
             }
         }
         #endregion Events Handling

@@ -23,7 +23,7 @@ namespace BrideLor.UI.Controls
             this.InitializeComponent();
             // Subscribed after InitializeComponent, so ValueObjectChanged is raised for text
             // changes made from then on.
-            this.TextChanged += new EventHandler(Int32InputGh2_TextChanged);
+            this.TextChanged += new EventHandler(Int32InputBaseGh_TextChanged);
         }
 
         protected override void Dispose(bool disposing)
@@ -51,7 +51,7 @@ namespace BrideLor.UI.Controls
         #region Evenements
         public event EventHandler ValueObjectChanged;
 
-        void Int32InputGh2_TextChanged(object sender, EventArgs e)
+        void Int32InputBaseGh_TextChanged(object sender, EventArgs e)
         {
             // Raised on every text change, whether the text is valid or not, with null event
             // arguments.
@@ -225,7 +225,7 @@ namespace BrideLor.UI.Controls
                 // int.MinValue clears the box. Other values are written without separators,
                 // because grouping is only applied while the user types.
                 if (int.MinValue == value) Text = string.Empty;
-                else Text = Convert.ToString(Convert.ToInt32(value));
+                else Text = Convert.ToString(value);
             }
         }
 
@@ -245,7 +245,7 @@ namespace BrideLor.UI.Controls
             {
                 // Anything that is not a boxed int, including null, clears the text.
                 if (value is int) this.Value = (int)value;
-                else this.Text = null; ;
+                else this.Text = null;
             }
         }
 
@@ -424,7 +424,6 @@ namespace BrideLor.UI.Controls
             // Rebuilds the thousands groups of the text produced by a key press. When
             // SeparateurMilliers is off, the text is returned exactly as typed.
             if (!_separateursMilliers) return str;
-            int start = this.SelectionStart;
             string inputText = str;
             inputText = inputText.Trim();
 
@@ -456,7 +455,7 @@ namespace BrideLor.UI.Controls
                 // counts.
                 int sepPos = inputText.IndexOf(",");
 
-                if (sepPos < 0) if (sepPos < 0) sepPos = inputText.Length;
+                if (sepPos < 0) sepPos = inputText.Length;
                 int ind = 0;
 
                 // Groups are built from the right: "123456" gives "123 456". A space goes in only
@@ -487,7 +486,7 @@ namespace BrideLor.UI.Controls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Int32InputGh2_ButtonCustom2Click(object sender, EventArgs e)
+        private void Int32InputBaseGh_ButtonCustom2Click(object sender, EventArgs e)
         {
             // Clearing the text makes Value int.MinValue and ValueObject null, and turns the text
             // red.
@@ -499,7 +498,7 @@ namespace BrideLor.UI.Controls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Int32InputGh2_ButtonCustomClick(object sender, EventArgs e)
+        private void Int32InputBaseGh_ButtonCustomClick(object sender, EventArgs e)
         {
             Text = string.Empty;
         }
@@ -529,8 +528,8 @@ namespace BrideLor.UI.Controls
             this.MaximumSize = new System.Drawing.Size(1200, 40);
             this.Size = new System.Drawing.Size(0, 20);
             this.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.ButtonCustom2Click += new System.EventHandler(this.Int32InputGh2_ButtonCustom2Click);
-            this.ButtonCustomClick += new System.EventHandler(this.Int32InputGh2_ButtonCustomClick);
+            this.ButtonCustom2Click += new System.EventHandler(this.Int32InputBaseGh_ButtonCustom2Click);
+            this.ButtonCustomClick += new System.EventHandler(this.Int32InputBaseGh_ButtonCustomClick);
             this.ResumeLayout(false);
         }
     }
