@@ -10,7 +10,7 @@ namespace BrideLor.UI.BackgroundWorkers {
     /// closes itself when the work completes.
     /// </summary>
     public class FrmBackgroundWorker : DevComponents.DotNetBar.Office2007Form {
-        private DevComponents.DotNetBar.Controls.ProgressBarX progressBarX1;
+        private DevComponents.DotNetBar.Controls.ProgressBarX progressBar;
         private DevComponents.DotNetBar.LabelX lblStatus;
         private DevComponents.DotNetBar.ButtonX btnCancel;
         private BackgroundWorker _backgroundWorker = null;
@@ -19,11 +19,11 @@ namespace BrideLor.UI.BackgroundWorkers {
         private System.ComponentModel.IContainer components = null;
         private static readonly char[] hexDigits = { '0', '1', '2', '3', '4', '5', '6', '7',
                    '8', '9', 'A', 'B', 'C', 'D', 'E', 'F'};
-        private DevComponents.DotNetBar.Controls.ReflectionLabel reflectionLabel1;
-        private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.Panel panel2;
-        private System.Windows.Forms.Panel panel4;
-        private System.Windows.Forms.Panel panel3;
+        private DevComponents.DotNetBar.Controls.ReflectionLabel lblPercent;
+        private System.Windows.Forms.Panel pnlStatus;
+        private System.Windows.Forms.Panel pnlProgress;
+        private System.Windows.Forms.Panel pnlProgressBar;
+        private System.Windows.Forms.Panel pnlPercent;
         private String _hexForeColor;
         private DateTime _dateTimeStart;
         private string _origText;
@@ -80,14 +80,14 @@ namespace BrideLor.UI.BackgroundWorkers {
         /// Marquee mode hides the percent label panel, since there is no percentage to show.
         /// </summary>
         private DevComponents.DotNetBar.eProgressItemType ProgressType {
-            get { return progressBarX1.ProgressType; }
+            get { return progressBar.ProgressType; }
             set {
-                progressBarX1.ProgressType = value;
+                progressBar.ProgressType = value;
                 if (value == DevComponents.DotNetBar.eProgressItemType.Marquee) {
-                    panel3.Visible = false;
+                    pnlPercent.Visible = false;
                 }
                 else {
-                    panel3.Visible = true;
+                    pnlPercent.Visible = true;
                 }
             }
         }
@@ -121,9 +121,9 @@ namespace BrideLor.UI.BackgroundWorkers {
                     ProgressType = DevComponents.DotNetBar.eProgressItemType.Standard;
                 }
 
-                progressBarX1.Value = e.ProgressPercentage;
+                progressBar.Value = e.ProgressPercentage;
 
-                reflectionLabel1.Text= (String.Format("<b><font size=\"+3\"><font color=\"#3563AD\">{0}%</font></font></b>", e.ProgressPercentage));
+                lblPercent.Text= (String.Format("<b><font size=\"+3\"><font color=\"#3563AD\">{0}%</font></font></b>", e.ProgressPercentage));
                 
                 DateTime dtFin = System.DateTime.Now;
                 TimeSpan tsFin = dtFin.Subtract(_dateTimeStart);
@@ -204,29 +204,29 @@ namespace BrideLor.UI.BackgroundWorkers {
         /// le contenu de cette méthode avec l'éditeur de code.
         /// </summary>
         private void InitializeComponent() {
-            this.progressBarX1 = new DevComponents.DotNetBar.Controls.ProgressBarX();
+            this.progressBar = new DevComponents.DotNetBar.Controls.ProgressBarX();
             this.lblStatus = new DevComponents.DotNetBar.LabelX();
             this.btnCancel = new DevComponents.DotNetBar.ButtonX();
-            this.reflectionLabel1 = new DevComponents.DotNetBar.Controls.ReflectionLabel();
-            this.panel1 = new System.Windows.Forms.Panel();
-            this.panel2 = new System.Windows.Forms.Panel();
-            this.panel4 = new System.Windows.Forms.Panel();
-            this.panel3 = new System.Windows.Forms.Panel();
-            this.panel1.SuspendLayout();
-            this.panel2.SuspendLayout();
-            this.panel4.SuspendLayout();
-            this.panel3.SuspendLayout();
+            this.lblPercent = new DevComponents.DotNetBar.Controls.ReflectionLabel();
+            this.pnlStatus = new System.Windows.Forms.Panel();
+            this.pnlProgress = new System.Windows.Forms.Panel();
+            this.pnlProgressBar = new System.Windows.Forms.Panel();
+            this.pnlPercent = new System.Windows.Forms.Panel();
+            this.pnlStatus.SuspendLayout();
+            this.pnlProgress.SuspendLayout();
+            this.pnlProgressBar.SuspendLayout();
+            this.pnlPercent.SuspendLayout();
             this.SuspendLayout();
             // 
-            // progressBarX1
+            // progressBar
             // 
-            this.progressBarX1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.progressBarX1.FocusCuesEnabled = false;
-            this.progressBarX1.Location = new System.Drawing.Point(0, 0);
-            this.progressBarX1.Name = "progressBarX1";
-            this.progressBarX1.Size = new System.Drawing.Size(399, 27);
-            this.progressBarX1.TabIndex = 0;
-            this.progressBarX1.Text = "progressBarX1";
+            this.progressBar.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.progressBar.FocusCuesEnabled = false;
+            this.progressBar.Location = new System.Drawing.Point(0, 0);
+            this.progressBar.Name = "progressBar";
+            this.progressBar.Size = new System.Drawing.Size(399, 27);
+            this.progressBar.TabIndex = 0;
+            this.progressBar.Text = "progressBarX1";
             // 
             // lblStatus
             // 
@@ -250,51 +250,51 @@ namespace BrideLor.UI.BackgroundWorkers {
             this.btnCancel.Text = "Annuler";
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
-            // reflectionLabel1
+            // lblPercent
             // 
-            this.reflectionLabel1.Location = new System.Drawing.Point(2, -6);
-            this.reflectionLabel1.Name = "reflectionLabel1";
-            this.reflectionLabel1.Size = new System.Drawing.Size(45, 38);
-            this.reflectionLabel1.TabIndex = 3;
-            this.reflectionLabel1.Text = "<b><font size=\"+2\"><font color=\"#3563AD\">100%</font></font></b>";
+            this.lblPercent.Location = new System.Drawing.Point(2, -6);
+            this.lblPercent.Name = "lblPercent";
+            this.lblPercent.Size = new System.Drawing.Size(45, 38);
+            this.lblPercent.TabIndex = 3;
+            this.lblPercent.Text = "<b><font size=\"+2\"><font color=\"#3563AD\">100%</font></font></b>";
             // 
-            // panel1
+            // pnlStatus
             // 
-            this.panel1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            this.pnlStatus.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.panel1.Controls.Add(this.lblStatus);
-            this.panel1.Location = new System.Drawing.Point(6, 45);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(445, 38);
-            this.panel1.TabIndex = 4;
+            this.pnlStatus.Controls.Add(this.lblStatus);
+            this.pnlStatus.Location = new System.Drawing.Point(6, 45);
+            this.pnlStatus.Name = "pnlStatus";
+            this.pnlStatus.Size = new System.Drawing.Size(445, 38);
+            this.pnlStatus.TabIndex = 4;
             // 
-            // panel2
+            // pnlProgress
             // 
-            this.panel2.Controls.Add(this.panel4);
-            this.panel2.Controls.Add(this.panel3);
-            this.panel2.Location = new System.Drawing.Point(6, 12);
-            this.panel2.Name = "panel2";
-            this.panel2.Size = new System.Drawing.Size(445, 27);
-            this.panel2.TabIndex = 6;
+            this.pnlProgress.Controls.Add(this.pnlProgressBar);
+            this.pnlProgress.Controls.Add(this.pnlPercent);
+            this.pnlProgress.Location = new System.Drawing.Point(6, 12);
+            this.pnlProgress.Name = "pnlProgress";
+            this.pnlProgress.Size = new System.Drawing.Size(445, 27);
+            this.pnlProgress.TabIndex = 6;
             // 
-            // panel4
+            // pnlProgressBar
             // 
-            this.panel4.Controls.Add(this.progressBarX1);
-            this.panel4.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.panel4.Location = new System.Drawing.Point(46, 0);
-            this.panel4.Name = "panel4";
-            this.panel4.Size = new System.Drawing.Size(399, 27);
-            this.panel4.TabIndex = 1;
+            this.pnlProgressBar.Controls.Add(this.progressBar);
+            this.pnlProgressBar.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pnlProgressBar.Location = new System.Drawing.Point(46, 0);
+            this.pnlProgressBar.Name = "pnlProgressBar";
+            this.pnlProgressBar.Size = new System.Drawing.Size(399, 27);
+            this.pnlProgressBar.TabIndex = 1;
             // 
-            // panel3
+            // pnlPercent
             // 
-            this.panel3.Controls.Add(this.reflectionLabel1);
-            this.panel3.Dock = System.Windows.Forms.DockStyle.Left;
-            this.panel3.Location = new System.Drawing.Point(0, 0);
-            this.panel3.Name = "panel3";
-            this.panel3.Size = new System.Drawing.Size(46, 27);
-            this.panel3.TabIndex = 0;
+            this.pnlPercent.Controls.Add(this.lblPercent);
+            this.pnlPercent.Dock = System.Windows.Forms.DockStyle.Left;
+            this.pnlPercent.Location = new System.Drawing.Point(0, 0);
+            this.pnlPercent.Name = "pnlPercent";
+            this.pnlPercent.Size = new System.Drawing.Size(46, 27);
+            this.pnlPercent.TabIndex = 0;
             // 
             // FrmBackgroundWorker
             // 
@@ -303,8 +303,8 @@ namespace BrideLor.UI.BackgroundWorkers {
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(460, 124);
             this.ControlBox = false;
-            this.Controls.Add(this.panel2);
-            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.pnlProgress);
+            this.Controls.Add(this.pnlStatus);
             this.Controls.Add(this.btnCancel);
             this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -316,10 +316,10 @@ namespace BrideLor.UI.BackgroundWorkers {
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Traitement en cours";
             this.Shown += new System.EventHandler(this.FrmBackgroundWorker_Shown);
-            this.panel1.ResumeLayout(false);
-            this.panel2.ResumeLayout(false);
-            this.panel4.ResumeLayout(false);
-            this.panel3.ResumeLayout(false);
+            this.pnlStatus.ResumeLayout(false);
+            this.pnlProgress.ResumeLayout(false);
+            this.pnlProgressBar.ResumeLayout(false);
+            this.pnlPercent.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }
