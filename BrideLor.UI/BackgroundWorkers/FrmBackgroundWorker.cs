@@ -123,18 +123,17 @@ namespace BrideLor.UI.BackgroundWorkers {
 
                 progressBar.Value = e.ProgressPercentage;
 
-                lblPercent.Text= (String.Format("<b><font size=\"+3\"><font color=\"#3563AD\">{0}%</font></font></b>", e.ProgressPercentage));
+                lblPercent.Text= String.Format("<b><font size=\"+3\"><font color=\"#3563AD\">{0}%</font></font></b>", e.ProgressPercentage);
                 
                 DateTime dtFin = System.DateTime.Now;
                 TimeSpan tsFin = dtFin.Subtract(_dateTimeStart);
                 // Rate in points per second, e.g. 25% after 50 s gives 0.5, so 75 / 0.5 = 150 s
                 // remain. At 0% the rate is 0 and the division gives an out-of-range value, which
                 // the range check below drops.
-                double nbPointsAvance = (double) e.ProgressPercentage / (1.0 * tsFin.TotalSeconds);
+                double nbPointsAvance = e.ProgressPercentage / tsFin.TotalSeconds;
                 int secondsToEnd = (int)((100.0 - e.ProgressPercentage) / nbPointsAvance);
                 DateTime dt=System.DateTime.Now.AddSeconds(secondsToEnd);
                 if (ComputeShowRemainingTime) {
-                    ComputeShowRemainingTime = true;
                     // Shows nothing beyond one week (604800 s); over a minute shows clock time,
                     // otherwise seconds left.
                     if (secondsToEnd >= 0 && secondsToEnd < 604800) {

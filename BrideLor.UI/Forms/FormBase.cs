@@ -588,9 +588,8 @@ namespace BrideLor.UI.Forms
         private void computeTabIndices(Control c, ref int i)
         {
             List<Control> subControls = new List<Control>();
-            foreach (var o in c.Controls)
+            foreach (Control a in c.Controls)
             {
-                Control a = (Control)o;
                 subControls.Add(a);
             }
 
@@ -600,9 +599,8 @@ namespace BrideLor.UI.Forms
 
             foreach (Control a in subControls)
             {
-                Control part = a;
-                part.TabIndex = i++;
-                computeTabIndices(part, ref i);
+                a.TabIndex = i++;
+                computeTabIndices(a, ref i);
             }
         }
 

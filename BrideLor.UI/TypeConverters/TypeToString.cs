@@ -42,7 +42,6 @@ namespace BrideLor.UI.TypeConverters
                         }
                         catch
                         {
-                            Assembly currentAssembly = Assembly.GetCallingAssembly();
                             MessageBox.Show("Impossible de charger l'assembly " + _assemblyName + ". S'il s'agit d'un nouveau projet, essayez de redémarrer Visual Studio. " + Environment.NewLine + ex.Message);
                         }
                     }
@@ -141,9 +140,7 @@ namespace BrideLor.UI.TypeConverters
             {
                 // Resolves against the assembly chosen through AssemblyName.
                 Assembly assembly = this.Assembly1;
-                Type type = assembly.GetType(value.ToString());
-
-                return type;
+                return assembly.GetType(value.ToString());
             }
             else if ((value != null) && (value is Type) && (destinationType == typeof(string)))
             {
