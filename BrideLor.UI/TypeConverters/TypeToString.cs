@@ -54,7 +54,7 @@ namespace BrideLor.UI.TypeConverters
         /// </summary>
         private static string _assemblyName = typeof(TypeToString).Assembly.GetName().Name;
         private static Assembly _assembly = typeof(TypeToString).Assembly;
-        public Assembly Assembly1
+        public Assembly Assembly
         {
             get { return _assembly; }
         }
@@ -74,7 +74,7 @@ namespace BrideLor.UI.TypeConverters
         {
             try
             {
-                Assembly assembly = this.Assembly1;
+                Assembly assembly = this.Assembly;
                 if (assembly != null)
                 {
                     List<Type> theTypes = new List<Type>();
@@ -119,7 +119,7 @@ namespace BrideLor.UI.TypeConverters
         public override object ConvertFrom(ITypeDescriptorContext context,
             System.Globalization.CultureInfo culture, object value)
         {
-            Assembly assembly = this.Assembly1;
+            Assembly assembly = this.Assembly;
             if ((value != null) && (value is string))
             {
                 // Returns null when no type of that name is in the assembly.
@@ -139,7 +139,7 @@ namespace BrideLor.UI.TypeConverters
             if ((value != null) && (value is string) && (destinationType == typeof(Type)))
             {
                 // Resolves against the assembly chosen through AssemblyName.
-                Assembly assembly = this.Assembly1;
+                Assembly assembly = this.Assembly;
                 return assembly.GetType(value.ToString());
             }
             else if ((value != null) && (value is Type) && (destinationType == typeof(string)))
