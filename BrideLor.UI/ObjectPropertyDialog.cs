@@ -19,7 +19,7 @@ namespace BrideLor.UI
         public System.Windows.Forms.PropertyGrid PropertyGrid
         {
             // Exposes the grid itself, so callers set SelectedObject and its options directly.
-            get { return this.propertyGrid1; }
+            get { return this.propertyGrid; }
         }
 
     }
