@@ -23,7 +23,7 @@ namespace BrideLor.UI.Exceptions
             this.nodeConnector1 = new DevComponents.AdvTree.NodeConnector();
             this.elementStyle1 = new DevComponents.DotNetBar.ElementStyle();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
-            this.textBoxX1 = new DevComponents.DotNetBar.Controls.TextBoxX();
+            this.txtContent = new DevComponents.DotNetBar.Controls.TextBoxX();
             ((System.ComponentModel.ISupportInitialize)(this.advTree1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
@@ -96,20 +96,20 @@ namespace BrideLor.UI.Exceptions
             // 
             // splitContainer1.Panel2
             // 
-            this.splitContainer1.Panel2.Controls.Add(this.textBoxX1);
+            this.splitContainer1.Panel2.Controls.Add(this.txtContent);
             this.splitContainer1.Size = new System.Drawing.Size(649, 425);
             this.splitContainer1.SplitterDistance = 205;
             this.splitContainer1.TabIndex = 1;
             // 
-            // textBoxX1
+            // txtContent
             // 
-            this.textBoxX1.Border.Class = "TextBoxBorder";
-            this.textBoxX1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.textBoxX1.Location = new System.Drawing.Point(0, 0);
-            this.textBoxX1.Multiline = true;
-            this.textBoxX1.Name = "textBoxX1";
-            this.textBoxX1.Size = new System.Drawing.Size(649, 216);
-            this.textBoxX1.TabIndex = 0;
+            this.txtContent.Border.Class = "TextBoxBorder";
+            this.txtContent.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.txtContent.Location = new System.Drawing.Point(0, 0);
+            this.txtContent.Multiline = true;
+            this.txtContent.Name = "txtContent";
+            this.txtContent.Size = new System.Drawing.Size(649, 216);
+            this.txtContent.TabIndex = 0;
             // 
             // ExceptionViewerCtrl
             // 
@@ -134,6 +134,6 @@ namespace BrideLor.UI.Exceptions
         private DevComponents.AdvTree.ColumnHeader columnHeader1;
         private DevComponents.AdvTree.ColumnHeader columnHeader2;
         private System.Windows.Forms.SplitContainer splitContainer1;
-        private DevComponents.DotNetBar.Controls.TextBoxX textBoxX1;
+        private DevComponents.DotNetBar.Controls.TextBoxX txtContent;
     }
 }

@@ -102,14 +102,14 @@ namespace BrideLor.UI.Exceptions
         private void advTree1_SelectedIndexChanged(object sender, EventArgs e)
         {
 			//By default set empty text
-            textBoxX1.Text = string.Empty;
+            txtContent.Text = string.Empty;
 			
 			//Set value of selected nodes
 			if ((this.advTree1.SelectedNode != null))
 			{
 				// Exception type nodes never get Cells[1] text, so selecting one leaves the box
 				// empty.
-				this.textBoxX1.Text =this.advTree1.SelectedNode.Cells[1].Text;
+				this.txtContent.Text =this.advTree1.SelectedNode.Cells[1].Text;
 			}
 		}
 		#endregion

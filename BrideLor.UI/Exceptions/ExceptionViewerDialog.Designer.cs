@@ -18,39 +18,39 @@ namespace BrideLor.UI.Exceptions
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExceptionViewerDialog));
-            this.labelX1 = new DevComponents.DotNetBar.LabelX();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.exceptionViewerCtrl1 = new ExceptionViewerCtrl();
+            this.lblMessage = new DevComponents.DotNetBar.LabelX();
+            this.picError = new System.Windows.Forms.PictureBox();
+            this.exceptionViewer = new ExceptionViewerCtrl();
             this.panelExGh1 = new BrideLor.UI.Controls.PanelExGh();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picError)).BeginInit();
             this.panelExGh1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // labelX1
+            // lblMessage
             // 
-            this.labelX1.Location = new System.Drawing.Point(69, 13);
-            this.labelX1.Name = "labelX1";
-            this.labelX1.Size = new System.Drawing.Size(497, 50);
-            this.labelX1.TabIndex = 1;
-            this.labelX1.Text = "Une erreur applicative non gérée est survenue.";
-            this.labelX1.WordWrap = true;
+            this.lblMessage.Location = new System.Drawing.Point(69, 13);
+            this.lblMessage.Name = "lblMessage";
+            this.lblMessage.Size = new System.Drawing.Size(497, 50);
+            this.lblMessage.TabIndex = 1;
+            this.lblMessage.Text = "Une erreur applicative non gérée est survenue.";
+            this.lblMessage.WordWrap = true;
             // 
-            // pictureBox1
+            // picError
             // 
-            this.pictureBox1.Location = new System.Drawing.Point(13, 13);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(50, 50);
-            this.pictureBox1.TabIndex = 2;
-            this.pictureBox1.TabStop = false;
+            this.picError.Location = new System.Drawing.Point(13, 13);
+            this.picError.Name = "picError";
+            this.picError.Size = new System.Drawing.Size(50, 50);
+            this.picError.TabIndex = 2;
+            this.picError.TabStop = false;
             // 
-            // exceptionViewerCtrl1
+            // exceptionViewer
             // 
-            this.exceptionViewerCtrl1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.exceptionViewerCtrl1.Exception = null;
-            this.exceptionViewerCtrl1.Location = new System.Drawing.Point(3, 3);
-            this.exceptionViewerCtrl1.Name = "exceptionViewerCtrl1";
-            this.exceptionViewerCtrl1.Size = new System.Drawing.Size(548, 288);
-            this.exceptionViewerCtrl1.TabIndex = 0;
+            this.exceptionViewer.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.exceptionViewer.Exception = null;
+            this.exceptionViewer.Location = new System.Drawing.Point(3, 3);
+            this.exceptionViewer.Name = "exceptionViewer";
+            this.exceptionViewer.Size = new System.Drawing.Size(548, 288);
+            this.exceptionViewer.TabIndex = 0;
             // 
             // panelExGh1
             // 
@@ -59,7 +59,7 @@ namespace BrideLor.UI.Exceptions
             | System.Windows.Forms.AnchorStyles.Right)));
             this.panelExGh1.CanvasColor = System.Drawing.SystemColors.Control;
             this.panelExGh1.ColorSchemeStyle = DevComponents.DotNetBar.eDotNetBarStyle.Office2007;
-            this.panelExGh1.Controls.Add(this.exceptionViewerCtrl1);
+            this.panelExGh1.Controls.Add(this.exceptionViewer);
             this.panelExGh1.Location = new System.Drawing.Point(12, 70);
             this.panelExGh1.Name = "panelExGh1";
             this.panelExGh1.Padding = new System.Windows.Forms.Padding(3);
@@ -82,8 +82,8 @@ namespace BrideLor.UI.Exceptions
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(578, 376);
             this.Controls.Add(this.panelExGh1);
-            this.Controls.Add(this.pictureBox1);
-            this.Controls.Add(this.labelX1);
+            this.Controls.Add(this.picError);
+            this.Controls.Add(this.lblMessage);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
@@ -93,16 +93,16 @@ namespace BrideLor.UI.Exceptions
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Erreur applicative non gérée";
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picError)).EndInit();
             this.panelExGh1.ResumeLayout(false);
             this.ResumeLayout(false);
         }
 
         #endregion
 
-        private ExceptionViewerCtrl exceptionViewerCtrl1;
-        private DevComponents.DotNetBar.LabelX labelX1;
-        private System.Windows.Forms.PictureBox pictureBox1;
+        private ExceptionViewerCtrl exceptionViewer;
+        private DevComponents.DotNetBar.LabelX lblMessage;
+        private System.Windows.Forms.PictureBox picError;
         private BrideLor.UI.Controls.PanelExGh panelExGh1;
     }
 }

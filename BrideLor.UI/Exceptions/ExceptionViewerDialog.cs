@@ -18,19 +18,19 @@ namespace BrideLor.UI.Exceptions
         {
             InitializeComponent();
             if (!string.IsNullOrEmpty(message))
-                labelX1.Text = message;
+                lblMessage.Text = message;
 
             Image img = SystemIcons.Error.ToBitmap();
-            pictureBox1.Width = img.Width;
-            pictureBox1.Height = img.Height;
-            pictureBox1.Image = img;
+            picError.Width = img.Width;
+            picError.Height = img.Height;
+            picError.Image = img;
             // The label is made as tall as the error icon so both rows line up.
-            labelX1.Height = pictureBox1.Height;
+            lblMessage.Height = picError.Height;
 
             // The application name is prefixed only when one is set, e.g. "App - " before the form
             // title.
             this.Text = string.IsNullOrEmpty(Utils.ApplicationName) ? this.Text : Utils.ApplicationName + " - " + this.Text;
-            exceptionViewerCtrl1.Exception = exception; 
+            exceptionViewer.Exception = exception; 
         }
     }
 }
