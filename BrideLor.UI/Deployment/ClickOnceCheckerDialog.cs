@@ -11,9 +11,9 @@ namespace BrideLor.UI.Deployment
     /// </summary>
     public class ClickOnceCheckerDialog : Form
     {
-        private ProgressBar progressBar1;
-        private Label label1;
-        private PictureBox pictureBox1;
+        private ProgressBar progressBar;
+        private Label lblStatus;
+        private PictureBox picLogo;
         private Panel panel1;
         private string _title = null;
         private string _appName;
@@ -37,49 +37,49 @@ namespace BrideLor.UI.Deployment
         /// </summary>
         private void InitializeComponent()
         {
-            this.progressBar1 = new System.Windows.Forms.ProgressBar();
-            this.label1 = new System.Windows.Forms.Label();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.progressBar = new System.Windows.Forms.ProgressBar();
+            this.lblStatus = new System.Windows.Forms.Label();
+            this.picLogo = new System.Windows.Forms.PictureBox();
             this.panel1 = new System.Windows.Forms.Panel();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picLogo)).BeginInit();
             this.panel1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // progressBar1
+            // progressBar
             // 
-            this.progressBar1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+            this.progressBar.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.progressBar1.Location = new System.Drawing.Point(12, 67);
-            this.progressBar1.Name = "progressBar1";
-            this.progressBar1.Size = new System.Drawing.Size(494, 23);
-            this.progressBar1.TabIndex = 0;
+            this.progressBar.Location = new System.Drawing.Point(12, 67);
+            this.progressBar.Name = "progressBar";
+            this.progressBar.Size = new System.Drawing.Size(494, 23);
+            this.progressBar.TabIndex = 0;
             // 
-            // label1
+            // lblStatus
             // 
-            this.label1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.label1.Location = new System.Drawing.Point(48, 0);
-            this.label1.Margin = new System.Windows.Forms.Padding(100, 0, 3, 0);
-            this.label1.Name = "label1";
-            this.label1.Padding = new System.Windows.Forms.Padding(10, 0, 0, 0);
-            this.label1.Size = new System.Drawing.Size(446, 48);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "Veuillez patienter pendant que l\'application recherche des mises à jour...";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.lblStatus.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lblStatus.Location = new System.Drawing.Point(48, 0);
+            this.lblStatus.Margin = new System.Windows.Forms.Padding(100, 0, 3, 0);
+            this.lblStatus.Name = "lblStatus";
+            this.lblStatus.Padding = new System.Windows.Forms.Padding(10, 0, 0, 0);
+            this.lblStatus.Size = new System.Drawing.Size(446, 48);
+            this.lblStatus.TabIndex = 1;
+            this.lblStatus.Text = "Veuillez patienter pendant que l\'application recherche des mises à jour...";
+            this.lblStatus.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // pictureBox1
+            // picLogo
             // 
-            this.pictureBox1.Dock = System.Windows.Forms.DockStyle.Left;
-            this.pictureBox1.Location = new System.Drawing.Point(0, 0);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(48, 48);
-            this.pictureBox1.TabIndex = 2;
-            this.pictureBox1.TabStop = false;
-            this.pictureBox1.Visible = false;
+            this.picLogo.Dock = System.Windows.Forms.DockStyle.Left;
+            this.picLogo.Location = new System.Drawing.Point(0, 0);
+            this.picLogo.Name = "picLogo";
+            this.picLogo.Size = new System.Drawing.Size(48, 48);
+            this.picLogo.TabIndex = 2;
+            this.picLogo.TabStop = false;
+            this.picLogo.Visible = false;
             // 
             // panel1
             // 
-            this.panel1.Controls.Add(this.label1);
-            this.panel1.Controls.Add(this.pictureBox1);
+            this.panel1.Controls.Add(this.lblStatus);
+            this.panel1.Controls.Add(this.picLogo);
             this.panel1.Location = new System.Drawing.Point(12, 12);
             this.panel1.Name = "panel1";
             this.panel1.Size = new System.Drawing.Size(494, 48);
@@ -91,7 +91,7 @@ namespace BrideLor.UI.Deployment
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(518, 102);
             this.Controls.Add(this.panel1);
-            this.Controls.Add(this.progressBar1);
+            this.Controls.Add(this.progressBar);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -99,7 +99,7 @@ namespace BrideLor.UI.Deployment
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Text = "Recherche de mise à jour";
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picLogo)).EndInit();
             this.panel1.ResumeLayout(false);
             this.ResumeLayout(false);
 
@@ -127,12 +127,12 @@ namespace BrideLor.UI.Deployment
         {
             set
             {
-                pictureBox1.Image = value;
+                picLogo.Image = value;
                 // Hiding an empty picture lets the Fill-docked label take the whole width of the
                 // panel.
-                pictureBox1.Visible = (pictureBox1.Image != null);
+                picLogo.Visible = (picLogo.Image != null);
             }
-            get { return pictureBox1.Image; }
+            get { return picLogo.Image; }
         }
 
         /// <summary>
@@ -176,10 +176,10 @@ namespace BrideLor.UI.Deployment
                 applicationDeployment.UpdateCompleted += new AsyncCompletedEventHandler(ad_UpdateCompleted);
                 applicationDeployment.UpdateProgressChanged += new DeploymentProgressChangedEventHandler(ad_UpdateProgressChanged);
 
-                label1.Text = "Veuillez patienter pendant la vérification des mises à jour";
+                lblStatus.Text = "Veuillez patienter pendant la vérification des mises à jour";
 
-                progressBar1.Style = ProgressBarStyle.Blocks;
-                progressBar1.Value = 0;
+                progressBar.Style = ProgressBarStyle.Blocks;
+                progressBar.Value = 0;
                 applicationDeployment.CheckForUpdateAsync();
             }
             else
@@ -214,9 +214,9 @@ namespace BrideLor.UI.Deployment
 
         void ad_CheckForUpdateProgressChanged(object sender, DeploymentProgressChangedEventArgs e)
         {
-            progressBar1.Value = e.ProgressPercentage;
+            progressBar.Value = e.ProgressPercentage;
             // Integer division turns bytes into ko, e.g. 1,536,000 bytes shows as 1500.
-            label1.Text = string.Format("{0}\r\n{1}/{2}ko", toFrenchString(e.State), e.BytesCompleted / 1024, e.BytesTotal / 1024);
+            lblStatus.Text = string.Format("{0}\r\n{1}/{2}ko", toFrenchString(e.State), e.BytesCompleted / 1024, e.BytesTotal / 1024);
         }
 
         void ad_CheckForUpdateCompleted(object sender, CheckForUpdateCompletedEventArgs e)
@@ -236,8 +236,8 @@ namespace BrideLor.UI.Deployment
 
         void ad_UpdateProgressChanged(object sender, DeploymentProgressChangedEventArgs e)
         {
-            progressBar1.Value = e.ProgressPercentage;
-            label1.Text = string.Format("{0}\r\n{1}/{2}ko", toFrenchString(e.State), e.BytesCompleted / 1024, e.BytesTotal / 1024);
+            progressBar.Value = e.ProgressPercentage;
+            lblStatus.Text = string.Format("{0}\r\n{1}/{2}ko", toFrenchString(e.State), e.BytesCompleted / 1024, e.BytesTotal / 1024);
         }
 
         void ad_UpdateCompleted(object sender, AsyncCompletedEventArgs e)
@@ -246,20 +246,20 @@ namespace BrideLor.UI.Deployment
             // doesn't tell them apart.
             if (e.Cancelled)
             {
-                label1.Text = "Opération annulée par l'utilisateur";
-                progressBar1.Value = 0;
+                lblStatus.Text = "Opération annulée par l'utilisateur";
+                progressBar.Value = 0;
                 DialogResult = DialogResult.OK;
                 return;
             }
             if (e.Error != null)
             {
-                label1.Text = string.Format("Une erreur non gérée est survenue : {0}", e.Error);
-                progressBar1.Value = 0;
+                lblStatus.Text = string.Format("Une erreur non gérée est survenue : {0}", e.Error);
+                progressBar.Value = 0;
                 DialogResult = DialogResult.OK;
                 return;
             }
-            label1.Text = string.Format("Opération terminée : L'application va maintenant redémarrer.");
-            progressBar1.Value = 100;
+            lblStatus.Text = string.Format("Opération terminée : L'application va maintenant redémarrer.");
+            progressBar.Value = 100;
             System.Threading.Thread.Sleep(1000);
             // Abort is the only result that means the application is restarting.
             DialogResult = DialogResult.Abort;
