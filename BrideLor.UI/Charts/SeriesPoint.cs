@@ -52,14 +52,14 @@ namespace BrideLor.UI.Charts
         public object XValue { get { return this._xValue; } }
        
         public object YValue { get { return this._yValue; } }
-        public SeriesPoint(Series Series, object tag)
+        public SeriesPoint(Series series, object tag)
         {
-            this._series = Series;
+            this._series = series;
             this._tag = tag;
             // Both values are read once here, so later changes to the tag object do not move the
             // point.
-            this._xValue = Series.XPropertyInfo.GetValue(tag, null);
-            this._yValue = Series.YPropertyInfo.GetValue(tag, null);
+            this._xValue = series.XPropertyInfo.GetValue(tag, null);
+            this._yValue = series.YPropertyInfo.GetValue(tag, null);
         }
 
         public Point RealToLogic(RectangleF rectangle, ChartParameters p,
