@@ -10,8 +10,8 @@ using System.Drawing.Drawing2D;
 namespace BrideLor.UI.Charts
 {
     /// <summary>
-    /// Only the Visible flag is serialized; every other field is marked NonSerialized and comes
-    /// back empty after deserialization.
+    /// Only the Visible flag and the X and Y bounds are serialized; every other field is marked
+    /// NonSerialized and comes back empty after deserialization.
     /// </summary>
     [Serializable]
     public class Series

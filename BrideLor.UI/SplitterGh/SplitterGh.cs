@@ -67,8 +67,8 @@ namespace BrideLor.UI.SplitterGh
                     //a causa del limitato numero di caratteri disponibili per la path di serializzazione,
                     //si cerca di accorciarla eliminando le parole in minuscolo
                     _pathForSerialization = name;
-                    // Leaves room under the 260-character Windows path limit for the config
-                    // directory plus the separator, "Configuration" and the extension.
+                    // Caps the name at 260 (the Windows path limit) less the config directory and
+                    // 10 more; the file path adds 19 to it ("\Configuration\" and ".xml").
                     int maxPathLength = 260 - (Utils.ApplicationConfigDirectory.Length + 10);
                     int i = 0;
                     // Shortens one segment per pass, from the left, to its first char plus its
