@@ -42,7 +42,6 @@ namespace BrideLor.UI.TypeConverters
                         }
                         catch
                         {
-                            Assembly currentAssembly = Assembly.GetCallingAssembly();
                             MessageBox.Show("Impossible de charger l'assembly " + _assemblyName + ". S'il s'agit d'un nouveau projet, essayez de redémarrer Visual Studio. " + Environment.NewLine + ex.Message);
                         }
                     }
@@ -55,7 +54,7 @@ namespace BrideLor.UI.TypeConverters
         /// </summary>
         private static string _assemblyName = typeof(TypeToString).Assembly.GetName().Name;
         private static Assembly _assembly = typeof(TypeToString).Assembly;
-        public Assembly Assembly1
+        public Assembly Assembly
         {
             get { return _assembly; }
         }
@@ -75,7 +74,7 @@ namespace BrideLor.UI.TypeConverters
         {
             try
             {
-                Assembly assembly = this.Assembly1;
+                Assembly assembly = this.Assembly;
                 if (assembly != null)
                 {
                     List<Type> theTypes = new List<Type>();
@@ -120,7 +119,7 @@ namespace BrideLor.UI.TypeConverters
         public override object ConvertFrom(ITypeDescriptorContext context,
             System.Globalization.CultureInfo culture, object value)
         {
-            Assembly assembly = this.Assembly1;
+            Assembly assembly = this.Assembly;
             if ((value != null) && (value is string))
             {
                 // Returns null when no type of that name is in the assembly.
@@ -140,10 +139,8 @@ namespace BrideLor.UI.TypeConverters
             if ((value != null) && (value is string) && (destinationType == typeof(Type)))
             {
                 // Resolves against the assembly chosen through AssemblyName.
-                Assembly assembly = this.Assembly1;
-                Type type = assembly.GetType(value.ToString());
-
-                return type;
+                Assembly assembly = this.Assembly;
+                return assembly.GetType(value.ToString());
             }
             else if ((value != null) && (value is Type) && (destinationType == typeof(string)))
             {
