@@ -274,8 +274,8 @@ namespace BrideLor.CoordinateConverter
             , SystemeGeographique SystemeGeodesiqueDepart, SystemeGeographique SystemeGeodesiqueArrivee)
         {
             
-            // Reference equality: only the same instance takes the shortcut, while equal but
-            // distinct objects go on to the ellipsoid test.
+            // The == operator compares the ESystemesCoordonnees values, so two instances of the
+            // same system take the shortcut too.
             if (SystemeGeodesiqueDepart == SystemeGeodesiqueArrivee)
                 return Point;
 

@@ -103,8 +103,8 @@ namespace BrideLor.CoordinateConverter
 
         #region ALG0019
         /// <summary>
-        /// Returns, in order, lambdaC, e, n, c, Xs, Ys, the same order of arguments ALG0003 and
-        /// ALG0004 consume them in, except that ALG0004 takes n before c before e.
+        /// Returns, in order, lambdaC, e, n, c, Xs, Ys; ALG0003 takes them as e, n, c, lambdaC, Xs,
+        /// Ys and ALG0004 as n, c, e, lambdaC, Xs, Ys.
         /// </summary>
         public static double[] ALG0019_ParametresPLCCTangent( double a, double e, double lambdaZero, double phiZero, double kZero, double XZero, double YZero )
         {

@@ -81,8 +81,8 @@ namespace BrideLor.CoordinateConverter
             new ConvertLink(lLambertNode_II, lLambertNode_IV);
             new ConvertLink(lLambertNode_III, lLambertNode_IV);
 
-            // Only NTF Greenwich to RGF93 Greenwich is linked, so the graph gives no path from
-            // RGF93 or WGS84 back to NTF, and Lambert 93 has no outgoing link.
+            // NTF and RGF93 are joined only by NTF Greenwich to RGF93 Greenwich. The path search
+            // follows links both ways, so RGF93 or WGS84 still reach NTF through it.
             new ConvertLink(lNTFGeo_Greenwich, lRGF93Geo_Greenwich);
             new ConvertLink(lRGF93Geo_Greenwich, lLambertNode_93);
 
@@ -137,8 +137,8 @@ namespace BrideLor.CoordinateConverter
             if (path == null)
             {
                 path = new List<SystemeCoordonnees>();
-                // Walk fills path. If it finds no route, the stored list may be empty, and an
-                // empty list is cached and reused for that pair.
+                // Walk fills path. If it finds no route, the list holds only the arrival, and that
+                // list is cached and reused for that pair.
                 ConvertNode.Walk(nDepart, nArrivee, path);
                 _paths[nDepart.Id + "-" + nArrivee.Id] = path;
             }

@@ -19,8 +19,8 @@ namespace BrideLor.CoordinateConverter
 
         public static SystemeProjectionConiqueConformeLambert SysProj_LAMBERT_93
         {
-            // Each access builds a new instance, so reference comparisons against it never match,
-            // unlike the static fields below.
+            // Each access builds a new instance, unlike the static fields below; == still matches
+            // it, as it compares the ESystemesCoordonnees values.
             get
             {
                 return new SystemeProjectionConiqueConformeLambert(
