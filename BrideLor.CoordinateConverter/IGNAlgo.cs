@@ -1,6 +1,5 @@
 using System;
 using BrideLor.Geometry;
-using DateTime = System.DateTime;
 
 namespace BrideLor.CoordinateConverter
 {

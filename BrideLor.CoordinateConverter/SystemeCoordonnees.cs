@@ -71,12 +71,12 @@ namespace BrideLor.CoordinateConverter
         /// Each geographic system pairs an ellipsoid with a reference meridian, so WGS84_Greenwich
         /// and WGS84_Paris differ only in the meridian their longitudes count from.
         /// </summary>
-        public static SystemeCoordonnees WGS84_Greenwich = new SystemeGeographique(ESystemesCoordonnees.WGS84_Greenwich, (Ellipsoide)Ellipsoide.WGS84,MeridiensDeReference.LAMBDA0_GREENWICH);
-        public static SystemeCoordonnees WGS84_Paris = new SystemeGeographique(ESystemesCoordonnees.WGS84_Paris, (Ellipsoide)Ellipsoide.WGS84, MeridiensDeReference.LAMBDA0_PARIS);
-        public static SystemeCoordonnees NTF_Paris = new SystemeGeographique(ESystemesCoordonnees.NTF_Paris, (Ellipsoide)Ellipsoide.Clarke1880, MeridiensDeReference.LAMBDA0_PARIS);
-        public static SystemeCoordonnees NTF_Greenwich = new SystemeGeographique(ESystemesCoordonnees.NTF_Greenwich, (Ellipsoide)Ellipsoide.Clarke1880, MeridiensDeReference.LAMBDA0_GREENWICH);
-        public static SystemeCoordonnees RGF93_Paris = new SystemeGeographique(ESystemesCoordonnees.RGF93_Paris, (Ellipsoide)Ellipsoide.RGF93, MeridiensDeReference.LAMBDA0_PARIS);
-        public static SystemeCoordonnees RGF93_Greenwich = new SystemeGeographique(ESystemesCoordonnees.RGF93_Greenwich, (Ellipsoide)Ellipsoide.RGF93, MeridiensDeReference.LAMBDA0_GREENWICH);
+        public static SystemeCoordonnees WGS84_Greenwich = new SystemeGeographique(ESystemesCoordonnees.WGS84_Greenwich, Ellipsoide.WGS84,MeridiensDeReference.LAMBDA0_GREENWICH);
+        public static SystemeCoordonnees WGS84_Paris = new SystemeGeographique(ESystemesCoordonnees.WGS84_Paris, Ellipsoide.WGS84, MeridiensDeReference.LAMBDA0_PARIS);
+        public static SystemeCoordonnees NTF_Paris = new SystemeGeographique(ESystemesCoordonnees.NTF_Paris, Ellipsoide.Clarke1880, MeridiensDeReference.LAMBDA0_PARIS);
+        public static SystemeCoordonnees NTF_Greenwich = new SystemeGeographique(ESystemesCoordonnees.NTF_Greenwich, Ellipsoide.Clarke1880, MeridiensDeReference.LAMBDA0_GREENWICH);
+        public static SystemeCoordonnees RGF93_Paris = new SystemeGeographique(ESystemesCoordonnees.RGF93_Paris, Ellipsoide.RGF93, MeridiensDeReference.LAMBDA0_PARIS);
+        public static SystemeCoordonnees RGF93_Greenwich = new SystemeGeographique(ESystemesCoordonnees.RGF93_Greenwich, Ellipsoide.RGF93, MeridiensDeReference.LAMBDA0_GREENWICH);
 
         #endregion Systèmes Géographiques
 

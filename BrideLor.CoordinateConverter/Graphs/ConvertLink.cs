@@ -12,8 +12,8 @@ namespace BrideLor.CoordinateConverter.Graphs
         {
             FromNode = n1;
             ToNode = n2;
-            ( n1 as GenericNode ).ToLinks.Add( this );
-            ( n2 as GenericNode ).FromLinks.Add( this );
+            n1.ToLinks.Add( this );
+            n2.FromLinks.Add( this );
         }
 
         /// <summary>

@@ -33,14 +33,14 @@ namespace BrideLor.CoordinateConverter.Graphs
         /// </summary>
         public static bool Walk(ConvertNode n1, ConvertNode n2, List<SystemeCoordonnees> al)
         {
-            if (_hashtable[(object)(n1.Id + 1000L * n2.Id)] != null)
+            if (_hashtable[n1.Id + 1000L * n2.Id] != null)
             {
-                al.AddRange(_hashtable[(object)(n1.Id + 1000L * n2.Id)] as List<SystemeCoordonnees>);
+                al.AddRange(_hashtable[n1.Id + 1000L * n2.Id] as List<SystemeCoordonnees>);
                 return true;
             }
             walkRec(n1, n2, al);
             al.Add(n2.SystemeCoordonnee);
-            _hashtable[(object)(n1.Id + 1000L * n2.Id)] = al;
+            _hashtable[n1.Id + 1000L * n2.Id] = al;
             return true;
         }
 
