@@ -498,7 +498,7 @@ namespace BrideLor.CoordinateConverter
             double lambda0 = UnitConverter.Degre2Radian(3); // meridien central de la zone UTM attention a bien vérifier la zone UTM en
             // métropole sinon cela ne servirai à rien. Coordonnée en radian.
             double k0 = 0.9996; // coeff d'échelle
-            double a = 6378137.0; // grand axe
+            double a = Ellipsoide.WGS84_a; // grand axe
             double b = 6356752.3142; // petit axe
             double latitude; //latitude en UTM
             // E holds the northing (Point.Y) and N the easting less the false easting (Point.X).
@@ -544,7 +544,7 @@ namespace BrideLor.CoordinateConverter
             double lambda0 = UnitConverter.Degre2Radian(3); // meridien central de la zone UTM attention a bien vérifier la zone UTM en
             // métropole sinon cela ne servirai à rien. Coordonnée en radian.
             double e = 0.0818192; //la première excentricité
-            double a = 6378137; // grand axe
+            double a = Ellipsoide.WGS84_a; // grand axe
             double kO = 0.9996; // coeff d'échelle
             double longitude = Point.X; // en radians (ConvertHomogene)
             double latitude = Point.Y;
