@@ -501,15 +501,15 @@ namespace BrideLor.CoordinateConverter
             double a = Ellipsoide.WGS84_a; // grand axe
             double b = 6356752.3142; // petit axe
             double latitude; //latitude en UTM
-            // E holds the northing (Point.Y) and N the easting less the false easting (Point.X).
-            double E = Point.Y;
-            double N = Point.X - 500000;
+            // The easting is counted from the false easting of 500000 m.
+            double northing = Point.Y;
+            double easting = Point.X - 500000;
             double e = 0.0818192; //la première excentricité
             double e2 = Math.Pow(e, 2);
             double e4 = Math.Pow(e, 4);
             double e6 = Math.Pow(e, 6);
             // calcul
-            double A1 = E / k0;
+            double A1 = northing / k0;
             double m = A1 / (a * (1 - (e2) / 4 - (3 * e4) / 64 - (5 * e6) / 256));
             double n = (1 - Math.Pow((1 - e2), 0.5)) / (1 + Math.Pow((1 - e2), 0.5));
             double c1 = 3 * n / 2 - 27 * n * n * n / 32;
@@ -517,20 +517,20 @@ namespace BrideLor.CoordinateConverter
             double c3 = 151 * n * n * n / 96;
             double c4 = 1097 * n * n * n * n / 512;
             double p2 = m + c1 * Math.Sin(2 * m) + c2 * Math.Sin(4 * m) + c3 * Math.Sin(6 * m) + c4 * Math.Sin(8 * m);
-            // Despite its name, e8 is the second eccentricity squared, e'² = (e·a/b)².
-            double e8 = Math.Pow((e * a / b), 2);
-            double C1 = e8 * Math.Cos(p2) * Math.Cos(p2);
+            // ePrime2 is the second eccentricity squared, e'² = (e·a/b)².
+            double ePrime2 = Math.Pow((e * a / b), 2);
+            double C1 = ePrime2 * Math.Cos(p2) * Math.Cos(p2);
             double T1 = Math.Tan(p2) * Math.Tan(p2);
             double RN1 = a * (1 - e2) / Math.Pow(1 - e2 * Math.Sin(p2) * Math.Sin(p2), 1.5);
             double r1 = a / Math.Pow(1 - e2 * Math.Sin(p2) * Math.Sin(p2), 0.5);
-            double D = N / (r1 * k0);
+            double D = easting / (r1 * k0);
             double A2 = r1 * Math.Tan(p2) / RN1;
             double q1 = D * D / 2;
-            double q2 = (5 + 3 * T1 + 10 * C1 - 4 * C1 * C1 - 9 * e8) * D * D * D * D / 24;
-            double q3 = (61 + 90 * T1 + 298 * C1 + 45 * T1 * T1 - 3 * C1 * C1 - 252 * e8) * D * D * D * D * D * D / 720;
+            double q2 = (5 + 3 * T1 + 10 * C1 - 4 * C1 * C1 - 9 * ePrime2) * D * D * D * D / 24;
+            double q3 = (61 + 90 * T1 + 298 * C1 + 45 * T1 * T1 - 3 * C1 * C1 - 252 * ePrime2) * D * D * D * D * D * D / 720;
             double q4 = D;
             double q5 = (1 + 2 * T1 + C1) * D * D * D / 6;
-            double q6 = (5 - 2 * C1 + 28 * T1 - 3 * C1 * C1 + 8 * e8 + 24 * T1 * T1) * D * D * D * D * D / 120;
+            double q6 = (5 - 2 * C1 + 28 * T1 - 3 * C1 * C1 + 8 * ePrime2 + 24 * T1 * T1) * D * D * D * D * D / 120;
             latitude = p2 - A2 * (q1 - q2 + q3);
             double longitude = lambda0 + (q4 - q5 + q6) / Math.Cos(p2);
             return new Point(longitude, latitude); // retourne Lambda et Phi.
@@ -545,7 +545,7 @@ namespace BrideLor.CoordinateConverter
             // métropole sinon cela ne servirai à rien. Coordonnée en radian.
             double e = 0.0818192; //la première excentricité
             double a = Ellipsoide.WGS84_a; // grand axe
-            double kO = 0.9996; // coeff d'échelle
+            double k0 = 0.9996; // coeff d'échelle
             double longitude = Point.X; // en radians (ConvertHomogene)
             double latitude = Point.Y;
             // N is the normal radius divided by a; the formulas below multiply by a again.
@@ -559,9 +559,9 @@ namespace BrideLor.CoordinateConverter
                 * Math.Sin(6 * latitude)); // en métres  M
             double T = Math.Tan(latitude) * Math.Tan(latitude);
             double C = (e2 / (1 - e2)) * (Math.Cos(latitude)) * (Math.Cos(latitude));
-            double easting = 500000 + (kO * a * N * (A + ((1 - T + C) * Math.Pow(A, 3)) / 6 + (5 - 18 * T + T * T)
+            double easting = 500000 + (k0 * a * N * (A + ((1 - T + C) * Math.Pow(A, 3)) / 6 + (5 - 18 * T + T * T)
                 * Math.Pow(A, 5) / 120)); // East
-            double northing = 0 + (kO * a * (M + (N * Math.Tan(latitude) * (A * A / 2 + (5 - T + 9 * C + 4 * C * C)
+            double northing = 0 + (k0 * a * (M + (N * Math.Tan(latitude) * (A * A / 2 + (5 - T + 9 * C + 4 * C * C)
                 * Math.Pow(A, 4) / 24 + (61 - 58 * T + T * T) * Math.Pow(A, 6) / 720))));
             return new Point(easting, northing);
         }

@@ -8,15 +8,15 @@ namespace BrideLor.CoordinateConverter
         private double _a;
 
         /// <summary>
-        /// f_inverse is the inverse flattening, so b is the flattening, c the semi-minor axis, and
-        /// e = sqrt(1 - c²/a²). For a = 6378137 and f_inverse = 298.257223563 this gives about
+        /// f_inverse is the inverse flattening, so f is the flattening, b the semi-minor axis, and
+        /// e = sqrt(1 - b²/a²). For a = 6378137 and f_inverse = 298.257223563 this gives about
         /// 0.0818192. A zero f_inverse yields NaN.
         /// </summary>
         public static double GetEccentricity(double a, double f_inverse)
         {
-            double b = 1 / f_inverse;
-            double c = a * (1 - b);
-            double result = Math.Sqrt(1 - Math.Pow(c, 2)/ Math.Pow(a, 2));
+            double f = 1 / f_inverse;
+            double b = a * (1 - f);
+            double result = Math.Sqrt(1 - Math.Pow(b, 2)/ Math.Pow(a, 2));
             return result;
         }
         

@@ -109,7 +109,7 @@ namespace BrideLor.CoordinateConverter
             }
         }
 
-        public SystemeGeographique(ESystemesCoordonnees Point, Ellipsoide param, double lambda0) : base(Point)
+        public SystemeGeographique(ESystemesCoordonnees systeme, Ellipsoide param, double lambda0) : base(systeme)
         {
             _param = param;
             _lambda0 = lambda0;
