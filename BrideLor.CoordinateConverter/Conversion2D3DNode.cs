@@ -84,8 +84,7 @@ namespace BrideLor.CoordinateConverter
                 double Xfin = ((1 - p) * (1 - q) * C00.Pos3d.X) + ((1 - p) * (q) * C01.Pos3d.X) + ((p) * (1 - q) * C10.Pos3d.X) + (p * q * C11.Pos3d.X);	// P X
                 double Yfin = ((1 - p) * (1 - q) * C00.Pos3d.Y) + ((1 - p) * (q) * C01.Pos3d.Y) + ((p) * (1 - q) * C10.Pos3d.Y) + (p * q * C11.Pos3d.Y);   // P Y
                 double Zfin = ((1 - p) * (1 - q) * C00.Pos3d.Z) + ((1 - p) * (q) * C01.Pos3d.Z) + ((p) * (1 - q) * C10.Pos3d.Z) + (p * q * C11.Pos3d.Z);   // P Z
-                Point3D Id = new Point3D(Xfin, Yfin, Zfin);
-                return Id;
+                return new Point3D(Xfin, Yfin, Zfin);
             }
             else
             {

@@ -335,7 +335,7 @@ namespace BrideLor.CoordinateConverter
                     double Y = System.Convert.ToDouble( str[ 3 + ind ] );
                     double Z = System.Convert.ToDouble( str[ 4 + ind ] );
                     int i = System.Convert.ToInt32( str[ 5 + ind ] );
-                    Conversion2D3DNode conv = new Conversion2D3DNode( new Point( lambda , phi ) , new Point3D( X , Y , Z ) , i );
+                    new Conversion2D3DNode( new Point( lambda , phi ) , new Point3D( X , Y , Z ) , i );
                 }
             }
         }
@@ -364,10 +364,8 @@ namespace BrideLor.CoordinateConverter
             double lambda = pArg.X;
             double phi = pArg.Y;
             //Clarke.  (méridien de Greenwich)
-            double la = lambda;
-            double ph = phi;
             // valeurs pour l'ellipsoïde du système NTF (clarke Ign) : a2 =6378249.2 e2 = 0,0824832568 
-            Point3D coordHc1 = ALG0009_GeographiqueToXYZ( la , ph , 0 , Ellipsoide.NTF_a , Ellipsoide.NTF_e );
+            Point3D coordHc1 = ALG0009_GeographiqueToXYZ( lambda , phi , 0 , Ellipsoide.NTF_a , Ellipsoide.NTF_e );
             //2 on applique les parametres de tranformation a ce point
             Point3D coordHc2 = new Point3D( -168 + coordHc1.X , -60 + coordHc1.Y , 320 + coordHc1.Z );
             //3 on repasse en sphérique grace a ALG0012 avec les paramètres de l'ellipsoide RGF93.
@@ -378,9 +376,7 @@ namespace BrideLor.CoordinateConverter
         {//1 on passe en cartesien en utilisant ALG0009 avec l'ellipsoide de RGF93
             double lambda = Point.X;
             double phi = Point.Y;
-            double la = lambda;
-            double ph = phi;
-            Point3D coordHc1 = ALG0009_GeographiqueToXYZ( la , ph , 0 , Ellipsoide.RGF93_a , Ellipsoide.RGF93_e );
+            Point3D coordHc1 = ALG0009_GeographiqueToXYZ( lambda , phi , 0 , Ellipsoide.RGF93_a , Ellipsoide.RGF93_e );
             //2 on applique les parametres de tranformation a ce point
             Point3D coordHc2 = new Point3D( 168 + coordHc1.X , 60 + coordHc1.Y , -320 + coordHc1.Z );
             // on extrait les coordonnées spatiales du point destination par application des paramètres inverses NTF2RGF.

@@ -140,9 +140,7 @@ namespace BrideLor.CoordinateConverter
         /// </summary>
         public override bool Equals(object obj)
         {
-            var b = ((SystemeCoordonnees) obj).ESystemeCoordonnee;
-            var a = ESystemeCoordonnee;
-            return b == a;
+            return ((SystemeCoordonnees) obj).ESystemeCoordonnee == ESystemeCoordonnee;
         }
 
         public override int GetHashCode()
