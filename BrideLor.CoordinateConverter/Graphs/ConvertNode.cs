@@ -9,7 +9,7 @@ namespace BrideLor.CoordinateConverter.Graphs
         /// Caches paths under n1.Id + 1000 × n2.Id, so keys stay distinct only while every Id is
         /// below 1000. The stored value is the caller's list itself.
         /// </summary>
-        private static System.Collections.Hashtable _hashtable = new System.Collections.Hashtable();
+        private static System.Collections.Hashtable _pathCache = new System.Collections.Hashtable();
         public bool visited;
         public SystemeCoordonnees SystemeCoordonnee;
         private readonly string name;
@@ -28,23 +28,23 @@ namespace BrideLor.CoordinateConverter.Graphs
         }
 
         /// <summary>
-        /// Fills al from n1 to n2, departure first, and always returns true. If no path exists, the
+        /// Fills path from n1 to n2, departure first, and always returns true. If no path exists, the
         /// only entry added is n2.
         /// </summary>
-        public static bool Walk(ConvertNode n1, ConvertNode n2, List<SystemeCoordonnees> al)
+        public static bool Walk(ConvertNode n1, ConvertNode n2, List<SystemeCoordonnees> path)
         {
-            if (_hashtable[n1.Id + 1000L * n2.Id] != null)
+            if (_pathCache[n1.Id + 1000L * n2.Id] != null)
             {
-                al.AddRange(_hashtable[n1.Id + 1000L * n2.Id] as List<SystemeCoordonnees>);
+                path.AddRange(_pathCache[n1.Id + 1000L * n2.Id] as List<SystemeCoordonnees>);
                 return true;
             }
-            walkRec(n1, n2, al);
-            al.Add(n2.SystemeCoordonnee);
-            _hashtable[n1.Id + 1000L * n2.Id] = al;
+            walkRec(n1, n2, path);
+            path.Add(n2.SystemeCoordonnee);
+            _pathCache[n1.Id + 1000L * n2.Id] = path;
             return true;
         }
 
-        private static bool walkRec(ConvertNode n1, ConvertNode n2, List<SystemeCoordonnees> al)
+        private static bool walkRec(ConvertNode n1, ConvertNode n2, List<SystemeCoordonnees> path)
         {
             ConvertLink convertLink;
             // The search starts from the arrival and walks back, adding each node while unwinding,
@@ -69,13 +69,13 @@ namespace BrideLor.CoordinateConverter.Graphs
                     {
                         if (nn == n1)
                         {
-                            al.Add(nn.SystemeCoordonnee);
+                            path.Add(nn.SystemeCoordonnee);
                             return true;
                         }
                         nn.visited = true;
-                        if (walkRec(n1, nn, al))
+                        if (walkRec(n1, nn, path))
                         {
-                            al.Add(nn.SystemeCoordonnee);
+                            path.Add(nn.SystemeCoordonnee);
                             return true;
                         }
                     }
@@ -95,13 +95,13 @@ namespace BrideLor.CoordinateConverter.Graphs
                 {
                     if (nn == n1)
                     {
-                        al.Add(nn.SystemeCoordonnee);
+                        path.Add(nn.SystemeCoordonnee);
                         return true;
                     }
                     nn.visited = true;
-                    if (walkRec(n1, nn, al))
+                    if (walkRec(n1, nn, path))
                     {
-                        al.Add(nn.SystemeCoordonnee);
+                        path.Add(nn.SystemeCoordonnee);
                         return true;
                     }
                 }
