@@ -109,7 +109,7 @@ namespace BrideLor.CoordinateConverter
             }
         }
 
-        public SystemeGeographique(ESystemesCoordonnees Point, Ellipsoide param, double lambda0) : base(Point)
+        public SystemeGeographique(ESystemesCoordonnees systeme, Ellipsoide param, double lambda0) : base(systeme)
         {
             _param = param;
             _lambda0 = lambda0;
@@ -140,9 +140,7 @@ namespace BrideLor.CoordinateConverter
         /// </summary>
         public override bool Equals(object obj)
         {
-            var b = ((SystemeCoordonnees) obj).ESystemeCoordonnee;
-            var a = ESystemeCoordonnee;
-            return b == a;
+            return ((SystemeCoordonnees) obj).ESystemeCoordonnee == ESystemeCoordonnee;
         }
 
         public override int GetHashCode()
