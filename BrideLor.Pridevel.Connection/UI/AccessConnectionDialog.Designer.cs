@@ -136,7 +136,7 @@ namespace BrideLor.Pridevel.Connection.UI
             this.txt_FilePath.Name = "txt_FilePath";
             this.txt_FilePath.Size = new System.Drawing.Size(243, 20);
             this.txt_FilePath.TabIndex = 18;
-            this.txt_FilePath.ButtonCustomClick += new System.EventHandler(this.textBoxX1_ButtonCustomClick);
+            this.txt_FilePath.ButtonCustomClick += new System.EventHandler(this.txt_FilePath_ButtonCustomClick);
             // 
             // AccessConnectionDialog
             // 

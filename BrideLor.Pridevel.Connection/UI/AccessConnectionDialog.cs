@@ -45,7 +45,7 @@ namespace BrideLor.Pridevel.Connection.UI
             }
         }
 
-        private void textBoxX1_ButtonCustomClick(object sender, EventArgs e)
+        private void txt_FilePath_ButtonCustomClick(object sender, EventArgs e)
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Fichier MDB (*.mdb)|*.mdb";
