@@ -98,11 +98,11 @@ namespace BrideLor.Pridevel.Connection.Classes
                                 // Plain text replacement: a parameter whose name is a prefix of
                                 // another, such as @p1 and @p10, also changes part of the longer
                                 // one.
-                                query = query.Replace(string.Format("{0}", item2.ParameterName), string.Format("'{0}'", item2.Value));
+                                query = query.Replace(item2.ParameterName, string.Format("'{0}'", item2.Value));
                             }
                             else
                             {
-                                query = query.Replace(string.Format("{0}", item2.ParameterName), string.Format("{0}", item2.Value is DBNull ? "NULL" : Convert.ToString(item2.Value).Replace(',','.')));
+                                query = query.Replace(item2.ParameterName, item2.Value is DBNull ? "NULL" : Convert.ToString(item2.Value).Replace(',','.'));
                             }
                         }
                         val += string.Format("{0};{1}", query, Environment.NewLine);
@@ -112,8 +112,7 @@ namespace BrideLor.Pridevel.Connection.Classes
                     // failure came from a command rather than from the setup.
                     if (currentCmd != null)
                     {
-                        string firstErrorQuery = "requête valuée : " + val;
-                        e = new Exception(exp.Message + Environment.NewLine + Environment.NewLine + firstErrorQuery, exp);
+                        e = new Exception(exp.Message + Environment.NewLine + Environment.NewLine + "requête valuée : " + val, exp);
                     }
                     // Rollback happens after the report is built; an exception from Rollback
                     // itself replaces the original one.
