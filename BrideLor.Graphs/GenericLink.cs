@@ -19,7 +19,7 @@ namespace BrideLor.Graphs
         /// </summary>
         private  static long idCounter;
         
-        private ArrayList _graphs=new ArrayList();
+        private ArrayList _collections=new ArrayList();
     private Hashtable _hashtable=new Hashtable();
         #region Constructors
      public GenericLink()
@@ -66,8 +66,8 @@ namespace BrideLor.Graphs
             }
         }
         
-        public ArrayList Graphs
-        {get{return _graphs; }}
+        public ArrayList Collections
+        {get{return _collections; }}
         
         public long LinkId
         {

@@ -41,7 +41,7 @@ namespace BrideLor.Graphs
                 _hashtable.Add(link.GetHashCode(), link);
                 // Records the membership that Contains relies on; only added when the link was
                 // actually inserted.
-                link.Graphs.Add(this);
+                link.Collections.Add(this);
             }
         }
         public void Add(Object key, GenericLink link)
@@ -50,7 +50,7 @@ namespace BrideLor.Graphs
             {
                 _hashtable.Add(key, link);
                 // Recorded only when the link was stored, as in Add(link).
-                link.Graphs.Add(this);
+                link.Collections.Add(this);
             }
         }
         
@@ -69,7 +69,7 @@ namespace BrideLor.Graphs
         public void Clear()
         {
             foreach (GenericLink link in _hashtable.Values)
-                link.Graphs.Remove(this);
+                link.Collections.Remove(this);
             _hashtable.Clear();
         }
  
@@ -78,7 +78,7 @@ namespace BrideLor.Graphs
         {
             // Checks the link's own membership list, which Add, Remove and Clear keep in step with
             // the table.
-            return link.Graphs.Contains(this);
+            return link.Collections.Contains(this);
         }
         
         
@@ -124,7 +124,7 @@ namespace BrideLor.Graphs
                     return false;
             }
             _hashtable.Remove(key);
-            link.Graphs.Remove(this);
+            link.Collections.Remove(this);
             return true;
         }
     }
