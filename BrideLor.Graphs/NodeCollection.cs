@@ -36,10 +36,10 @@ namespace BrideLor.Graphs
 			get { return _isReadOnly; }
 		}
 
-		public GenericNode this[object hashCode] 
+		public GenericNode this[object key] 
 		{
-			get { return (GenericNode) _hashtable[hashCode]; }
-			set { _hashtable[hashCode] = value; }
+			get { return (GenericNode) _hashtable[key]; }
+			set { _hashtable[key] = value; }
 		}
 
 		public void Add(GenericNode node) 
@@ -54,11 +54,11 @@ namespace BrideLor.Graphs
 		}
 		
 
-		public void Add(object hashCode, GenericNode node) 
+		public void Add(object key, GenericNode node) 
 		{
-			if (!_hashtable.ContainsKey(hashCode))
+			if (!_hashtable.ContainsKey(key))
 			{
-				_hashtable.Add(hashCode,node);
+				_hashtable.Add(key,node);
 				node.Collections.Add(this);
 			}
 		}
