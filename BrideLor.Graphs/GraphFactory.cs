@@ -98,24 +98,24 @@ namespace BrideLor.Graphs
 		/// graph.Nodes. The first line is a header and fields are split on ';' with no quoting. A
 		/// line with fewer than two fields throws.
 		/// </summary>
-		public GenericGraph MakeGraphFromCSV (string arg)
+		public GenericGraph MakeGraphFromCSV (string csvFilePath)
 		{
 			GenericGraph graph = MakeGraphInstance();
 
 
 			// lecture pour les noeuds
-			StreamReader sr = new StreamReader(arg);
-			string my = null;
-			my = sr.ReadLine () ;
-			string[] labels = my.Split(';');
-			my = sr.ReadLine();
+			StreamReader sr = new StreamReader(csvFilePath);
+			string line = null;
+			line = sr.ReadLine () ;
+			string[] labels = line.Split(';');
+			line = sr.ReadLine();
 			object val1,val2;
 			GenericNode node1,node2;
 			Hashtable ht,ht2;
 
-			while (my!=null)
+			while (line!=null)
 			{
-				string[] vals = my.Split (';');
+				string[] vals = line.Split (';');
 				val1 = vals[0];
 				val2 = vals[1];
 
@@ -131,19 +131,19 @@ namespace BrideLor.Graphs
 				// keeps the node created first.
 				graph.Nodes.Add(GetNodeIdentifier(node1),node1);
 				graph.Nodes .Add(GetNodeIdentifier(node2),node2);
-				my = sr.ReadLine();
+				line = sr.ReadLine();
 			}
 			sr.Close();
 
 
-			sr = new StreamReader(arg);
-			my = null;
-			my = sr.ReadLine () ;
-			labels = my.Split(';');
-			my = sr.ReadLine();
-			while (my!=null)
+			sr = new StreamReader(csvFilePath);
+			line = null;
+			line = sr.ReadLine () ;
+			labels = line.Split(';');
+			line = sr.ReadLine();
+			while (line!=null)
 			{
-				string[] vals = my.Split (';');
+				string[] vals = line.Split (';');
 
 				ht = HashtableFromCSVLine(labels,vals);
 				GenericLink link = MakeLinkInstance();
@@ -159,7 +159,7 @@ namespace BrideLor.Graphs
 				from.ToLinks.Add(link );
 				SetLinkFromHashtable(link,ht);
 				graph.Links .Add(link);
-				my = sr.ReadLine();
+				line = sr.ReadLine();
 			}
 			sr.Close();
 			return graph;
@@ -235,9 +235,9 @@ namespace BrideLor.Graphs
 		public GenericGraph MakeGraphFromAccess() 
 		{
 			GenericGraph graph = MakeGraphInstance();
-			OleDbConnection Conn2 = new OleDbConnection ();
-			Conn2.ConnectionString = OleConnectionString;
-			Conn2.Open ();
+			OleDbConnection oleDbConn = new OleDbConnection ();
+			oleDbConn.ConnectionString = OleConnectionString;
+			oleDbConn.Open ();
 			string _sql;
 			OleDbCommand _dbCommand;
 			OleDbDataAdapter _dbDataAdapter;
@@ -252,7 +252,7 @@ namespace BrideLor.Graphs
 				" as nod from " + QuoteName(TableName) 
 				+ ") ORDER BY nod ";
 
-			_dbCommand = new OleDbCommand(_sql,Conn2);
+			_dbCommand = new OleDbCommand(_sql,oleDbConn);
 			_dbDataAdapter = new OleDbDataAdapter(_dbCommand);
 			_dataTable = new DataTable();
 			_dbDataAdapter.Fill(_dataTable);
@@ -270,7 +270,7 @@ namespace BrideLor.Graphs
 				"SELECT " + FromNodeLabel + ", " + ToNodeLabel  +
 				" FROM " + QuoteName(TableName) + 
 				"    ORDER BY "+ FromNodeLabel+ ", " + ToNodeLabel + " ";
-			_dbCommand = new OleDbCommand (_sql,Conn2);
+			_dbCommand = new OleDbCommand (_sql,oleDbConn);
 			_dbDataAdapter = new OleDbDataAdapter(_dbCommand);
 			_dataTable = new DataTable();
 			_dbDataAdapter.Fill(_dataTable);
@@ -294,7 +294,7 @@ namespace BrideLor.Graphs
 				graph.Links .Add(link);
 			}
 			
-			Conn2.Close();
+			oleDbConn.Close();
 			return graph;
 
 
