@@ -128,15 +128,15 @@ namespace BrideLor.Graphs
         /// <summary>
         /// Returns a boolean that indicates if the Node is in the toNodes
         /// </summary>
-        /// <param name="arg"></param>
+        /// <param name="node"></param>
         /// <returns></returns>
-        public bool HasInToNodes(GenericNode arg)
+        public bool HasInToNodes(GenericNode node)
         {
             foreach (GenericLink link in this.ToLinks)
             {
                 // Compares references, not Ids, so a different object with the same Id is not
                 // found.
-                if (link.ToNode == arg)
+                if (link.ToNode == node)
                     return true;
             }
             return false;
@@ -145,13 +145,13 @@ namespace BrideLor.Graphs
         /// <summary>
         /// Returns a boolean that indicates if the Node is in the fromNodes
         /// </summary>
-        /// <param name="arg"></param>
+        /// <param name="node"></param>
         /// <returns></returns>
-        public bool HasInFromNodes (GenericNode arg)
+        public bool HasInFromNodes (GenericNode node)
         {
             foreach (GenericLink link in this.FromLinks)
             {
-                if (link.FromNode == arg)
+                if (link.FromNode == node)
                     return true;
             }
             return false;
