@@ -100,7 +100,7 @@ namespace BrideLor.Graphs
     }
     
     /// <summary>
-    /// Generic Link : contains one hashtable
+    /// Link that also holds one Data value of type DataType
     /// </summary>
     public class CapsuleLink<DataType> : GenericLink
     { 

@@ -173,7 +173,7 @@ namespace BrideLor.Graphs
     
     
     /// <summary>
-    /// Generic node : contains one hashtable and two collections of links (incoming and outcoming)
+    /// Node that also holds one Data value of type DataType
     /// </summary>
     public class CapsuleNode<DataType> : GenericNode
     { 

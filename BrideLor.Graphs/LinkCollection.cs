@@ -9,7 +9,7 @@ namespace BrideLor.Graphs
         private Hashtable _hashtable;
         
         /// <summary>
-        /// To implement the method IsReadOnly
+        /// To implement the property IsReadOnly
         /// </summary>
         bool _isReadOnly;
         
