@@ -456,7 +456,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         #region Défauts
 
         [Fact]
-        public void Defaut1_NombresNegatifs_SaisieSansEspaceApresLeSigne()
+        public void NombresNegatifs_SaisieSansEspaceApresLeSigne()
         {
             CultureInfo avant = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
@@ -482,7 +482,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         }
 
         [Fact]
-        public void Defaut2_IntEtDateNullables_NonModifiesRestentNull()
+        public void IntEtDateNullables_NonModifiesRestentNull()
         {
             Fiche fiche = new Fiche { Nom = "Dupont" };
             using (FicheForm f = new FicheForm())
@@ -511,7 +511,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         }
 
         [Fact]
-        public void Defaut3_GraduationsAuBasDuTrace()
+        public void GraduationsAuBasDuTrace()
         {
             List<Mesure> mesures = new List<Mesure> { new Mesure { X = 1, Y = 20 }, new Mesure { X = 3, Y = 18 } };
             Series s = new Series("S", typeof(Mesure), mesures, "X", "Y", Color.Red);
@@ -526,7 +526,7 @@ namespace RepriseDonneesQUAVOVIK.Tests
         }
 
         [Fact]
-        public void Defaut4_TypeToString_ConvertToCherche_DansLAssemblyChoisie()
+        public void TypeToString_ConvertToCherche_DansLAssemblyChoisie()
         {
             TypeToString.AssemblyName = typeof(UiControlsTests).Assembly.GetName().Name;
             object t = new TypeToString().ConvertTo(null, null, typeof(Mesure).FullName, typeof(Type));
